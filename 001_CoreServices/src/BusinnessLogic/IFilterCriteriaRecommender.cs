@@ -1,0 +1,30 @@
+using CoreServices.StorageService.Models;
+using CoreServices.Utils;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace CoreServices.BusinnessLogic
+{
+    /// <summary>
+    /// Learns value pairs from downloaded documents and suggests filter criteria; notify it of
+    /// edits and deletions so suggestions stay current.
+    /// </summary>
+    public interface IFilterCriteriaRecommender
+    {
+        Task NotifyDocumentEdited(IEnumerable<DownloadedDocumentEntity> documents);
+        Task NotifyDocumentDeleted(IEnumerable<DownloadedDocumentEntity> documents);
+        Task NotifyDocumentFormChanged();
+        Task RecomputeFilterCriteriaRecommendations();
+        Task InitFromDownloadedDocuments();
+        /// <summary>
+        /// Each result says that a value of one field suggests a value for another.
+        /// </summary>
+        IEnumerable<(string BasedOnFieldId, string ValueForFieldId, string RecommendedValue)> GetRecommendedCriteria(IEnumerable<(string FieldId, string FieldValue, string Details)> fieldAllowedValues);
+        bool RecommendedCriteriaPresent(IEnumerable<(string FieldId, string FieldValue, string Details)> fieldAllowedValues, IEnumerable<(string FieldId, string FieldValue)> currentSelection);
+        /// <summary>
+        /// Clear when the data changes so old suggestions are not reused.
+        /// </summary>
+        void ClearFilteringCache();
+        IEnumerable<(string FieldId, string FieldValue, string Details)> GetRecommendedCriteriaForCurrentSelection(IEnumerable<(string FieldId, string FieldValue, string Details)> fieldAllowedValues, IEnumerable<(string FieldId, string FieldValue)> currentSelection);
+    }
+}

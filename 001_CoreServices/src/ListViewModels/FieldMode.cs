@@ -1,0 +1,11 @@
+namespace CoreServices.ListViewModels
+{
+    /// <summary>
+    /// ReadOnly hides editing controls.
+    /// </summary>
+    public enum FieldMode
+    {
+        Editable,
+        ReadOnly
+    }
+}

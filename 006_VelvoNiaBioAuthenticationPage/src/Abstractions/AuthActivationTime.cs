@@ -1,0 +1,10 @@
+namespace VelvoNia.BioAuthenticationPage.Abstractions
+{
+	public enum AuthActivationTime
+	{
+		Immediately = 0,
+		Minute = 1,
+		FifteenMinutes = 15,
+		Hour = 60
+	}
+}

@@ -1,0 +1,10 @@
+using System.Threading.Tasks;
+
+namespace VelvoNia.BioAuthenticationPage.Abstractions
+{
+	public interface IBiometricAuthenticationEssentials
+	{
+		IBiometricAuthenticationTranslations Translations { get; }
+		Task PopPageAsync();
+	}
+}

@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+
+namespace VelvoNia.BioAuthenticationPage.Abstractions
+{
+	public interface IBiometricAuthenticationServiceEssentials
+	{
+		string GetBioAuthPageName();
+		string PeekNavigationStack();
+		Task NavigateToBioAuthPageAsync();
+	}
+}

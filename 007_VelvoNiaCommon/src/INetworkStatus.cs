@@ -1,0 +1,5 @@
+namespace VelvoNia.Common {
+	public interface INetworkStatus {
+		bool IsNetworkConnectionAvailable();
+	}
+}
