@@ -373,7 +373,7 @@ namespace VelvoNia.API.Client
             {
                 Logger.Debug("Trying to reauthorize");
                 var result = await _refreshAuthToken.RefreshTokenAsync(_accesToken, cancellationToken).ConfigureAwait(false);
-                if (result.Status == RefreshStatus.Success)
+                if (result.Status == RefreshStatus.Successful)
                 {
                     Logger.Debug("reauthorize successful");
                     _accesToken = result.Token;

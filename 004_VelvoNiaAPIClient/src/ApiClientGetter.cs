@@ -23,7 +23,7 @@ namespace VelvoNia.API.Client
         public async Task<ApiClient> CreateApiClientAsync(CancellationToken cancellationToken)
         {
             var result = await _authenticator.GetSessionInfoAsync().ConfigureAwait(false);
-            if (result.Status != SessionInfoStatus.Success)
+            if (result.Status != SessionInfoStatus.Successful)
             {
                 Logger.Warning("Could not read last auth session!");
                 return null;

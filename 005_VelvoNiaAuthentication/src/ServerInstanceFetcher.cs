@@ -57,7 +57,7 @@ namespace VelvoNia.Authentication
             try
             {
                 // The application name is lowercased before being put into the URL.
-                var uri = new Uri(InstancesUrl.Format(_application.DevelopmentName.ToLower()));
+                var uri = new Uri((Environment.GetEnvironmentVariable("QUALITY_INSTANCES_URL") ?? InstancesUrl).Format(_application.DevelopmentName.ToLower()));
                 var request = new HttpRequestMessage(HttpMethod.Get, uri);
 
                 Logger.Debug("Fetching server instances for application: " + _application.DevelopmentName.ToLower());

@@ -48,7 +48,7 @@ namespace VelvoNia.ProjectFetcher
                 // app's configuration. %3A is an encoded colon. Example: instance "2", acronym "A
                 // B" and development name "App" give instance%3A2, project%3AA+B and
                 // appmember%3Aappconfig_app. Only the acronym is URL-encoded.
-                var configsUrl = BaseURL + $"?query_document_field_expr=instance%3A{currentServerInstance}&query_document_field_expr=project%3A{WebUtility.UrlEncode(acronym.Acronym)}&query_document_field_expr=appmember%3Aappconfig_{_application.DevelopmentName.ToLowerInvariant()}&fields_visible=configjson&embedded=1";
+                var configsUrl = (Environment.GetEnvironmentVariable("QUALITY_CONFIGURATION_URL") ?? BaseURL) + $"?query_document_field_expr=instance%3A{currentServerInstance}&query_document_field_expr=project%3A{WebUtility.UrlEncode(acronym.Acronym)}&query_document_field_expr=appmember%3Aappconfig_{_application.DevelopmentName.ToLowerInvariant()}&fields_visible=configjson&embedded=1";
 
                 Logger.Debug("Getting project configuration");
                 using (var response = await CallBackendAsync(configsUrl, cancellationToken))
