@@ -5,6 +5,7 @@ using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using Serilog;
 using Serilog.Events;
+using VelvoNia.Common;
 
 namespace CoreServices
 {

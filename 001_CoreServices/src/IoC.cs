@@ -2,6 +2,7 @@ using System;
 using CoreServices.Base.IoC.Interfaces;
 using CoreServices.Interfaces;
 using Splat;
+using VelvoNia.Common;
 
 namespace CoreServices
 {

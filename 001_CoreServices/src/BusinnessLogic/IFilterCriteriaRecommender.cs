@@ -19,12 +19,12 @@ namespace CoreServices.BusinnessLogic
         /// <summary>
         /// Each result says that a value of one field suggests a value for another.
         /// </summary>
-        IEnumerable<(string BasedOnFieldId, string ValueForFieldId, string RecommendedValue)> GetRecommendedCriteria(IEnumerable<(string FieldId, string FieldValue, string Details)> fieldAllowedValues);
-        bool RecommendedCriteriaPresent(IEnumerable<(string FieldId, string FieldValue, string Details)> fieldAllowedValues, IEnumerable<(string FieldId, string FieldValue)> currentSelection);
+        IEnumerable<(string fieldIdentification, string valueId, string valueText)> GetRecommendedCriteria(IEnumerable<(string fieldIdentification, string valueId, string valueText)> fieldAllowedValues);
+        bool RecommendedCriteriaPresent(IEnumerable<(string fieldIdentification, string valueId, string valueText)> fieldAllowedValues, IEnumerable<(string fieldIdentification, string valueId)> currentSelection);
         /// <summary>
         /// Clear when the data changes so old suggestions are not reused.
         /// </summary>
         void ClearFilteringCache();
-        IEnumerable<(string FieldId, string FieldValue, string Details)> GetRecommendedCriteriaForCurrentSelection(IEnumerable<(string FieldId, string FieldValue, string Details)> fieldAllowedValues, IEnumerable<(string FieldId, string FieldValue)> currentSelection);
+        IEnumerable<(string fieldIdentification, string valueId, string valueText)> GetRecommendedCriteriaForCurrentSelection(IEnumerable<(string fieldIdentification, string valueId, string valueText)> fieldAllowedValues, IEnumerable<(string fieldIdentification, string valueId)> currentSelection);
     }
 }

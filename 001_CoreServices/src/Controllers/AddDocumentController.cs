@@ -6,8 +6,6 @@ using System.Threading.Tasks;
 using CoreServices.BusinnessLogic;
 using CoreServices.BusinnessLogic.QRCode;
 using CoreServices.Dependencies;
-using CoreServices.Indexes;
-using CoreServices.Indexes.Recommender;
 using CoreServices.StorageService;
 using CoreServices.StorageService.Models;
 using CoreServices.Utils;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using CoreServices.BusinnessLogic;
 using CoreServices.BusinnessLogic.QRCode;
-using CoreServices.Indexes;
 using CoreServices.Interfaces;
 using CoreServices.Interfaces.Exception;
 using CoreServices.StorageService.Models;
@@ -12,6 +11,7 @@ using CoreServices.Utils;
 using CoreServices.VMs;
 using CoreServices.VMs.DocumentContent;
 using Newtonsoft.Json;
+using VelvoNia.Common;
 
 namespace CoreServices.Controllers
 {

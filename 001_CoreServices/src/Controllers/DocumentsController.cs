@@ -12,6 +12,7 @@ namespace CoreServices.Controllers
     using CoreServices.Interfaces.Exception;
     using CoreServices.Utils;
     using Pin = CoreServices.Utils.Pin;
+    using VelvoNia.Common;
 
     public class DocumentsController : BaseController
     {

@@ -6,6 +6,7 @@ using CoreServices.Interfaces.Exception;
 using CoreServices.StorageService.Models;
 using CoreServices.PersistentSettings;
 using Microsoft.AppCenter;
+using VelvoNia.Common;
 
 namespace CoreServices.Controllers
 {

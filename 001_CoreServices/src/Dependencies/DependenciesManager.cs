@@ -42,7 +42,7 @@ namespace CoreServices.Dependencies
         /// <summary>
         /// Uses the components from SetFieldAndComponentAfterCreateView, which must have run first.
         /// </summary>
-        public IEnumerable<(string, string)> AllowedValues(string fieldDependencyKey,
+        public IEnumerable<(string name, string id)> AllowedValues(string fieldDependencyKey,
             Tuple<IEnumerable<string>, IEnumerable<string>> namesAndId)
         {
             return AllowedValues(fieldDependencyKey, namesAndId, listComponentVms);
@@ -51,7 +51,7 @@ namespace CoreServices.Dependencies
         /// <summary>
         /// Returns (name, id) pairs of the target field that the parent's first chosen item allows.
         /// </summary>
-        public IEnumerable<(string, string)> AllowedValues(string fieldDependencyKey,
+        public IEnumerable<(string name, string id)> AllowedValues(string fieldDependencyKey,
             Tuple<IEnumerable<string>, IEnumerable<string>> namesAndId, IList<ListComponentVM> componentVms)
         {
             var selectedComp = componentVms.FirstOrDefault(component => component.DependencyKey.Equals(fieldDependencyKey));

@@ -1,4 +1,4 @@
-using CoreServices.Base;
+using VelvoNia.Common;
 using System.Collections.Generic;
 
 namespace CoreServices.Interfaces

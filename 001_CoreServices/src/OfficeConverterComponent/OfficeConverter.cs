@@ -9,6 +9,7 @@ using Syncfusion.Presentation;
 using Syncfusion.PresentationToPdfConverter;
 using Syncfusion.XlsIO;
 using Syncfusion.XlsIORenderer;
+using VelvoNia.Common;
 
 namespace CoreServices.OfficeConverterComponent
 {

@@ -6,6 +6,7 @@ namespace CoreServices.PersistentSettings
     using System;
     using System.Collections.Generic;
     using System.Threading.Tasks;
+    using VelvoNia.Common;
 
     /// <summary>
     /// Settings live in two places: Ram values exist only for the process, while Databse values go

@@ -27,6 +27,11 @@ namespace CoreServices.QueryManager
             return json[links].Single((link) => String.CompareOrdinal(link["rel"].ToString(), linkRel) == 0)["href"].ToString();
         }
 
+        public static string GetHrefForRel(this JToken json, string linkRel)
+        {
+            return GetHrefForRel(json, linkRel, "links");
+        }
+
         /// <summary>
         /// json is expected to be a collection whose items each carry a links array; every match in
         /// every item is returned, so none gives an empty list.

@@ -6,15 +6,11 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Transactions;
 using CoreServices.BusinnessLogic;
-using CoreServices.DataStore;
-using CoreServices.DataStore.Entities;
 using CoreServices.Interfaces;
 using CoreServices.Interfaces.Configurations;
-using CoreServices.Interfaces.Controls;
 using CoreServices.Interfaces.Exception;
 using CoreServices.PersistentSettings;
 using CoreServices.QueryManager.Models;
-using CoreServices.Resources.Strings;
 using CoreServices.RestServices;
 using CoreServices.StorageService;
 using CoreServices.StorageService.Models;
@@ -24,6 +20,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 using VelvoNia.ProjectFetcher;
+using VelvoNia.Common;
 
 namespace CoreServices.QueryManager
 {
@@ -162,15 +159,14 @@ namespace CoreServices.QueryManager
 
             switch (result.Status)
             {
-                case ProjectConfigurationFetchStatus.Succeeded:
+                case ProjectConfigurationFetchStatus.Successful:
                     return result.Configuration.ConfigurationJson;
-                case ProjectConfigurationFetchStatus.ConfigurationNotFound:
+                case ProjectConfigurationFetchStatus.Missing:
                     throw new AuxiliaryTemplateException{ErrorCode = AuxiliaryTemplateException.ErrorCodes.MissingTemplate};
-                case ProjectConfigurationFetchStatus.InvalidCredentials:
-                case ProjectConfigurationFetchStatus.ConfigurationLoadError:
+                case ProjectConfigurationFetchStatus.TooManyConfigurations:
                     throw new AuxiliaryTemplateException();
-                case ProjectConfigurationFetchStatus.ProjectNotFound:
-                case ProjectConfigurationFetchStatus.Failed:
+                case ProjectConfigurationFetchStatus.Unsuccessful:
+                case ProjectConfigurationFetchStatus.NoInternet:
                     throw new HttpRequestException();
             }
 
@@ -349,7 +345,7 @@ namespace CoreServices.QueryManager
             }
             return _restService.CallApiAsync(
                 documentHref,
-                null,
+                (JToken)null,
                 HttpMethod.Get,
                 parameters);
         }

@@ -15,7 +15,7 @@ namespace CoreServices.QueryManager
         {
             // Only the Quality backend gets its own composer; every other configured backend falls
             // through to the field-app composer.
-            if (ConfigurableSettings.SupportedBackend == SupportedBackend.Quality)
+            if (ConfigurableSettings.SupportedBackend == SupportedBackends.Quality)
             {
                 return new QualityTemplateComposer();
             }

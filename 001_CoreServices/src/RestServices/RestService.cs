@@ -59,7 +59,7 @@ namespace CoreServices.RestServices
         /// Serializes the body with JToken.FromObject and deserializes the reply into U. An empty
         /// or null reply gives default(U) instead of a conversion error.
         /// </summary>
-        public async Task<U> CallApiAsync<T, U>(string apiName, T body, HttpMethod method, IDictionary<string, string> parameters)
+        public async Task<U> CallApiAsync<T, U>(string apiName, T body = default, HttpMethod method = null, IDictionary<string, string> parameters = null)
         {
             if (string.IsNullOrWhiteSpace(apiName))
             {
@@ -88,7 +88,7 @@ namespace CoreServices.RestServices
         /// Turns the JToken into request text. A null body sends no content at all, while a JSON
         /// null token sends the literal text null.
         /// </summary>
-        public async Task<JToken> CallApiAsync(string apiName, JToken body, HttpMethod method, IDictionary<string, string> parameters)
+        public async Task<JToken> CallApiAsync(string apiName, JToken body = null, HttpMethod method = null, IDictionary<string, string> parameters = null)
         {
             if (string.IsNullOrWhiteSpace(apiName))
             {
@@ -120,7 +120,7 @@ namespace CoreServices.RestServices
             return JsonConvert.DeserializeObject<JToken>(result);
         }
 
-        public async Task<HttpResponseMessage> CallApiForHttpResponseAsync(string apiName, string content, HttpMethod method, IDictionary<string, string> parameters)
+        public async Task<HttpResponseMessage> CallApiForHttpResponseAsync(string apiName, string content, HttpMethod method, IDictionary<string, string> parameters = null)
         {
             // Checked only before sending; a request already in flight is stopped through the
             // token passed to the backend instead.
@@ -138,7 +138,7 @@ namespace CoreServices.RestServices
 
             var requestUri = CreateAPIUriString(apiName, parameters);
 
-            var request = await serviceBackend.RequestAsync(method, requestUri, user, content, CancellationTokenSource.Token);
+            var request = await serviceBackend.RequestAsync(method ?? HttpMethod.Get, requestUri, user, content, CancellationTokenSource.Token);
             var requestContent = await request.Content.ReadAsStringAsync();
 
             return requestContent;

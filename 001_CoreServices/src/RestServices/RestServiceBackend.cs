@@ -14,6 +14,7 @@ using CoreServices.PersistentSettings;
 using CoreServices.Utils;
 using Newtonsoft.Json.Linq;
 using Serilog;
+using VelvoNia.Common;
 
 
 namespace CoreServices.RestServices
@@ -299,7 +300,7 @@ namespace CoreServices.RestServices
                     if (responseString.IsNotNullOrEmpty())
                     {
                         Logger.Warning(responseString);
-                        await Logger.SendLogToBackendAsync($"Error for {request.RequestUri}:\n{responseString}");
+                        await Logger.SendSingleLogToDatadogAsync($"Error for {request.RequestUri}:\n{responseString}");
                     }
 
                     throw new RequestException(BaseController.GetTranslation("badResponse"), response.StatusCode);
@@ -413,7 +414,7 @@ namespace CoreServices.RestServices
                         _lastRequest.Headers.Remove(RequestAuthenticationHeader);
                         _lastRequest.Headers.Add(RequestAuthenticationHeader, "Bearer " + newEnterpriseToken);
                         return true;
-                    case AuthorizationType.SingleSignOn:
+                    case AuthorizationType.Sso:
                         // The stored refresh token is handed to the single sign-on provider, and
                         // the new identity token it returns is used directly as the bearer token.
                         string usersIdentityToken = await _ssoAuthorization.TryReauthorize(await _secureStorageService.GetAsync(SecureStorageKeys.refreshToken));

@@ -158,7 +158,7 @@ namespace CoreServices.Services
             {
                 // Downloaded documents are only flagged for checked properties when they are not
                 // Unchanged; other documents only for unchecked ones.
-                if (!_refreshedCheckProperties.Contains(field.Identification) || downloadedDocumentEntity.Status == DROState.Unchanged)
+                if (!_refreshedCheckProperties.Contains(field.Identification) || downloadedDocumentEntity.Status == DocumentStatus.None)
                 {
                     return;
                 }

@@ -1,7 +1,6 @@
 using CoreServices.BusinnessLogic;
 using CoreServices.Interfaces;
 using CoreServices.StorageService.Models;
-using CoreServices.StorageService.Parser;
 using Serilog;
 using System;
 using System.Threading;

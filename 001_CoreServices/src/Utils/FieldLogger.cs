@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using CoreServices.StorageService.Models;
+using VelvoNia.Common;
 
 namespace CoreServices.Utils
 {

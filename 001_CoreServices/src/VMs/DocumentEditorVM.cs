@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using CoreServices.BusinnessLogic;
 using CoreServices.Controllers;
-using CoreServices.DependanceInjection;
 using CoreServices.Base;
 using CoreServices.Dependencies;
 using CoreServices.Interfaces;
@@ -12,6 +11,7 @@ using CoreServices.Services;
 using CoreServices.StorageService.Models;
 using CoreServices.Utils;
 using Newtonsoft.Json;
+using VelvoNia.Common;
 
 namespace CoreServices.VMs
 {
@@ -358,8 +358,6 @@ namespace CoreServices.VMs
                         }
                         break;
                     case FieldKind.numeric:
-                    case FieldKind.location:
-                    case FieldKind.google_location:
                         // Latitude and longitude can also target numeric and location fields.
                         // Unlike date and time, a null photo or a missing coordinate still calls
                         // SetValue, passing null.

@@ -9,6 +9,7 @@ using CoreServices.StorageService.Models;
 using Newtonsoft.Json;
 
 using Con = System.Collections.Generic;
+using VelvoNia.Common;
 
 namespace CoreServices.VMs
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using CoreServices.StorageService.Models;
 using System.Linq;
+using VelvoNia.Common;
 
 namespace CoreServices.BusinnessLogic.QRCode
 {   

@@ -1,4 +1,3 @@
-using CoreServices.Common.Utility;
 using System;
 using System.Collections.Generic;
 using System.Text;

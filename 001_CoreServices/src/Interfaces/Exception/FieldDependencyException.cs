@@ -1,5 +1,4 @@
 using System;
-using CoreServices.Interfaces.ViewModel;
 
 namespace CoreServices.Interfaces.Exception
 {

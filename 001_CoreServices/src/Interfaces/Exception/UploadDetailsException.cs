@@ -1,4 +1,3 @@
-using CoreServices.Common;
 using CoreServices.StorageService.Models;
 using System;
 using System.Collections.Generic;

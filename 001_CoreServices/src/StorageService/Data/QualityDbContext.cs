@@ -11,10 +11,11 @@ using CoreServices.StorageService.Models;
 using Microsoft.EntityFrameworkCore;
 using CoreServices.StorageService.Model;
 using CoreServices.Interfaces;
+using VelvoNia.Common;
 
 namespace CoreServices.StorageService.Data
 {
-    public class QualityDbContext : DbContext, ITPService
+    public class QualityDbContext : DbContext, ITPService, ISettingsBakingStore
     {
         #region Properties
 
@@ -96,8 +97,7 @@ namespace CoreServices.StorageService.Data
             // Foreign key enforcement is turned off, so rows can be inserted or deleted without
             // SQLite checking their references.
             optionsBuilder
-                .UseSqlite($"Filename={Path.Combine(storagePath, deviceService.GetDbFileName)}",
-                    x => x.SuppressForeignKeyEnforcement(true))
+                .UseSqlite($"Filename={Path.Combine(storagePath, deviceService.GetDbFileName)};Foreign Keys=False")
                 .EnableSensitiveDataLogging(true);
         }
 
@@ -227,7 +227,7 @@ namespace CoreServices.StorageService.Data
                     // Returns null when no project matches projectId.
                     var projects = ProjectEntity
                         .Include(p => p.DocumentFormEntityList)
-                        .FirstOrDefault(p => p.GlobalID.Is(projectId));
+                        .FirstOrDefault(p => p.GlobalID == projectId);
                     
                     return projects;
                 }
@@ -253,7 +253,7 @@ namespace CoreServices.StorageService.Data
                     // Includes the owning project. Returns null when no form matches.
                     var form = DocumentFormEntity
                         .Include(d => d.Project)
-                        .FirstOrDefault(p => p.GlobalID.Is(docFormId));
+                        .FirstOrDefault(p => p.GlobalID == docFormId);
                     
                     return form;
                 }
@@ -266,7 +266,7 @@ namespace CoreServices.StorageService.Data
 
         public async Task<IEnumerable<DocumentFormEntity>> GetDocumentFormDefForProject(ProjectEntity project)
         {
-            return await GetRelated<ProjectEntity, DocumentFormEntity>(project, nameof(ProjectEntity.DocumentFormEntityList));
+            return await GetRelated<ProjectEntity, DocumentFormEntity>(project, nameof(Models.ProjectEntity.DocumentFormEntityList));
         }
 
         public async Task<IEnumerable<FieldTypeEntity>> GetFieldsForDocumentForm(
@@ -275,7 +275,7 @@ namespace CoreServices.StorageService.Data
             // The related list is sorted by SequenceNumber after loading. The progress parameters
             // are not read here.
             var fieldTypes =
-                await GetRelated<DocumentFormEntity, FieldTypeEntity>(documentType, nameof(DocumentFormEntity.FieldTypeEntityList));
+                await GetRelated<DocumentFormEntity, FieldTypeEntity>(documentType, nameof(Models.DocumentFormEntity.FieldTypeEntityList));
             return fieldTypes.OrderBy(f => f.SequenceNumber);
         }
 
@@ -283,14 +283,14 @@ namespace CoreServices.StorageService.Data
             DocumentFormEntity documentType)
         {
             return await GetRelated<DocumentFormEntity, DocumentTemplateEntity>(documentType,
-                nameof(DocumentFormEntity.DocumentTemplateEntityList));
+                nameof(Models.DocumentFormEntity.DocumentTemplateEntityList));
         }
 
         public async Task<IEnumerable<FieldDependencyEntity>> GetFieldDependencyForDocumentForm(
             DocumentFormEntity documentType)
         {
             return await GetRelated<DocumentFormEntity, FieldDependencyEntity>(documentType,
-                nameof(DocumentFormEntity.FieldDependencyEntityList));
+                nameof(Models.DocumentFormEntity.FieldDependencyEntityList));
         }
 
         #endregion
@@ -299,17 +299,17 @@ namespace CoreServices.StorageService.Data
 
         public async Task<IEnumerable<DocumentEntity>> GetDocuments(DocumentFormEntity documentForm)
         {
-            return await GetRelated<DocumentFormEntity, DocumentEntity>(documentForm, nameof(DocumentFormEntity.DocumentEntityList));
+            return await GetRelated<DocumentFormEntity, DocumentEntity>(documentForm, nameof(Models.DocumentFormEntity.DocumentEntityList));
         }
 
         public async Task<DocumentEntity> AddDocumentForDocumentForm(DocumentFormEntity documentForm, DocumentEntity document)
         {
-            return await AddRelated(documentForm, document, nameof(DocumentFormEntity.DocumentEntityList));
+            return await AddRelated(documentForm, document, nameof(Models.DocumentFormEntity.DocumentEntityList));
         }
 
         public async Task AddDocumentForDocumentForm(DocumentFormEntity documentForm, IEnumerable<DocumentEntity> document)
         {
-            await AddRelated(documentForm, document, nameof(DocumentFormEntity.DocumentEntityList));
+            await AddRelated(documentForm, document, nameof(Models.DocumentFormEntity.DocumentEntityList));
         }
 
         #endregion
@@ -318,7 +318,7 @@ namespace CoreServices.StorageService.Data
 
         public async Task<IEnumerable<DownloadedDocumentEntity>> GetDownloadedDocuments(DocumentFormEntity documentForm)
         {
-            return await GetRelated<DocumentFormEntity, DownloadedDocumentEntity>(documentForm, nameof(DocumentFormEntity.DownloadedDocumentEntityList));
+            return await GetRelated<DocumentFormEntity, DownloadedDocumentEntity>(documentForm, nameof(Models.DocumentFormEntity.DownloadedDocumentEntityList));
         }
         
         /// <summary>
@@ -370,12 +370,12 @@ namespace CoreServices.StorageService.Data
 
         public async Task<DownloadedDocumentEntity> AddDownloadedDocumentForDocumentForm(DocumentFormEntity documentForm, DownloadedDocumentEntity document)
         {
-            return await AddRelated(documentForm, document, nameof(DocumentFormEntity.DownloadedDocumentEntityList));
+            return await AddRelated(documentForm, document, nameof(Models.DocumentFormEntity.DownloadedDocumentEntityList));
         }
 
         public async Task AddDownloadedDocumentForDocumentForm(DocumentFormEntity documentForm, IEnumerable<DownloadedDocumentEntity> documents)
         {
-            await AddRelated(documentForm, documents, nameof(DocumentFormEntity.DownloadedDocumentEntityList));
+            await AddRelated(documentForm, documents, nameof(Models.DocumentFormEntity.DownloadedDocumentEntityList));
         }
 
         #endregion AddRelated
@@ -384,37 +384,37 @@ namespace CoreServices.StorageService.Data
 
         public async Task<DocumentFormEntity> AddDocumentFormToProject(ProjectEntity project, DocumentFormEntity documentForm)
         {
-            return await AddRelated(project, documentForm, nameof(ProjectEntity.DocumentFormEntityList));
+            return await AddRelated(project, documentForm, nameof(Models.ProjectEntity.DocumentFormEntityList));
         }
 
         public virtual async Task<FieldTypeEntity> AddFieldToDocumentForm(DocumentFormEntity documentForm,
             FieldTypeEntity fieldType)
         {
-            return await AddRelated(documentForm, fieldType, nameof(DocumentFormEntity.FieldTypeEntityList));
+            return await AddRelated(documentForm, fieldType, nameof(Models.DocumentFormEntity.FieldTypeEntityList));
         }
 
         public Task AddFieldToDocumentForm(DocumentFormEntity documentForm,
             IEnumerable<FieldTypeEntity> fieldTypes)
         {
-            return AddRelated(documentForm, fieldTypes, nameof(DocumentFormEntity.FieldTypeEntityList));
+            return AddRelated(documentForm, fieldTypes, nameof(Models.DocumentFormEntity.FieldTypeEntityList));
         }
 
         public virtual async Task<DocumentTemplateEntity> AddDocumentTemplateToDocumentForm(
             DocumentFormEntity documentForm, DocumentTemplateEntity documentTemplate)
         {
-            return await AddRelated(documentForm, documentTemplate, nameof(DocumentFormEntity.DocumentTemplateEntityList));
+            return await AddRelated(documentForm, documentTemplate, nameof(Models.DocumentFormEntity.DocumentTemplateEntityList));
         }
 
         public virtual async Task<FieldDependencyEntity> AddFieldDependencyToDocumentForm(
             DocumentFormEntity documentForm, FieldDependencyEntity fieldDependency)
         {
-            return await AddRelated(documentForm, fieldDependency, nameof(DocumentFormEntity.FieldDependencyEntityList));
+            return await AddRelated(documentForm, fieldDependency, nameof(Models.DocumentFormEntity.FieldDependencyEntityList));
         }
 
         public Task AddFieldDependencyToDocumentForm(
             DocumentFormEntity documentForm, IEnumerable<FieldDependencyEntity> fieldDependencies)
         {
-            return AddRelated(documentForm, fieldDependencies, nameof(DocumentFormEntity.FieldDependencyEntityList));
+            return AddRelated(documentForm, fieldDependencies, nameof(Models.DocumentFormEntity.FieldDependencyEntityList));
         }
 
         #endregion

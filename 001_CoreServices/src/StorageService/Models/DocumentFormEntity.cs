@@ -10,6 +10,7 @@ using CoreServices.PersistentSettings;
 using CoreServices.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using VelvoNia.Common;
 
 namespace CoreServices.StorageService.Models
 {
