@@ -170,8 +170,10 @@ namespace VelvoNia.API.Client
                                 var reauthorized = await TryReauthorizeAsync(cancellationToken).ConfigureAwait(false);
                                 if (reauthorized)
                                 {
-                                    // The retry reuses data.Content, which the first attempt may
-                                    // already have read to its end.
+                                    if (data.Content.CanSeek)
+                                    {
+                                        data.Content.Position = 0;
+                                    }
                                     return await UploadAsync(data, cancellationToken, customTimeout).ConfigureAwait(false);
                                 }
                                 break;
