@@ -5,7 +5,7 @@ namespace CoreServices
     /// <summary>
     /// Bundles the shared services so view models get them through one dependency.
     /// </summary>
-    public interface IServicePack
+    public interface IServicePack : VelvoNia.Xamarin.BaseViews.IBasePageServices
     {
         IBusinessLogic BusinessLogic { get; }
 

@@ -3,16 +3,13 @@ using System.Collections.Generic;
 
 namespace CoreServices.Base
 {
-    public class DependsOnAttribute : Attribute
+    public class DependsOnAttribute : VelvoNia.Xamarin.Attributes.DependsOnAttribute
     {
-        public IEnumerable<string> SourceProperties { get; set; }
-
         /// <summary>
         /// With no names given, SourceProperties is an empty array, not null.
         /// </summary>
-        public DependsOnAttribute(params string[] propertyNames)
+        public DependsOnAttribute(params string[] propertyNames) : base(propertyNames)
         {
-            SourceProperties = propertyNames;
         }
     }
 }

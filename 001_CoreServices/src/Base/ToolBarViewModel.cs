@@ -37,7 +37,7 @@ namespace CoreServices.Base
                 TapCommand = command,
                 AutomationId = automationId,
                 Style = fontAwesomeFont,
-                FontFamily = IoC.Get<IFontService>().GetFontName(fontAwesomeFont),
+                FontFamily = CoreServices.IoC.Get<IFontService>().GetFontName(fontAwesomeFont),
                 Color = TpColors.White
             });
 
@@ -64,7 +64,7 @@ namespace CoreServices.Base
                 AutomationId = automationId,
                 TapCommand = command,
                 Style = FontAwesomeStyle.Solid,
-                FontFamily = IoC.Get<IFontService>().GetFontName(FontAwesomeStyle.Solid),
+                FontFamily = CoreServices.IoC.Get<IFontService>().GetFontName(FontAwesomeStyle.Solid),
                 Color = TpColors.White
             });
 
@@ -86,7 +86,7 @@ namespace CoreServices.Base
                 AutomationId = automationId,
                 TapCommand = command,
                 Style = fontAwesomeFont,
-                FontFamily = IoC.Get<IFontService>().GetFontName(fontAwesomeFont),
+                FontFamily = CoreServices.IoC.Get<IFontService>().GetFontName(fontAwesomeFont),
                 Color = color
             });
 

@@ -40,6 +40,25 @@ namespace CoreServices.ListViewModels
 
         public ICommand ShowPickerCommand { get; protected set; }
 
+        public DateFieldTypeViewModel(string fieldTypeIdentification, string fieldTypeGlobalID,
+            string header, FieldMode mode, FieldImportance importance, FieldDependency dependency,
+            DateTime value = default(DateTime), Action<FieldChanged> fieldValueChanged = null)
+            : base(fieldTypeIdentification, fieldTypeGlobalID, header, FieldType.Date,
+                  new FontAwesomeIcon("\uF057", FontAwesomeStyle.Solid), value, mode, importance, dependency,
+                  fieldValueChanged)
+        {
+            DefaultValue = default(DateTime);
+            ValueChangedValue = date =>
+            {
+                if (date != DefaultValue)
+                {
+                    ValueSetted = true;
+                }
+            };
+            RightSideButtonCommand = new SequentialCommand(ClearValue, "Clear date value");
+            ShowPickerCommand = new SequentialCommand(ShowPicker, "Show date picker");
+        }
+
         private void ShowPicker()
         {
             if (Mode == FieldMode.Edit)

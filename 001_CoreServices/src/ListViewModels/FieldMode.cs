@@ -5,7 +5,7 @@ namespace CoreServices.ListViewModels
     /// </summary>
     public enum FieldMode
     {
-        Editable,
+        Edit,
         ReadOnly
     }
 }
