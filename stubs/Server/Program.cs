@@ -1,5 +1,6 @@
 // Stand-in for the quality backend, the instance-key server and the project-configuration store:
 // one ASP.NET Core program that answers the app's requests from the data in data/ and what is uploaded.
+using System.Globalization;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
@@ -13,7 +14,7 @@ namespace Quality.StandInServer
         private const int DefaultPageSize = 10;
         private static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
         private static readonly string[] ListTypes = { "code_list", "member_list", "company_list", "distribution_list_list" };
-        private static readonly string[] InternalFieldKeys = { "names", "codes", "depends_on", "dependencies" };
+        private static readonly string[] InternalFieldKeys = { "names", "codes", "depends_on", "dependencies", "send_roles" };
 
         public static void Main(string[] args) => Build(args).Run();
 
@@ -109,15 +110,7 @@ namespace Quality.StandInServer
         {
             app.MapPost(Api + "/auth", async (HttpContext c) =>
             {
-                JsonNode body;
-                try
-                {
-                    body = await JsonNode.ParseAsync(c.Request.Body);
-                }
-                catch (Exception)
-                {
-                    return Error(400, "The sign-in request is not JSON");
-                }
+                var body = await ReadJson(c.Request);
 
                 var user = store.User((string)body?["username"]);
                 var secret = (string)body?["rsa"] == "1" ? (string)user?["rsa_code"] : (string)user?["password"];
@@ -191,15 +184,6 @@ namespace Quality.StandInServer
                     ["names_translated"] = Names(d.AsObject()),
                     ["links"] = new JsonArray(Link("self", $"{href}/distribution_lists/{d["id"]}"))
                 })));
-            api.MapGet("/projects/{a}/distribution_lists/{id}", (HttpRequest r, string a, string id) =>
-            {
-                var list = Store.ByKey(store.Project(a)?["distribution_lists"], "id", id);
-                return list == null ? Error(404, "No such distribution list") : Json(new JsonObject
-                {
-                    ["distribution_list"] = new JsonObject { ["names_translated"] = Names(list) },
-                    ["links"] = new JsonArray(Link("self", $"{B(r)}/projects/{a}/distribution_lists/{id}"))
-                });
-            });
         }
 
         private static void MapForms(RouteGroupBuilder api, Store store)
@@ -219,7 +203,8 @@ namespace Quality.StandInServer
                 return definition == null ? Error(404, "No such document form definition") : Json(new JsonObject
                 {
                     ["document_form_definition"] = FormProperties(definition),
-                    ["links"] = new JsonArray(Link("self", href), Link("field_definitions", href + "/field_definitions"), Link("filters", href + "/filters"))
+                    ["links"] = new JsonArray(Link("self", href), Link("field_definitions", href + "/field_definitions"), Link("filters", href + "/filters"),
+                        Link("draft_documents", href + "/draft_documents", "POST"))
                 });
             });
             api.MapGet(form + "/field_definitions", (HttpContext c, string a, string f) => FormList(c, store, a, f, "field_definitions", definition =>
@@ -254,23 +239,16 @@ namespace Quality.StandInServer
                     ["dependent_on_upward_choice"] = new JsonObject { ["value"] = d.Key },
                     ["choices"] = new JsonArray(Store.Strings(d.Value).Select(v => (JsonNode)new JsonObject { ["value"] = v }).ToArray())
                 })));
+            api.MapGet(form + "/field_definitions/{id}/roles_allowed_to_send", (HttpContext c, string a, string f, string id) =>
+            {
+                var field = Store.Field(store.ProjectForm(store.Project(a), f), id);
+                return field?["send_roles"] == null ? Error(404, "No roles_allowed_to_send for this field")
+                    : Page(c, "roles", Store.Strings(field["send_roles"]).Select(role => new JsonObject { ["identification"] = role }));
+            });
             api.MapGet(form + "/filters", (HttpContext c, string a, string f) => FormList(c, store, a, f, "filters", definition =>
                 definition["filters"].AsArray()
                     .Where(filter => string.IsNullOrEmpty(c.Request.Query["query_identification"]) || (string)filter["identification"] == c.Request.Query["query_identification"])
                     .Select(filter => Filter(c.Request, a, f, filter.AsObject()))));
-            api.MapGet(form + "/filters/{id}", (HttpRequest r, string a, string f, string id) =>
-            {
-                var filter = Store.ByKey(store.ProjectForm(store.Project(a), f)?["filters"], "identification", id);
-                if (filter == null)
-                {
-                    return Error(404, "No such filter");
-                }
-
-                var item = Filter(r, a, f, filter);
-                var links = item["links"].DeepClone();
-                item.Remove("links");
-                return Json(new JsonObject { ["filter"] = item, ["links"] = links });
-            });
         }
 
         private static void MapDocuments(RouteGroupBuilder api, Store store)
@@ -297,15 +275,101 @@ namespace Quality.StandInServer
 
                 var embedded = c.Request.Query["embedded"] == "1";
                 var visible = ((string)c.Request.Query["fields_visible"])?.Split(',');
-                return Page(c, "documents", documents.Select(d => embedded ? Document(c.Request, store, d, visible) : new JsonObject { ["href"] = DocumentHref(c.Request, d) }));
+                return Page(c, "documents", documents.Select(d =>
+                {
+                    var item = embedded ? DocumentBody(c.Request, store, d, visible) : new JsonObject();
+                    item["href"] = DocumentHref(c.Request, d);
+                    return item;
+                }));
             });
 
-            // The JSON of a single document, drafts, new documents and new versions follow /work/coord/PROTOCOL.md
-            // (written with the client's RemoteDocumentHandler); until then a document answers as in an embedded list.
             api.MapGet("/documents/{id}", (HttpRequest r, string id) =>
             {
                 var document = store.Document(id);
-                return document == null ? Error(404, "No such document") : Json(Document(r, store, document, null));
+                return document == null ? Error(404, "No such document") : Json(DocumentJson(r, store, document));
+            });
+            api.MapPost("/projects/{a}/document_form_definitions/{f}/draft_documents", (HttpRequest r, string a, string f) =>
+            {
+                var definition = store.ProjectForm(store.Project(a), f);
+                if (definition == null)
+                {
+                    return Error(404, "No such document form definition");
+                }
+
+                var values = new JsonObject();
+                foreach (var field in definition["fields"].AsArray().Where(field => field["compose_default"] != null))
+                {
+                    values[(string)field["identification"]] = field["compose_default"].DeepClone();
+                }
+
+                return NewDraft(r, store, a, f, null, values);
+            });
+            api.MapPost("/documents/{id}/new_version", (HttpRequest r, string id) =>
+            {
+                var document = store.Document(id);
+                return document == null ? Error(404, "No such document")
+                    : NewDraft(r, store, (string)document["project"], (string)document["form"], id, document["values"].DeepClone().AsObject());
+            });
+            api.MapPut("/drafts/{id}", async (HttpContext c, string id) =>
+            {
+                if (!store.Drafts.TryGetValue(id, out var draft))
+                {
+                    return Error(404, "No such draft");
+                }
+
+                var body = await ReadJson(c.Request);
+                var fields = body?["draft_document"]?["fields"] as JsonArray;
+                if (fields == null)
+                {
+                    return Error(400, "The body holds no draft_document.fields");
+                }
+
+                var form = store.Form((string)draft["form"]);
+                var project = store.Project((string)draft["project"]);
+                var invalid = draft["invalid"].AsArray();
+                foreach (var sent in fields)
+                {
+                    var field = form["fields"].AsArray().Select(n => n.AsObject()).FirstOrDefault(n =>
+                        FieldHref(c.Request, (string)draft["project"], form, n) == (string)sent?["definition"]?["href"])
+                        ?? Store.Field(form, (string)sent?["definition"]?["title"]);
+                    if (field == null)
+                    {
+                        return Error(400, $"Unknown field definition '{sent?["definition"]?["href"]}'");
+                    }
+
+                    var identification = (string)field["identification"];
+                    invalid.Where(n => (string)n == identification).ToList().ForEach(n => invalid.Remove(n));
+                    if (ToStored(c.Request, store, project, field, sent["value"], out var stored))
+                    {
+                        draft["values"][identification] = stored;
+                    }
+                    else
+                    {
+                        invalid.Add(identification);
+                    }
+                }
+
+                draft["last_saved"] = DateTime.UtcNow.ToString("o");
+                return Json(DraftJson(c.Request, store, draft));
+            });
+            api.MapPost("/drafts/{id}/finalize", (HttpRequest r, string id) =>
+            {
+                if (!store.Drafts.TryGetValue(id, out var draft))
+                {
+                    return Error(404, "No such draft");
+                }
+
+                var form = store.Form((string)draft["form"]);
+                var missing = form["fields"].AsArray().Where(f => (bool?)f["compose_required"] == true && Store.Strings(draft["values"][(string)f["identification"]]).Count == 0
+                    && (string)f["identification"] != (string)form["numbering"]["field"]).Select(f => (string)f["name"]).ToList();
+                if (draft["invalid"].AsArray().Count > 0 || missing.Count > 0)
+                {
+                    return Error(400, missing.Count > 0 ? $"Required fields are empty: {string.Join(", ", missing)}" : "The draft holds invalid values");
+                }
+
+                store.Drafts.TryRemove(id, out _);
+                var document = store.AddDocument(draft);
+                return Json(DocumentJson(r, store, document), 201);
             });
 
             api.MapGet("/files/{id}", (string id) => SendFile(store, id));
@@ -327,36 +391,109 @@ namespace Quality.StandInServer
             });
         }
 
-        private static JsonObject Document(HttpRequest r, Store store, JsonObject document, string[] visible)
+        private static JsonObject DocumentJson(HttpRequest r, Store store, JsonObject document) => new JsonObject
+        {
+            ["document"] = DocumentBody(r, store, document, null),
+            ["links"] = new JsonArray(Link("self", DocumentHref(r, document)),
+                Link("form_definition", FormHref(r, (string)document["project"], (string)document["form"])),
+                Link("new_version", DocumentHref(r, document) + "/new_version", "POST"))
+        };
+
+        private static JsonObject DocumentBody(HttpRequest r, Store store, JsonObject document, string[] visible)
         {
             var form = store.Form((string)document["form"]);
             var values = document["values"].AsObject();
-            var formHref = FormHref(r, (string)document["project"], (string)form["identification"]);
-            var fields = form["fields"].AsArray().Select(f => f.AsObject())
-                .Where(f => values.ContainsKey((string)f["identification"]) && (visible == null || visible.Contains((string)f["identification"])))
-                .Select(f => (JsonNode)new JsonObject
-                {
-                    ["definition"] = Ref($"{formHref}/field_definitions/{f["identification"]}", "document_field_definition", (string)f["name"]),
-                    ["value"] = FieldValue(r, store, f, values[(string)f["identification"]])
-                });
             return new JsonObject
             {
-                ["href"] = DocumentHref(r, document),
                 ["number"] = (string)document["number"],
+                ["title"] = values[(string)form["title_field"] ?? ""]?.ToString(),
                 ["version"] = (int)document["version"],
-                ["created"] = (string)document["created"],
-                ["form_definition"] = Ref(formHref, "document_form_definition", (string)form["name"]),
-                ["fields"] = new JsonArray(fields.ToArray()),
-                ["links"] = new JsonArray(Link("self", DocumentHref(r, document)))
+                ["last_modified"] = (string)document["last_modified"],
+                ["fields"] = new JsonArray(form["fields"].AsArray().Select(f => f.AsObject())
+                    .Where(f => values[(string)f["identification"]] != null && (visible == null || visible.Contains((string)f["identification"])))
+                    .Select(f => (JsonNode)new JsonObject
+                    {
+                        ["definition"] = Ref(FieldHref(r, (string)document["project"], form, f), "document_field_definition", (string)f["identification"]),
+                        ["value"] = FieldValue(r, store, f, values[(string)f["identification"]])
+                    }).ToArray())
             };
         }
 
-        private static JsonNode FieldValue(HttpRequest r, Store store, JsonObject field, JsonNode value) => (string)field["type"] switch
+        private static IResult NewDraft(HttpRequest r, Store store, string a, string f, string baseDocument, JsonObject values)
+        {
+            var id = Guid.NewGuid().ToString("N");
+            var draft = store.Drafts[id] = new JsonObject
+            {
+                ["id"] = id, ["project"] = a, ["form"] = f, ["base"] = baseDocument, ["values"] = values,
+                ["invalid"] = new JsonArray(), ["last_saved"] = DateTime.UtcNow.ToString("o")
+            };
+            return Json(DraftJson(r, store, draft), 201);
+        }
+
+        private static JsonObject DraftJson(HttpRequest r, Store store, JsonObject draft)
+        {
+            var form = store.Form((string)draft["form"]);
+            var invalid = Store.Strings(draft["invalid"]);
+            var href = $"{B(r)}/drafts/{draft["id"]}";
+            return new JsonObject
+            {
+                ["draft_document"] = new JsonObject
+                {
+                    ["form_definition"] = Ref(FormHref(r, (string)draft["project"], (string)draft["form"]), "document_form_definition", (string)form["name"]),
+                    ["fields"] = new JsonArray(form["fields"].AsArray().Select(f => f.AsObject()).Select(f => (JsonNode)new JsonObject
+                    {
+                        ["definition"] = Ref(FieldHref(r, (string)draft["project"], form, f), "document_field_definition", (string)f["identification"]),
+                        ["invalid"] = invalid.Contains((string)f["identification"]),
+                        ["value"] = FieldValue(r, store, f, draft["values"][(string)f["identification"]])
+                    }).ToArray()),
+                    ["invalid"] = invalid.Count > 0,
+                    ["last_saved"] = (string)draft["last_saved"]
+                },
+                ["links"] = new JsonArray(Link("self", href), Link("finalize", href + "/finalize", "POST"))
+            };
+        }
+
+        /// <summary>Turns a value as the client sends it into the stored form; false when the server refuses it.</summary>
+        private static bool ToStored(HttpRequest r, Store store, JsonObject project, JsonObject field, JsonNode value, out JsonNode stored)
+        {
+            stored = value?.DeepClone();
+            var items = value is JsonArray array ? array.ToList() : new List<JsonNode> { value };
+            var text = value is JsonValue ? value.ToString() : null;
+            switch (value == null ? null : (string)field["type"])
+            {
+                case null:
+                    return true;
+                case "code_list":
+                    stored = new JsonArray(items.Select(i => (JsonNode)i?.ToString()).ToArray());
+                    return items.All(i => field["codes"].AsArray().Any(code => (string)code["id"] == i?.ToString() && (bool?)code["restricted"] != true));
+                case "member_list":
+                    var users = items.Select(i => Store.Strings(project["members"]).FirstOrDefault(u => $"{B(r)}/members/{u}" == (string)(i as JsonObject)?["href"])).ToList();
+                    stored = new JsonArray(users.Select(u => (JsonNode)u).ToArray());
+                    return users.All(u => u != null);
+                case "document_file_list":
+                    var ids = items.Select(i => (string)(i as JsonObject)?["clipboard_file"]?["name"] ?? ((string)(i as JsonObject)?["document_file"]?["href"])?.Split('/').Last()).ToList();
+                    stored = new JsonArray(ids.Select(i => (JsonNode)i).ToArray());
+                    return ids.All(i => i != null && store.Files.ContainsKey(i));
+                case "integer":
+                    return long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out _);
+                case "float":
+                    return double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out _);
+                case "date":
+                    return DateTime.TryParseExact(text, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out _);
+                case "time":
+                    return DateTime.TryParseExact(text, "HH:mm", CultureInfo.InvariantCulture, DateTimeStyles.None, out _);
+                default:
+                    return text != null;
+            }
+        }
+
+        private static JsonNode FieldValue(HttpRequest r, Store store, JsonObject field, JsonNode value) => value == null ? null : (string)field["type"] switch
         {
             "document_file_list" => new JsonArray(Store.Strings(value).Select(name => (JsonNode)new JsonObject
             {
                 ["document_file"] = FileRef($"{B(r)}/files/{name}", name)
             }).ToArray()),
+            "code_list" => new JsonArray(Store.Strings(value).Select(code => (JsonNode)code).ToArray()),
             "member_list" => new JsonArray(Store.Strings(value).Select(store.User).Select(u => (JsonNode)Ref(MemberHref(r, u), "member", FormattedName(u))).ToArray()),
             _ => value?.DeepClone()
         };
@@ -369,7 +506,7 @@ namespace Quality.StandInServer
 
         private static JsonObject FieldDefinition(HttpRequest r, string a, JsonObject form, JsonObject field)
         {
-            var href = $"{FormHref(r, a, (string)form["identification"])}/field_definitions/{field["identification"]}";
+            var href = FieldHref(r, a, form, field);
             var item = new JsonObject();
             foreach (var property in field.Where(p => !InternalFieldKeys.Contains(p.Key)))
             {
@@ -382,7 +519,7 @@ namespace Quality.StandInServer
             if (ListTypes.Contains((string)field["type"]))
             {
                 var upward = Store.Field(form, (string)field["depends_on"]);
-                item["choices_depend_on_upwards"] = upward == null ? null : Ref($"{FormHref(r, a, (string)form["identification"])}/field_definitions/{upward["identification"]}", "document_field_definition", (string)upward["name"]);
+                item["choices_depend_on_upwards"] = upward == null ? null : Ref(FieldHref(r, a, form, upward), "document_field_definition", (string)upward["name"]);
                 if ((string)field["type"] == "code_list")
                 {
                     links.Add(Link("codes", href + "/codes"));
@@ -390,6 +527,11 @@ namespace Quality.StandInServer
 
                 links.Add(Link("compose_choices", href + "/compose_choices"));
                 links.Add(Link("choices_dependencies", href + "/choices_dependencies"));
+            }
+
+            if (field["send_roles"] != null)
+            {
+                links.Add(Link("roles_allowed_to_send", href + "/roles_allowed_to_send"));
             }
 
             item["links"] = links;
@@ -461,6 +603,18 @@ namespace Quality.StandInServer
             r.Query["query_document_field_expr"].Where(e => e != null && e.Contains(':'))
                 .Select(e => (e.Substring(0, e.IndexOf(':')), e.Substring(e.IndexOf(':') + 1).Split(',')));
 
+        private static async Task<JsonNode> ReadJson(HttpRequest r)
+        {
+            try
+            {
+                return await JsonNode.ParseAsync(r.Body);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
         private static IResult SendFile(Store store, string id) =>
             store.Files.TryGetValue(id, out var file) ? Results.Bytes(file.Bytes, file.ContentType) : Error(404, "No such file");
 
@@ -516,15 +670,17 @@ namespace Quality.StandInServer
 
         private static string FormHref(HttpRequest r, string a, string f) => $"{B(r)}/projects/{a}/document_form_definitions/{f}";
 
+        private static string FieldHref(HttpRequest r, string a, JsonObject form, JsonObject field) => $"{FormHref(r, a, (string)form["identification"])}/field_definitions/{field["identification"]}";
+
         private static string MemberHref(HttpRequest r, JsonObject user) => $"{B(r)}/members/{((string)user["username"]).ToLowerInvariant()}";
 
         private static string DocumentHref(HttpRequest r, JsonObject document) => $"{B(r)}/documents/{document["id"]}";
 
-        private static JsonObject Link(string rel, string href) => new JsonObject { ["rel"] = rel, ["href"] = href, ["method"] = "GET" };
+        private static JsonObject Link(string rel, string href, string method = "GET") => new JsonObject { ["rel"] = rel, ["href"] = href, ["method"] = method };
 
         private static JsonObject Ref(string href, string rel, string title) => new JsonObject { ["href"] = href, ["rel"] = rel, ["title"] = title };
 
-        private static JsonObject FileRef(string href, string name) => new JsonObject { ["href"] = href, ["name"] = name, ["content_type"] = Media.ContentType(name) };
+        private static JsonObject FileRef(string href, string name) => new JsonObject { ["href"] = href, ["name"] = name, ["mime_type"] = Media.ContentType(name) };
 
         private static IResult Json(JsonNode node, int status = 200) => Results.Content(node.ToJsonString(JsonOptions), "application/json; charset=utf-8", Encoding.UTF8, status);
 

@@ -43,6 +43,9 @@ namespace Quality.StandInServer
 
         public ConcurrentDictionary<string, StoredFile> Files { get; } = new ConcurrentDictionary<string, StoredFile>();
 
+        /// <summary>Drafts by id: project, form, the document a new version starts from, values and the fields refused.</summary>
+        public ConcurrentDictionary<string, JsonObject> Drafts { get; } = new ConcurrentDictionary<string, JsonObject>();
+
         public JsonObject User(string username) => Find("users", "username", username, StringComparison.OrdinalIgnoreCase);
 
         public JsonObject Project(string acronym) => Find("projects", "acronym", acronym);
@@ -72,9 +75,43 @@ namespace Quality.StandInServer
                 return Documents.Where(d => (string)d["project"] == acronym && (string)d["form"] == form)
                     .GroupBy(d => (string)d["number"])
                     .Select(g => g.OrderByDescending(d => (int)d["version"]).First())
-                    .OrderByDescending(d => (string)d["created"], StringComparer.Ordinal)
+                    .OrderByDescending(d => (string)d["last_modified"], StringComparer.Ordinal)
                     .ThenByDescending(d => int.TryParse((string)d["id"], out var id) ? id : 0)
                     .ToList();
+            }
+        }
+
+        /// <summary>Stores a finalized draft: the next id, and for a new document the next number of its form.</summary>
+        public JsonObject AddDocument(JsonObject draft)
+        {
+            lock (_lock)
+            {
+                var form = Form((string)draft["form"]);
+                var numbering = form["numbering"];
+                var values = draft["values"].DeepClone().AsObject();
+                var sameForm = Documents.Where(d => (string)d["project"] == (string)draft["project"] && (string)d["form"] == (string)form["identification"]).ToList();
+                var number = (string)Document((string)draft["base"])?["number"];
+                if (number == null)
+                {
+                    var prefix = (string)numbering["prefix"];
+                    var last = sameForm.Select(d => (string)d["number"]).Where(n => n.StartsWith(prefix))
+                        .Select(n => int.TryParse(n.Substring(prefix.Length), out var i) ? i : 0).DefaultIfEmpty(0).Max();
+                    number = prefix + (last + 1).ToString().PadLeft((int)numbering["digits"], '0');
+                    values[(string)numbering["field"]] = number;
+                }
+
+                var document = new JsonObject
+                {
+                    ["id"] = (Documents.Select(d => int.TryParse((string)d["id"], out var i) ? i : 0).DefaultIfEmpty(0).Max() + 1).ToString(),
+                    ["project"] = (string)draft["project"],
+                    ["form"] = (string)form["identification"],
+                    ["number"] = number,
+                    ["version"] = sameForm.Where(d => (string)d["number"] == number).Select(d => (int)d["version"]).DefaultIfEmpty(0).Max() + 1,
+                    ["last_modified"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffZ"),
+                    ["values"] = values
+                };
+                Documents.Add(document);
+                return document;
             }
         }
 
@@ -82,7 +119,7 @@ namespace Quality.StandInServer
         {
             lock (_lock)
             {
-                return Documents.FirstOrDefault(d => (string)d["id"] == id);
+                return id == null ? null : Documents.FirstOrDefault(d => (string)d["id"] == id);
             }
         }
 
