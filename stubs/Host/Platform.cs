@@ -44,20 +44,11 @@ namespace Quality.Host
 
         public string GetMD5Hash(string input) => GetHash(input);
 
-        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => size switch
         {
-            switch (size)
-            {
-                case NamedSize.Micro: return 10;
-                case NamedSize.Small: return 14;
-                case NamedSize.Medium: return 17;
-                case NamedSize.Large: return 22;
-                case NamedSize.Header: return 96;
-                case NamedSize.Title: return 24;
-                case NamedSize.Caption: return 12;
-                default: return 16;
-            }
-        }
+            NamedSize.Micro => 10, NamedSize.Small => 14, NamedSize.Medium => 17, NamedSize.Large => 22,
+            NamedSize.Header => 96, NamedSize.Title => 24, NamedSize.Caption => 12, _ => 16,
+        };
 
         public Color GetNamedColor(string name) => Color.Default;
 
