@@ -1,5 +1,5 @@
-// Stand-in for the quality backend, the instance-key server and the project-configuration store:
-// one ASP.NET Core program that answers the app's requests from the data in data/ and what is uploaded.
+// Stand-in for the quality backend, the instance-key server and the project-configuration store
+// (the sign-in provider is in Oidc.cs): one ASP.NET Core program that answers the app's requests from the data in data/ and what is uploaded.
 using System.Globalization;
 using System.Text;
 using System.Text.Encodings.Web;
@@ -35,10 +35,14 @@ namespace Quality.StandInServer
             MapInstances(app, store);
             MapConfigurations(app, store);
             MapAuth(app, store);
+            var oidc = new Oidc(store);
+            oidc.Map(app);
             var api = app.MapGroup(Api).AddEndpointFilter(async (context, next) =>
             {
                 var header = (string)context.HttpContext.Request.Headers.Authorization ?? "";
-                if (!header.StartsWith("Bearer ") || !store.Tokens.TryGetValue(header.Substring(7), out var user))
+                var token = header.StartsWith("Bearer ") ? header.Substring(7) : null;
+                var user = token == null ? null : store.Tokens.TryGetValue(token, out var u) ? u : await oidc.UserAsync(context.HttpContext.Request, token);
+                if (user == null)
                 {
                     return Error(401, "Not signed in or the token is not valid");
                 }
