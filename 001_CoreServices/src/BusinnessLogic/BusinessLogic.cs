@@ -304,6 +304,7 @@ namespace CoreServices.BusinnessLogic
                 await Db.SaveEntity(project);
 
                 var localForms = (await Db.GetDocumentFormDefForProject(project)).Where(f => f.FullyDownloaded).ToList();
+                using var transaction = await Db.Database.BeginTransactionAsync();
                 for (var i = 0; i < localForms.Count; i++)
                 {
                     var form = await GetDocumentFormWithChildren(localForms[i].GlobalID);
@@ -334,6 +335,7 @@ namespace CoreServices.BusinnessLogic
                     await Db.SaveEntity(form);
                 }
 
+                await transaction.CommitAsync();
                 _currentDocumentForm = null;
                 await Settings.Set(SettingsDefinitions.project_refresh_success, "1");
                 return true;
