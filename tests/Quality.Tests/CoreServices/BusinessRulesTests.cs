@@ -13,7 +13,7 @@ using static Quality.Tests.CoreServices.Seed;
 
 namespace Quality.Tests.CoreServices
 {
-    [Collection("CoreServices")]
+    [Collection("Environment")]
     public class BusinessRulesTests
     {
         [Fact]

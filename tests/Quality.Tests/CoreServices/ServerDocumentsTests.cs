@@ -17,7 +17,7 @@ using static Quality.Tests.CoreServices.Seed;
 
 namespace Quality.Tests.CoreServices
 {
-    [Collection("CoreServices")]
+    [Collection("Environment")]
     public class ServerDocumentsTests
     {
         private sealed class Capabilities : ICapabilities, ICapabilitiesBase

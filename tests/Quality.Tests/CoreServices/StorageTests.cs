@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Quality.Tests.CoreServices
 {
-    [Collection("CoreServices")]
+    [Collection("Environment")]
     public class StorageTests
     {
         [Fact]
