@@ -387,12 +387,14 @@ namespace CoreServices.RestServices
         /// </summary>
         private async Task<Boolean> TryReauthorize()
         {
+            var locked = false;
             try
             {
                 // Read before waiting on the lock. If the stored token differs after the lock is
                 // taken, another caller refreshed it meanwhile and this one should simply retry.
                 string currentToken = await _secureStorageService.GetAsync(SecureStorageKeys.refreshToken);
                 await AuthorizationLock.WaitAsync();
+                locked = true;
                 var lastToken = await _secureStorageService.GetAsync(SecureStorageKeys.refreshToken);
 
                 if (currentToken.IsNot(lastToken))
@@ -449,9 +451,10 @@ namespace CoreServices.RestServices
             }
             finally
             {
-                // Also runs when the lock was never taken, for example if the first storage read
-                // throws, which would release the semaphore without a matching wait.
-                AuthorizationLock.Release();
+                if (locked)
+                {
+                    AuthorizationLock.Release();
+                }
             }
         }
 
