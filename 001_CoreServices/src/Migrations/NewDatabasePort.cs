@@ -15,309 +15,278 @@ namespace CoreServices.Migrations
         /// </summary>
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // Every key column carries the SQLite Autoincrement annotation. SQLite then never
-            // hands out the ID of a deleted row to a new row, so old IDs held elsewhere cannot
-            // silently match a different record.
             migrationBuilder.CreateTable(
-                "AppInfo",
-                table => new
-                         {
-                             ID = table.Column<int>(nullable: false)
-                                 .Annotation("Sqlite:Autoincrement", true),
-                             DeviceAppId = table.Column<string>(nullable: true),
-                             InstanceId = table.Column<string>(nullable: true),
-                             LastAppID = table.Column<string>(nullable: true),
-                             ProjectDevelopmentFolder = table.Column<string>(nullable: true)
-                         },
-                constraints: table => { table.PrimaryKey("PK_AppInfo", x => x.ID); });
-            // ProjectEntity has no foreign keys and must exist before DocumentFormEntity, whose
-            // ProjectId references its ID.
-            migrationBuilder.CreateTable(
-                "ProjectEntity",
-                table => new
-                         {
-                             ID = table.Column<int>(nullable: false)
-                                 .Annotation("Sqlite:Autoincrement", true),
-                             CatalogKey = table.Column<string>(nullable: true),
-                             CatalogVersion = table.Column<string>(nullable: true),
-                             ConfigFileName = table.Column<string>(nullable: true),
-                             ConfigKey = table.Column<bool>(nullable: false),
-                             ConfigVersion = table.Column<bool>(nullable: false),
-                             Description = table.Column<string>(nullable: true),
-                             DocumentFormDownloadHash = table.Column<string>(nullable: true),
-                             DocumentFormDownloaded = table.Column<bool>(nullable: false),
-                             Name = table.Column<string>(nullable: true),
-                             ProjectTextsKey = table.Column<string>(nullable: true)
-                         },
-                constraints: table => { table.PrimaryKey("PK_ProjectEntity", x => x.ID); });
-            // The lowercase "key" and "value" column names are stored exactly as written. The
-            // model mapping has to use the same spelling, or reads and writes will target columns
-            // that do not exist.
-            migrationBuilder.CreateTable(
-                "SettingsEntry",
-                table => new
-                         {
-                             ID = table.Column<int>(nullable: false)
-                                 .Annotation("Sqlite:Autoincrement", true),
-                             Category = table.Column<string>(nullable: true),
-                             Description = table.Column<string>(nullable: true),
-                             Scope = table.Column<string>(nullable: true),
-                             key = table.Column<string>(nullable: true),
-                             value = table.Column<string>(nullable: true)
-                         },
-                constraints: table => { table.PrimaryKey("PK_SettingsEntry", x => x.ID); });
-            // ProjectId is non-nullable, so every document form must belong to an existing
-            // project. Inserting a form with no project, or with an ID that has no matching row,
-            // violates the foreign key.
-            migrationBuilder.CreateTable(
-                "DocumentFormEntity",
-                table => new
-                         {
-                             ID = table.Column<int>(nullable: false)
-                                 .Annotation("Sqlite:Autoincrement", true),
-                             CreationDateTime = table.Column<string>(nullable: true),
-                             DocTypeId = table.Column<string>(nullable: true),
-                             DocTypeLabel = table.Column<string>(nullable: true),
-                             DocTypeTableName = table.Column<string>(nullable: true),
-                             ProjectId = table.Column<int>(nullable: false),
-                             ExecutedStepTimeStamp = table.Column<string>(nullable: true),
-                             IsFileLoadedOnce = table.Column<bool>(nullable: false),
-                             IsTSD = table.Column<bool>(nullable: false),
-                             IsUploadNeeded = table.Column<bool>(nullable: false),
-                             ModificationState = table.Column<bool>(nullable: false),
-                             Result = table.Column<bool>(nullable: false),
-                             SendMessage = table.Column<bool>(nullable: false),
-                             ResourceHash = table.Column<string>(nullable: true),
-                             StepClass = table.Column<string>(nullable: true),
-                             StepCodes = table.Column<string>(nullable: true),
-                             StepIds = table.Column<string>(nullable: true),
-                             StepNames = table.Column<string>(nullable: true),
-                             TransitionSetHash = table.Column<string>(nullable: true),
-                             TransitionSetId = table.Column<string>(nullable: true),
-                             TsdGuid = table.Column<string>(nullable: true),
-                             TsdWorkflowId = table.Column<string>(nullable: true),
-                             Workflow = table.Column<string>(nullable: true),
-                             WorkflowId = table.Column<string>(nullable: true),
-                             WorkflowName = table.Column<string>(nullable: true),
-                             WorkflowStepResultId = table.Column<string>(nullable: true),
-                             ErrorFlag = table.Column<bool>(nullable: false),
-                             revision = table.Column<string>(nullable: true),
-                             status = table.Column<string>(nullable: true)
-                         },
+                name: "AppInfo",
+                columns: table => new
+                {
+                    ID = table.Column<int>(type: "INTEGER", nullable: false)
+                        .Annotation("Sqlite:Autoincrement", true),
+                    AppVersion = table.Column<string>(type: "TEXT", nullable: true),
+                    GlobalID = table.Column<string>(type: "TEXT", nullable: true),
+                    Name = table.Column<string>(type: "TEXT", nullable: true),
+                    NamesTranslated = table.Column<string>(type: "TEXT", nullable: true)
+                },
                 constraints: table =>
-                             {
-                                 table.PrimaryKey("PK_DocumentFormEntity", x => x.ID);
-                                 // Deleting a project also deletes its document forms. That
-                                 // cascade continues into templates, field dependencies and field
-                                 // types, but it fails for any form that documents still point to,
-                                 // because those links use Restrict.
-                                 table.ForeignKey(
-                                     "FK_DocumentFormEntity_ProjectEntity_ProjectId",
-                                     x => x.ProjectId,
-                                     "ProjectEntity",
-                                     "ID",
-                                     onDelete: ReferentialAction.Cascade);
-                             });
-            // DocumentEntity is created after DocumentFormEntity because both of its form columns
-            // reference that table. TableName is the only non-nullable text column here, so
-            // inserts without it fail. The form links are nullable, so a document can exist on its
-            // own.
+                {
+                    table.PrimaryKey("PK_AppInfo", x => x.ID);
+                });
+
             migrationBuilder.CreateTable(
-                "DocumentEntity",
-                table => new
-                         {
-                             ID = table.Column<int>(nullable: false)
-                                 .Annotation("Sqlite:Autoincrement", true),
-                             DisplayText = table.Column<string>(nullable: true),
-                             DocTypeId = table.Column<string>(nullable: true),
-                             DocTypeLabel = table.Column<string>(nullable: true),
-                             DocTypeTableName = table.Column<string>(nullable: true),
-                             StepClass = table.Column<string>(nullable: true),
-                             StepCodes = table.Column<string>(nullable: true),
-                             StepIds = table.Column<string>(nullable: true),
-                             StepNames = table.Column<string>(nullable: true),
-                             ModificationDateTime = table.Column<DateTime>(nullable: false),
-                             IsPrinted = table.Column<bool>(nullable: false),
-                             IsUploadNeeded = table.Column<bool>(nullable: false),
-                             ResourceFilePath = table.Column<string>(nullable: true),
-                             ResourceID = table.Column<int>(nullable: false),
-                             DocumentFormEntityID = table.Column<int>(nullable: true),
-                             ResourceHash = table.Column<string>(nullable: true),
-                             ResourceState = table.Column<string>(nullable: true),
-                             TableName = table.Column<string>(nullable: false),
-                             Comment = table.Column<string>(nullable: true),
-                             IsSigned = table.Column<bool>(nullable: true),
-                             PrintedOn = table.Column<DateTime>(nullable: true),
-                             DocumentFormEntityID1 = table.Column<int>(nullable: true),
-                             SignedBy = table.Column<string>(nullable: true),
-                             PageCount = table.Column<int>(nullable: true)
-                         },
+                name: "ProjectEntity",
+                columns: table => new
+                {
+                    ID = table.Column<int>(type: "INTEGER", nullable: false)
+                        .Annotation("Sqlite:Autoincrement", true),
+                    Acronym = table.Column<string>(type: "TEXT", nullable: true),
+                    ContentDownloaded = table.Column<bool>(type: "INTEGER", nullable: false),
+                    DeleteAfterRestart = table.Column<bool>(type: "INTEGER", nullable: false),
+                    DistributionGroupBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    FavoriteProject = table.Column<bool>(type: "INTEGER", nullable: false),
+                    GlobalID = table.Column<string>(type: "TEXT", nullable: true),
+                    Identification = table.Column<string>(type: "TEXT", nullable: true),
+                    Name = table.Column<string>(type: "TEXT", nullable: true),
+                    NamesTranslated = table.Column<string>(type: "TEXT", nullable: true),
+                    ProjectMemberListBlobbed = table.Column<string>(type: "TEXT", nullable: true)
+                },
                 constraints: table =>
-                             {
-                                 // The primary key is the autoincrementing ID; nothing else in
-                                 // this table is unique.
-                                 table.PrimaryKey("PK_DocumentEntity", x => x.ID);
-                                 // Restrict means a form cannot be deleted while any document
-                                 // still names it here. Those documents must be deleted or have
-                                 // this column set to null first, or the delete is rejected. This
-                                 // applies to project deletes that cascade down to the form as
-                                 // well.
-                                 table.ForeignKey(
-                                     "FK_DocumentEntity_DocumentFormEntity_DocumentFormEntityID",
-                                     x => x.DocumentFormEntityID,
-                                     "DocumentFormEntity",
-                                     "ID",
-                                     onDelete: ReferentialAction.Restrict);
-                                 // This is a second, independent link from a document to a form,
-                                 // with the same Restrict rule. A document can point at two
-                                 // different forms, the same form twice, or none. Each column has
-                                 // to be cleared separately before the form can go.
-                                 table.ForeignKey(
-                                     "FK_DocumentEntity_DocumentFormEntity_DocumentFormEntityID1",
-                                     x => x.DocumentFormEntityID1,
-                                     "DocumentFormEntity",
-                                     "ID",
-                                     onDelete: ReferentialAction.Restrict);
-                             });
-            // A template belongs to exactly one form. DocumentFormId is non-nullable and cascades,
-            // so templates disappear together with their form.
+                {
+                    table.PrimaryKey("PK_ProjectEntity", x => x.ID);
+                });
+
             migrationBuilder.CreateTable(
-                "DocumentTemplateEntity",
-                table => new
-                         {
-                             ID = table.Column<int>(nullable: false)
-                                 .Annotation("Sqlite:Autoincrement", true),
-                             Name = table.Column<string>(nullable: true),
-                             TemplateKey = table.Column<string>(nullable: true),
-                             Version = table.Column<string>(nullable: true),
-                             DocumentFormId = table.Column<int>(nullable: false),
-                             Path = table.Column<string>(nullable: true),
-                             ResourceHash = table.Column<string>(nullable: true),
-                             State = table.Column<string>(nullable: true)
-                         },
+                name: "SettingsEntry",
+                columns: table => new
+                {
+                    ID = table.Column<int>(type: "INTEGER", nullable: false)
+                        .Annotation("Sqlite:Autoincrement", true),
+                    GlobalID = table.Column<string>(type: "TEXT", nullable: true),
+                    Name = table.Column<string>(type: "TEXT", nullable: true),
+                    NamesTranslated = table.Column<string>(type: "TEXT", nullable: true),
+                    key = table.Column<string>(type: "TEXT", nullable: true),
+                    value = table.Column<string>(type: "TEXT", nullable: true)
+                },
                 constraints: table =>
-                             {
-                                 // A form can own any number of templates, since no uniqueness is
-                                 // placed on DocumentFormId.
-                                 table.PrimaryKey("PK_DocumentTemplateEntity", x => x.ID);
-                                 // Cascade here means template rows are removed by the database
-                                 // when their form is deleted. Code that also deletes them by hand
-                                 // will find them already gone.
-                                 table.ForeignKey(
-                                     "FK_DocumentTemplateEntity_DocumentFormEntity_DocumentFormId",
-                                     x => x.DocumentFormId,
-                                     "DocumentFormEntity",
-                                     "ID",
-                                     onDelete: ReferentialAction.Cascade);
-                             });
-            // Field dependencies follow the same ownership rule as templates: one required form
-            // per row, removed together with that form.
+                {
+                    table.PrimaryKey("PK_SettingsEntry", x => x.ID);
+                });
+
             migrationBuilder.CreateTable(
-                "FieldDependencyEntity",
-                table => new
-                         {
-                             ID = table.Column<int>(nullable: false)
-                                 .Annotation("Sqlite:Autoincrement", true),
-                             Action = table.Column<string>(nullable: true),
-                             DependencyFieldNames = table.Column<string>(nullable: true),
-                             DependencyFieldResults = table.Column<string>(nullable: true),
-                             Event = table.Column<string>(nullable: true),
-                             Field = table.Column<string>(nullable: true),
-                             Operation = table.Column<string>(nullable: true),
-                             Operator = table.Column<string>(nullable: true),
-                             Result = table.Column<string>(nullable: true),
-                             DocumentFormId = table.Column<int>(nullable: false)
-                         },
+                name: "DocumentFormEntity",
+                columns: table => new
+                {
+                    ID = table.Column<int>(type: "INTEGER", nullable: false)
+                        .Annotation("Sqlite:Autoincrement", true),
+                    ProjectId = table.Column<int>(type: "INTEGER", nullable: false),
+                    AllowedToForward = table.Column<bool>(type: "INTEGER", nullable: false),
+                    AllowedToSend = table.Column<bool>(type: "INTEGER", nullable: false),
+                    AllowedToSendas = table.Column<bool>(type: "INTEGER", nullable: false),
+                    AllowedToSendnew = table.Column<bool>(type: "INTEGER", nullable: false),
+                    AttachmentProperty = table.Column<string>(type: "TEXT", nullable: true),
+                    CheckHomescreenConfigurationBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    CheckPropertiesBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    CreateHomescreenConfigurationBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    CreateScreenConfigurationClassBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    DocumentFormDefJson = table.Column<string>(type: "TEXT", nullable: true),
+                    DownloadFilterIdBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    FavoriteDocumentType = table.Column<bool>(type: "INTEGER", nullable: false),
+                    FullyDownloaded = table.Column<bool>(type: "INTEGER", nullable: false),
+                    GlobalID = table.Column<string>(type: "TEXT", nullable: true),
+                    HasDrawings = table.Column<bool>(type: "INTEGER", nullable: false),
+                    HistoryPropertiesBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    Identification = table.Column<string>(type: "TEXT", nullable: true),
+                    LocationPropertiesBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    Name = table.Column<string>(type: "TEXT", nullable: true),
+                    NamesTranslated = table.Column<string>(type: "TEXT", nullable: true),
+                    NumberingPropertiesBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    PinPropertiesBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    ReadonlyPropertiesBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    SectionsBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    StandardPropertiesBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    StartscreenButtonVisibilityBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    StatusConfigurationBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    StatusDefaultsBlobbed = table.Column<string>(type: "TEXT", nullable: true)
+                },
                 constraints: table =>
-                             {
-                                 table.PrimaryKey("PK_FieldDependencyEntity", x => x.ID);
-                                 // Cascading from the form keeps dependency rows from outliving
-                                 // the form they describe.
-                                 table.ForeignKey(
-                                     "FK_FieldDependencyEntity_DocumentFormEntity_DocumentFormId",
-                                     x => x.DocumentFormId,
-                                     "DocumentFormEntity",
-                                     "ID",
-                                     onDelete: ReferentialAction.Cascade);
-                             });
-            // Field types are owned by a form in the same way. The non-nullable bool and int
-            // columns (for example ReadOnly, Position and the three class IDs) must always be
-            // supplied. Mandatory, Visible and SortOrder may be left null.
+                {
+                    table.PrimaryKey("PK_DocumentFormEntity", x => x.ID);
+                    table.ForeignKey(
+                        name: "FK_DocumentFormEntity_ProjectEntity_ProjectId",
+                        column: x => x.ProjectId,
+                        principalTable: "ProjectEntity",
+                        principalColumn: "ID",
+                        onDelete: ReferentialAction.Cascade);
+                });
+
             migrationBuilder.CreateTable(
-                "FieldTypeEntity",
-                table => new
-                         {
-                             ID = table.Column<int>(nullable: false)
-                                 .Annotation("Sqlite:Autoincrement", true),
-                             Apriori = table.Column<string>(nullable: true),
-                             Conditions = table.Column<string>(nullable: true),
-                             Contract = table.Column<string>(nullable: true),
-                             DefaultApView = table.Column<string>(nullable: true),
-                             DefaultApViewApriori = table.Column<string>(nullable: true),
-                             DefaultOrigin = table.Column<string>(nullable: true),
-                             Edoc = table.Column<string>(nullable: true),
-                             DefaultApriori = table.Column<bool>(nullable: false),
-                             EstArea = table.Column<string>(nullable: true),
-                             EstText = table.Column<string>(nullable: true),
-                             Mandatory = table.Column<bool>(nullable: true),
-                             DefaultValue = table.Column<bool>(nullable: false),
-                             DefaultVisible = table.Column<bool>(nullable: false),
-                             ControlClassID = table.Column<int>(nullable: false),
-                             SortOrder = table.Column<int>(nullable: true),
-                             ReadOnly = table.Column<bool>(nullable: false),
-                             FieldClassID = table.Column<int>(nullable: false),
-                             FieldType = table.Column<string>(nullable: true),
-                             Identifier = table.Column<string>(nullable: true),
-                             HandlingClassID = table.Column<int>(nullable: false),
-                             Label = table.Column<string>(nullable: true),
-                             Visible = table.Column<bool>(nullable: true),
-                             DocumentFormId = table.Column<int>(nullable: false),
-                             Unit = table.Column<string>(nullable: true),
-                             Position = table.Column<int>(nullable: false),
-                             Format = table.Column<string>(nullable: true)
-                         },
+                name: "DocumentEntity",
+                columns: table => new
+                {
+                    ID = table.Column<int>(type: "INTEGER", nullable: false)
+                        .Annotation("Sqlite:Autoincrement", true),
+                    DocumentFormEntityID = table.Column<int>(type: "INTEGER", nullable: true),
+                    AttachementLocalFilenameListJson = table.Column<string>(type: "TEXT", nullable: true),
+                    AttachementMimeTypesBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    CreateDate = table.Column<DateTime>(type: "TEXT", nullable: false),
+                    Discriminator = table.Column<string>(type: "TEXT", nullable: false),
+                    DocumentFormId = table.Column<int>(type: "INTEGER", nullable: false),
+                    GlobalID = table.Column<string>(type: "TEXT", nullable: true),
+                    InitialLocationBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    LastDraftFieldInvalidJson = table.Column<string>(type: "TEXT", nullable: true),
+                    LastDraftInvalid = table.Column<bool>(type: "INTEGER", nullable: false),
+                    Name = table.Column<string>(type: "TEXT", nullable: true),
+                    NamesTranslated = table.Column<string>(type: "TEXT", nullable: true),
+                    OutgoingJson = table.Column<string>(type: "TEXT", nullable: true),
+                    PinListBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    SentDate = table.Column<string>(type: "TEXT", nullable: true),
+                    ServerCheckAttachments = table.Column<string>(type: "TEXT", nullable: true),
+                    Valid = table.Column<bool>(type: "INTEGER", nullable: false),
+                    CheckAttachementLocalFilenameListJson = table.Column<string>(type: "TEXT", nullable: true),
+                    CheckAttachementMimeTypesBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    DocumentFormEntityID1 = table.Column<int>(type: "INTEGER", nullable: true),
+                    IsNew = table.Column<bool>(type: "INTEGER", nullable: true),
+                    LastUpdateDate = table.Column<DateTime>(type: "TEXT", nullable: true),
+                    Status = table.Column<int>(type: "INTEGER", nullable: true)
+                },
                 constraints: table =>
-                             {
-                                 table.PrimaryKey("PK_FieldTypeEntity", x => x.ID);
-                                 // Deleting a form removes all of its field type rows through this
-                                 // cascade.
-                                 table.ForeignKey(
-                                     "FK_FieldTypeEntity_DocumentFormEntity_DocumentFormId",
-                                     x => x.DocumentFormId,
-                                     "DocumentFormEntity",
-                                     "ID",
-                                     onDelete: ReferentialAction.Cascade);
-                             });
-            // Each foreign key column gets its own index. This makes it quick to load a parent's
-            // children and lets the database check Restrict and Cascade rules without scanning
-            // whole tables. Both document-to-form columns are indexed separately because each is a
-            // separate link.
+                {
+                    table.PrimaryKey("PK_DocumentEntity", x => x.ID);
+                    table.ForeignKey(
+                        name: "FK_DocumentEntity_DocumentFormEntity_DocumentFormEntityID",
+                        column: x => x.DocumentFormEntityID,
+                        principalTable: "DocumentFormEntity",
+                        principalColumn: "ID");
+                    table.ForeignKey(
+                        name: "FK_DocumentEntity_DocumentFormEntity_DocumentFormEntityID1",
+                        column: x => x.DocumentFormEntityID1,
+                        principalTable: "DocumentFormEntity",
+                        principalColumn: "ID");
+                });
+
+            migrationBuilder.CreateTable(
+                name: "DocumentTemplateEntity",
+                columns: table => new
+                {
+                    ID = table.Column<int>(type: "INTEGER", nullable: false)
+                        .Annotation("Sqlite:Autoincrement", true),
+                    DocumentFormId = table.Column<int>(type: "INTEGER", nullable: false),
+                    FieldValuesBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    FieldsSelectedToTemplateBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    GlobalID = table.Column<string>(type: "TEXT", nullable: true),
+                    Name = table.Column<string>(type: "TEXT", nullable: true),
+                    NamesTranslated = table.Column<string>(type: "TEXT", nullable: true),
+                    ValuesEmptyBlobbed = table.Column<string>(type: "TEXT", nullable: true)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_DocumentTemplateEntity", x => x.ID);
+                    table.ForeignKey(
+                        name: "FK_DocumentTemplateEntity_DocumentFormEntity_DocumentFormId",
+                        column: x => x.DocumentFormId,
+                        principalTable: "DocumentFormEntity",
+                        principalColumn: "ID",
+                        onDelete: ReferentialAction.Cascade);
+                });
+
+            migrationBuilder.CreateTable(
+                name: "FieldDependencyEntity",
+                columns: table => new
+                {
+                    ID = table.Column<int>(type: "INTEGER", nullable: false)
+                        .Annotation("Sqlite:Autoincrement", true),
+                    DocumentFormId = table.Column<int>(type: "INTEGER", nullable: false),
+                    GlobalID = table.Column<string>(type: "TEXT", nullable: true),
+                    Name = table.Column<string>(type: "TEXT", nullable: true),
+                    NamesTranslated = table.Column<string>(type: "TEXT", nullable: true),
+                    RootField = table.Column<string>(type: "TEXT", nullable: true),
+                    RootValue = table.Column<string>(type: "TEXT", nullable: true),
+                    TargetField = table.Column<string>(type: "TEXT", nullable: true),
+                    TargetValues = table.Column<string>(type: "TEXT", nullable: true),
+                    TargetValues2Blobbed = table.Column<string>(type: "TEXT", nullable: true)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_FieldDependencyEntity", x => x.ID);
+                    table.ForeignKey(
+                        name: "FK_FieldDependencyEntity_DocumentFormEntity_DocumentFormId",
+                        column: x => x.DocumentFormId,
+                        principalTable: "DocumentFormEntity",
+                        principalColumn: "ID",
+                        onDelete: ReferentialAction.Cascade);
+                });
+
+            migrationBuilder.CreateTable(
+                name: "FieldTypeEntity",
+                columns: table => new
+                {
+                    ID = table.Column<int>(type: "INTEGER", nullable: false)
+                        .Annotation("Sqlite:Autoincrement", true),
+                    DocumentFormId = table.Column<int>(type: "INTEGER", nullable: false),
+                    AddKeyToName = table.Column<bool>(type: "INTEGER", nullable: true),
+                    ComposeDefault = table.Column<string>(type: "TEXT", nullable: true),
+                    ComposeMultiple = table.Column<bool>(type: "INTEGER", nullable: false),
+                    CoreJson = table.Column<string>(type: "TEXT", nullable: true),
+                    DependencyKey = table.Column<string>(type: "TEXT", nullable: true),
+                    DisplayAllowedForBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    DisplayOrder = table.Column<int>(type: "INTEGER", nullable: false),
+                    FieldCodesListBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    GlobalID = table.Column<string>(type: "TEXT", nullable: true),
+                    Identification = table.Column<string>(type: "TEXT", nullable: true),
+                    Index = table.Column<int>(type: "INTEGER", nullable: false),
+                    IsReadOnly = table.Column<bool>(type: "INTEGER", nullable: false),
+                    IsRequired = table.Column<bool>(type: "INTEGER", nullable: false),
+                    IsVisible = table.Column<bool>(type: "INTEGER", nullable: false),
+                    MaxTextLength = table.Column<int>(type: "INTEGER", nullable: true),
+                    Name = table.Column<string>(type: "TEXT", nullable: true),
+                    NamesTranslated = table.Column<string>(type: "TEXT", nullable: true),
+                    OptionCompspec = table.Column<string>(type: "TEXT", nullable: true),
+                    OptionDigits = table.Column<int>(type: "INTEGER", nullable: false),
+                    ParentSectionIdentifier = table.Column<string>(type: "TEXT", nullable: true),
+                    SendingAllowedForBlobbed = table.Column<string>(type: "TEXT", nullable: true),
+                    SequenceNumber = table.Column<int>(type: "INTEGER", nullable: false),
+                    Type = table.Column<string>(type: "TEXT", nullable: true),
+                    ValueType = table.Column<string>(type: "TEXT", nullable: true),
+                    VisibleOnlyPreview = table.Column<bool>(type: "INTEGER", nullable: true)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_FieldTypeEntity", x => x.ID);
+                    table.ForeignKey(
+                        name: "FK_FieldTypeEntity_DocumentFormEntity_DocumentFormId",
+                        column: x => x.DocumentFormId,
+                        principalTable: "DocumentFormEntity",
+                        principalColumn: "ID",
+                        onDelete: ReferentialAction.Cascade);
+                });
+
             migrationBuilder.CreateIndex(
-                "IX_DocumentEntity_DocumentFormEntityID",
-                "DocumentEntity",
-                "DocumentFormEntityID");
+                name: "IX_DocumentEntity_DocumentFormEntityID",
+                table: "DocumentEntity",
+                column: "DocumentFormEntityID");
+
             migrationBuilder.CreateIndex(
-                "IX_DocumentEntity_DocumentFormEntityID1",
-                "DocumentEntity",
-                "DocumentFormEntityID1");
-            // This index serves both listing a project's forms and the cascade that removes them
-            // when a project is deleted.
+                name: "IX_DocumentEntity_DocumentFormEntityID1",
+                table: "DocumentEntity",
+                column: "DocumentFormEntityID1");
+
             migrationBuilder.CreateIndex(
-                "IX_DocumentFormEntity_ProjectId",
-                "DocumentFormEntity",
-                "ProjectId");
+                name: "IX_DocumentFormEntity_ProjectId",
+                table: "DocumentFormEntity",
+                column: "ProjectId");
+
             migrationBuilder.CreateIndex(
-                "IX_DocumentTemplateEntity_DocumentFormId",
-                "DocumentTemplateEntity",
-                "DocumentFormId");
+                name: "IX_DocumentTemplateEntity_DocumentFormId",
+                table: "DocumentTemplateEntity",
+                column: "DocumentFormId");
+
             migrationBuilder.CreateIndex(
-                "IX_FieldDependencyEntity_DocumentFormId",
-                "FieldDependencyEntity",
-                "DocumentFormId");
+                name: "IX_FieldDependencyEntity_DocumentFormId",
+                table: "FieldDependencyEntity",
+                column: "DocumentFormId");
+
             migrationBuilder.CreateIndex(
-                "IX_FieldTypeEntity_DocumentFormId",
-                "FieldTypeEntity",
-                "DocumentFormId");
+                name: "IX_FieldTypeEntity_DocumentFormId",
+                table: "FieldTypeEntity",
+                column: "DocumentFormId");
         }
     }
 }

@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using CoreServices.PersistentSettings;
 using CoreServices.StorageService.Models;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Diagnostics;
 using CoreServices.StorageService.Model;
 using CoreServices.Interfaces;
 using VelvoNia.Common;
@@ -87,6 +88,9 @@ namespace CoreServices.StorageService.Data
             // we can not init it in here, becaause only the current app
             // should have the ability to use it because of lifecycle of the app.
             // So to init it, just use more specific contructor.
+            // The migrations' snapshot was made by EF Core 2.2; today's conventions read the same
+            // schema as a different model, which is not a pending change of this app.
+            optionsBuilder.ConfigureWarnings(w => w.Ignore(RelationalEventId.PendingModelChangesWarning));
             if (_runFromTests)
                 return;
 
