@@ -8,6 +8,7 @@ namespace CoreServices.Interfaces
     public enum SecureStorageKeys
 	{
         userPassword,
+        Account = userPassword,
         refreshToken
 	}
     public interface ISecureStorageService

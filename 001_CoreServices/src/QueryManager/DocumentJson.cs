@@ -48,7 +48,7 @@ namespace CoreServices.QueryManager
             var modified = DateTime.TryParse(document["last_modified"]?.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out var date) ? date : DateTime.Now;
             return new DownloadedDocumentEntity
             {
-                GlobalID = json["links"].GetHrefForRel("self"),
+                GlobalID = json.GetHrefForRel("self"),
                 Name = document["title"]?.ToString() ?? document["number"]?.ToString(),
                 FieldValues = values.Select(v => v ?? string.Empty).ToList(),
                 AttachementLocalFilenameListJson = JsonConvert.SerializeObject(attachments),

@@ -77,7 +77,7 @@ namespace CoreServices.QueryManager
                 try
                 {
                     var documentJson = await _restService.CallApiAsync(document.GlobalID);
-                    var newVersionHref = documentJson["links"].GetHrefForRel("new_version");
+                    var newVersionHref = documentJson.GetHrefForRel("new_version");
                     await Upload(document, documentForm, fields, () => _restService.CallApiAsync(newVersionHref, (JToken)null, HttpMethod.Post));
                     uploaded.Add(document.ID);
                 }
