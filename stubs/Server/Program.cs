@@ -161,11 +161,13 @@ namespace Quality.StandInServer
                 item["links"] = new JsonArray(Link("self", ProjectHref(c.Request, p)));
                 return item;
             })));
-            api.MapGet("/projects/{a}", (HttpRequest r, string a) =>
+            api.MapGet("/projects/{a}", (HttpContext c, string a) =>
             {
+                var r = c.Request;
                 var project = store.Project(a);
                 var href = ProjectHref(r, project);
-                return project == null ? Error(404, "No such project") : Json(new JsonObject
+                return project == null ? Error(404, "No such project")
+                    : !Store.Strings(project["members"]).Contains((string)c.Items["user"]) ? Error(403, $"You are not a member of project {a}") : Json(new JsonObject
                 {
                     ["project"] = ProjectProperties(project),
                     ["links"] = new JsonArray(Link("self", href), Link("document_form_definitions", href + "/document_form_definitions"),

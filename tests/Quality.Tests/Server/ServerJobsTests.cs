@@ -87,7 +87,7 @@ namespace Quality.Tests.Server
             Assert.Equal("QTY_site_manager,QTY_all", project.ProjectMemberList.Single(m => m.Username == StandIn.User).RolesId);
             var form = await _s.FormAsync("QTY_quality");
             Assert.True(form.FullyDownloaded);
-            Assert.Equal("QTY_number", form.NumberingProperties["noneditable_number"]);
+            Assert.Equal("basis_number", form.NumberingProperties["noneditable_number"]);
             Assert.Equal(14, form.FieldTypeEntityList.Count);
             Assert.Equal(new[] { "open", "done", "rejected" }, form.FieldTypeEntityList.Single(f => f.Identification == "QTY_status").FieldCodesList.codes.Select(c => c.identification));
             Assert.Contains(form.FieldDependencyEntityList, d => d.RootValue == "civil");
@@ -121,7 +121,7 @@ namespace Quality.Tests.Server
 
             var downloaded = (await _s.Logic.GetDownloadedDocuments(form)).ToList();
             Assert.Equal(found.DocumentHrefs.Count, downloaded.Count);
-            var first = downloaded.Single(d => _s.Values(form, d)["QTY_number"] == "Q-0001");
+            var first = downloaded.Single(d => _s.Values(form, d)["basis_number"] == "Q-0001");
             Assert.Equal("Crack in pillar P3", _s.Values(form, first)["QTY_title"]);
             Assert.Equal(2, first.ReallyAllAttachmentStructs().Count(a => new FileInfo(FileStorageService.AbsolutePath(a.Path)).Length > 0));
             var version = (int)_s.Store.LatestDocuments("BRN", "QTY_quality").Single(d => (string)d["number"] == "Q-0001")["version"];
@@ -132,7 +132,7 @@ namespace Quality.Tests.Server
 
             Assert.Equal(new[] { first.ID }, upload.UploadedDocumentsIDs);
             var latest = _s.Store.LatestDocuments("BRN", "QTY_quality").Single(d => (string)d["number"] == "Q-0001");
-            Assert.Equal((version + 1, "done", "Repaired", "crack-p3.png"), ((int)latest["version"], (string)latest["values"]["QTY_status"], (string)latest["values"]["QTY_check_comment"], (string)latest["values"]["QTY_photos"][0]));
+            Assert.Equal((version + 1, "done", "Repaired", "crack-p3.png"), ((int)latest["version"], (string)latest["values"]["QTY_status"][0], (string)latest["values"]["QTY_check_comment"], (string)latest["values"]["QTY_photos"][0]));
         }
 
         [Fact]
