@@ -19,6 +19,7 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
 using Quality.StandInServer;
+using Quality.Services;
 using Quality.Tests.VelvoNia;
 using VelvoNia.Common;
 using VelvoNia.ProjectFetcher;
@@ -26,15 +27,17 @@ using Xunit;
 
 namespace Quality.Tests.Server
 {
-    /// <summary>The stand-in server on a port of its own and BusinessLogic joined to it as the app joins it, signed in as anna.berger on 956.</summary>
-    public class StandIn : IAsyncLifetime, IDeviceService, ISecureStorageService, IConnectionService, IPhotoService, IGetCurrentServerInstance, global::CoreServices.IProgress, ICapabilities, ICapabilitiesBase
+    /// <summary>
+    /// The stand-in server on a port of its own and BusinessLogic joined to it as the app joins it, signed in as anna.berger on 956;
+    /// the app's services where they run off-device, and plain test stand-ins of the connection, photos, device capabilities and progress bar.
+    /// </summary>
+    public class StandIn : IAsyncLifetime, IConnectionService, IPhotoService, global::CoreServices.IProgress, ICapabilities, ICapabilitiesBase
     {
         public const string User = "anna.berger", Password = "quality956";
         private WebApplication _app;
 
         public string Url { get; private set; }
         public string Folder { get; } = Directory.CreateTempSubdirectory("quality").FullName;
-        public Dictionary<string, string> Secure { get; } = new Dictionary<string, string>();
         public BusinessLogic Logic { get; private set; }
         public Store Store => _app.Services.GetRequiredService<Store>();
 
@@ -61,12 +64,14 @@ namespace Quality.Tests.Server
             Environment.SetEnvironmentVariable("QUALITY_CONFIGURATION_URL", Url + "/configurations/documents");
 
             BaseController.GetTranslation = key => key;
-            IoC.RegisterConstant<IDeviceService>(this);
-            IoC.RegisterConstant<ISecureStorageService>(this);
+            Environment.SetEnvironmentVariable(DeviceService.DataDirVariable, Folder);
+            var device = new DeviceService();
+            IoC.RegisterConstant<IDeviceService>(device);
+            IoC.RegisterConstant<ISecureStorageService>(new SecureStorage(device));
             IoC.RegisterConstant<IConnectionService>(this);
             IoC.RegisterConstant<IPhotoService>(this);
             IoC.RegisterConstant<ICapabilities>(this);
-            IoC.RegisterConstant<IProjectConfigurationFetcher>(new ProjectConfigurationFetcher(this, new App(), new NormalHttpClient(), new Network(true)));
+            IoC.RegisterConstant<IProjectConfigurationFetcher>(new ProjectConfigurationFetcher(new CurrentServerInstance(), new ApplicationInfo(null), new NormalHttpClient(), new Network(true)));
             Logic = new BusinessLogic(this, this, null, false);
             IoC.RegisterConstant<IBusinessLogic>(Logic);
             Logic.InitSettingsBackend();
@@ -84,7 +89,7 @@ namespace Quality.Tests.Server
             await Logic.Login(user, password, false);
             await Settings.Set(SettingsDefinitions.current_username, user);
             await Settings.Set(SettingsDefinitions.authorization_type, AuthorizationType.Enterprise.ToString());
-            await SetAsync(SecureStorageKeys.Account, password);
+            await IoC.Get<ISecureStorageService>().SetAsync(SecureStorageKeys.Account, password);
         }
 
         public Task DisposeAsync() => _app.StopAsync();
@@ -97,24 +102,7 @@ namespace Quality.Tests.Server
             return await Logic.GetDocumentFormWithChildren(form.GlobalID);
         }
 
-        public async Task<string> GetNumberAsync() => JObject.Parse(await Settings.Get(SettingsDefinitions.current_server))["instance"].ToString();
-
-        public CancellationTokenSource CancellationTokenSource { get; set; } = new CancellationTokenSource();
-        public CancellationTokenSource DevicePowerButtonCancellationTokenSource { get; set; } = new CancellationTokenSource();
-        public string DeviceStoragePath => Folder;
-        public string GetDbFileName => "quality.db";
-        public void RunOnMainThread(Action action) => action();
-        public void PowerButtonPressed() => DevicePowerButtonCancellationTokenSource.Cancel();
-        public void RefreshCancellationTokens() => CancellationTokenSource = new CancellationTokenSource();
-
-        public Task SetAsync(SecureStorageKeys key, string value) => Task.FromResult(Secure[key.ToString()] = value);
-        public Task<string> GetAsync(SecureStorageKeys key) => Task.FromResult(Secure.TryGetValue(key.ToString(), out var value) ? value : null);
-        public Task<bool> RemoveAsync(SecureStorageKeys key) => Task.FromResult(Secure.Remove(key.ToString()));
-        public Task<bool> RemoveAllAsync()
-        {
-            Secure.Clear();
-            return Task.FromResult(true);
-        }
+        public CancellationTokenSource CancellationTokenSource { get; } = new CancellationTokenSource();
 
         public bool IsInternetAvailable => true;
 
