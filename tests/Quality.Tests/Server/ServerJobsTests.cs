@@ -116,6 +116,9 @@ namespace Quality.Tests.Server
             var form = await _s.FormAsync("QTY_quality");
             var found = await _s.Logic.GetFilteredDocuments(new Dictionary<string, FilterCriteria>(), _s.Project, form);
             Assert.NotEmpty(found.DocumentHrefs);
+            var criteria = new FilterCriteria { SelectedCriteria = new List<PropertyViewModel> { new PropertyViewModel { Id = "electrical", Choose = true } } };
+            var electrical = await _s.Logic.GetFilteredDocuments(new Dictionary<string, FilterCriteria> { ["QTY_trade"] = criteria }, _s.Project, form);
+            Assert.EndsWith("/documents/2", Assert.Single(electrical.DocumentHrefs));
 
             var result = await _s.Logic.DownloadAndSaveDocumentsWithProgress(found.DocumentHrefs, form, null, default);
 
