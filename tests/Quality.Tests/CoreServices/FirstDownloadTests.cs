@@ -22,6 +22,7 @@ namespace Quality.Tests.CoreServices
         {
             var url = "http://127.0.0.1:" + LocalServer.FreePort();
             var server = await Quality.StandInServer.StandInServer.StartAsync(url);
+            var appVersion = BusinessLogic.AppVersion;
             Environment.SetEnvironmentVariable("QUALITY_INSTANCE_SERVER_URL", url + "/");
             Environment.SetEnvironmentVariable("QUALITY_CONFIGURATION_URL", url + "/configurations/documents");
             try
@@ -57,6 +58,7 @@ namespace Quality.Tests.CoreServices
             {
                 Environment.SetEnvironmentVariable("QUALITY_INSTANCE_SERVER_URL", null);
                 Environment.SetEnvironmentVariable("QUALITY_CONFIGURATION_URL", null);
+                BusinessLogic.AppVersion = appVersion;
                 await server.StopAsync();
             }
         }
