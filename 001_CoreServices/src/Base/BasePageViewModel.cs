@@ -26,7 +26,7 @@ namespace CoreServices.Base
             ThreadService = servicePack.Device;
             ActivityIndicator = new ActivityIndicatorViewModel(TranslationService);
             ProgressBar = new ProgressBarViewModel(TranslationService);
-            BackButtonPressed = new SequentialCommand(() => NavigationService.PopPageAsync(true), description: "Back button");
+            BackButtonPressed = new SequentialCommand(() => NavigationService.PopPageAsync(true), name: "Back button");
         }
 
         protected IBusinessLogic BusinessLogic { get; }

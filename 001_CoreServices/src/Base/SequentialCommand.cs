@@ -5,8 +5,8 @@ namespace CoreServices.Base
 {
     /// <summary>
     /// VelvoNia.Xamarin's SequentialCommand with a CommandMode: RunOneAtTheTime skips an Execute while
-    /// a run is going and for delay milliseconds after it; RunAlways runs every time. The description
-    /// names the command in the log.
+    /// a run is going and for delay milliseconds after it; RunAlways runs every time. The name
+    /// identifies the command.
     /// </summary>
     public class SequentialCommand : VelvoNia.Xamarin.SequentialCommand
     {
@@ -14,39 +14,39 @@ namespace CoreServices.Base
         private readonly double _delay;
         private DateTime _blockedUntil = DateTime.MinValue;
 
-        public string Description { get; }
+        public string Name { get; }
 
-        public SequentialCommand(Func<Task> execute, CommandMode mode = CommandMode.RunOneAtTheTime, double delay = double.NaN, string description = null)
-            : this(_ => execute(), mode, delay, description)
+        public SequentialCommand(Func<Task> execute, CommandMode mode = CommandMode.RunOneAtTheTime, double delay = double.NaN, string name = null)
+            : this(_ => execute(), mode, delay, name)
         {
         }
 
-        public SequentialCommand(Func<Task> execute, string description)
-            : this(execute, CommandMode.RunOneAtTheTime, double.NaN, description)
+        public SequentialCommand(Func<Task> execute, string name)
+            : this(execute, CommandMode.RunOneAtTheTime, double.NaN, name)
         {
         }
 
-        public SequentialCommand(Action execute, CommandMode mode = CommandMode.RunOneAtTheTime, double delay = double.NaN, string description = null)
-            : this(_ => { execute(); return Task.CompletedTask; }, mode, delay, description)
+        public SequentialCommand(Action execute, CommandMode mode = CommandMode.RunOneAtTheTime, double delay = double.NaN, string name = null)
+            : this(_ => { execute(); return Task.CompletedTask; }, mode, delay, name)
         {
         }
 
-        public SequentialCommand(Action execute, string description)
-            : this(execute, CommandMode.RunOneAtTheTime, double.NaN, description)
+        public SequentialCommand(Action execute, string name)
+            : this(execute, CommandMode.RunOneAtTheTime, double.NaN, name)
         {
         }
 
-        public SequentialCommand(Action<object> execute, CommandMode mode = CommandMode.RunOneAtTheTime, double delay = double.NaN, string description = null)
-            : this(parameter => { execute(parameter); return Task.CompletedTask; }, mode, delay, description)
+        public SequentialCommand(Action<object> execute, CommandMode mode = CommandMode.RunOneAtTheTime, double delay = double.NaN, string name = null)
+            : this(parameter => { execute(parameter); return Task.CompletedTask; }, mode, delay, name)
         {
         }
 
-        public SequentialCommand(Func<object, Task> execute, CommandMode mode = CommandMode.RunOneAtTheTime, double delay = double.NaN, string description = null)
+        public SequentialCommand(Func<object, Task> execute, CommandMode mode = CommandMode.RunOneAtTheTime, double delay = double.NaN, string name = null)
             : base(execute)
         {
             _mode = mode;
             _delay = delay;
-            Description = description;
+            Name = name;
         }
 
         public override async Task ExecuteAsync(object parameter)

@@ -28,10 +28,10 @@ namespace CoreServices.ListViewModels
             // this one.
             DefaultValue = new ObservableCollection<T>();
 
-            _removeCommand = new SequentialCommand(RemoveItem, description: "Remove this code value");
-            _goToPhotoCommand = new SequentialCommand(GoToPreview, description: "PreviewThePhoto");
+            _removeCommand = new SequentialCommand(RemoveItem, name: "Remove this code value");
+            _goToPhotoCommand = new SequentialCommand(GoToPreview, name: "PreviewThePhoto");
 
-            RightSideButtonCommand = new SequentialCommand(AddNewPhoto, description: "Add new photo to the document");
+            RightSideButtonCommand = new SequentialCommand(AddNewPhoto, name: "Add new photo to the document");
 
             // At this point the base constructor has already set Mode and Dependency, so
             // IsFieldEditable is current. The flag is copied once, though, and later mode changes

@@ -42,7 +42,7 @@ namespace CoreServices.ListViewModels
 
             PossibleValues = possibleValues;
 
-            _removeCommand = new SequentialCommand(RemoveItem, description: "Remove this code value");
+            _removeCommand = new SequentialCommand(RemoveItem, name: "Remove this code value");
 
             // Outside edit mode, ValueSetted stays false even when values were passed in, and the
             // items get no remove command.
@@ -63,7 +63,7 @@ namespace CoreServices.ListViewModels
                 ValueSetted = false;
             }
 
-            RightSideButtonCommand = new SequentialCommand(ShowPicker, description: "Show code list pick page");
+            RightSideButtonCommand = new SequentialCommand(ShowPicker, name: "Show code list pick page");
         }
 
         /// <summary>

@@ -49,7 +49,7 @@ namespace CoreServices.ListViewModels
                 IsChoosable = false;
             }
 
-            RightSideButtonCommand = new SequentialCommand(ShowPicker, description: "Show code list pick page");
+            RightSideButtonCommand = new SequentialCommand(ShowPicker, name: "Show code list pick page");
         }
 
         private void ShowPicker()

@@ -44,9 +44,9 @@ namespace LocalServices.VMs.Pages
 
         protected override void InitializeCommands()
         {
-            BackCommand = new SequentialCommand(BackButton, CommandMode.UserInteraction, description: "Back button");
-            DownloadCommand = new SequentialCommand(DownloadProjectInformation, CommandMode.UserInteraction, description: "Download project info");
-            TappedCommand = new SequentialCommand(ItemTapped, CommandMode.UserInteraction, description: "Document form selected for download");
+            BackCommand = new SequentialCommand(BackButton, CommandMode.UserInteraction, name: "Back button");
+            DownloadCommand = new SequentialCommand(DownloadProjectInformation, CommandMode.UserInteraction, name: "Download project info");
+            TappedCommand = new SequentialCommand(ItemTapped, CommandMode.UserInteraction, name: "Document form selected for download");
         }
 
         protected override void InitializeNavigationBar()

@@ -41,11 +41,11 @@ namespace LocalServices.VMs.Pages
 
         protected override void InitializeCommands()
         {
-            SaveCommand = new SequentialCommand(Save, ID: "Save from project manager");
-            AddProjectCommand = new SequentialCommand(AddNewProject, ID: "Plus button - add new project");
+            SaveCommand = new SequentialCommand(Save, name: "Save from project manager");
+            AddProjectCommand = new SequentialCommand(AddNewProject, name: "Plus button - add new project");
 
-            LongPressingCommand = new SequentialCommand(ProjectLongPressing, ID: "LongTap on project in Project Manager");
-            TappedCommand = new SequentialCommand(ItemTapped, ID: "Project selected in Project Manager");
+            LongPressingCommand = new SequentialCommand(ProjectLongPressing, name: "LongTap on project in Project Manager");
+            TappedCommand = new SequentialCommand(ItemTapped, name: "Project selected in Project Manager");
         }
 
         protected override void InitializeNavigationBar()
