@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Quality.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class NavigationBarView : ContentView
+    {
+        public NavigationBarView()
+        {
+            InitializeComponent();
+        }
+    }
+}
