@@ -6,6 +6,7 @@ namespace CoreServices
     public enum SupportedBackends
     {
         Quality,
-        Fieldapp
+        Fieldapp,
+        Work365
     }
 }

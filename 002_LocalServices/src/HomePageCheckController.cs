@@ -53,7 +53,7 @@ namespace LocalServices
 		/// </summary>
 		public async Task LoadFilterFromDb()
 		{
-			var criteria = await Settings.Get(_parentDocumentFormId + SettingsDefinitions.FilterJson);
+			var criteria = await Settings.Get(_parentDocumentFormId + SettingsDefinitions.filter_criteria);
 			_filterCriterias =
 				 criteria is null
 					  ? new Dictionary<string, FilterCriteria>()
@@ -113,8 +113,8 @@ namespace LocalServices
 						 .Select(c => c.Id)
 						 .ToList();
 
-					bool newCreated = _documentForm.StatusesNewCreated[properStatus].ContainsAny(customStatusCriteria);
-					bool accepted = _documentForm.StatusesCheckOk[properStatus].ContainsAny(customStatusCriteria);
+					bool newCreated = _documentForm.StatusesNewCreated[properStatus].Intersect(customStatusCriteria).Any();
+					bool accepted = _documentForm.StatusesCheckOk[properStatus].Intersect(customStatusCriteria).Any();
 					// A rejected selection counts only when one criterion equals all not-OK codes
 					// joined by '|', for example "x|y" for codes x and y.
 					bool rejected = customStatusCriteria.Contains(string.Join("|", _documentForm.StatusesCheckNotOk[properStatus]));
@@ -160,8 +160,8 @@ namespace LocalServices
 								 // rejected selection.
 								 var selectedStatus = JsonConvert.DeserializeObject<List<PropertyViewModel>>(d.FieldValues[statusField.SequenceNumber]);
 								 return selectedStatus.Any(code => statusCodes.Contains(code.Id) && code.Choose)
-										  || accepted && d.Status == DocumentStatus.Accepted
-										  || rejected && d.Status == DocumentStatus.Rejected;
+										  || accepted && d.Status == DocumentStatus.CheckOk
+										  || rejected && d.Status == DocumentStatus.CheckNoOk;
 							 });
 
 						if (newCreated)

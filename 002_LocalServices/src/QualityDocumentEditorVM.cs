@@ -6,13 +6,11 @@ using CoreServices;
 using Newtonsoft.Json;
 using System.IO;
 using CoreServices.BusinnessLogic;
-using CoreServices.IoC;
+using static CoreServices.IoC;
 using CoreServices.Interfaces;
 using CoreServices.Interfaces.Exception;
 using CoreServices.PersistentSettings;
-using CoreServices.StorageService.Enums;
 using CoreServices.StorageService.Models;
-using CoreServices.StorageService.FileEncryptor;
 using CoreServices.TranslationService;
 using CoreServices.Utils;
 using CoreServices.VMs;
@@ -26,7 +24,7 @@ namespace LocalServices
         public bool checkMultiselect;
         private PinList PdfPins = new PinList();
         public QualityDocumentEditorVM(string parentDocumentFormId, IEnumerable<int> editedDocumentLocalIds, Action<string> deleteBitmapsDelegate) :
-            base(parentDocumentFormId, DocumentEditorMode.ModifyMulti, editedDocumentLocalIds)
+            base(parentDocumentFormId, DocumentEditorMode.EditMultiple, editedDocumentLocalIds)
         {
             DeleteBitmapsDelegate = deleteBitmapsDelegate;
         }
@@ -87,7 +85,7 @@ namespace LocalServices
             // setup, and template pins are loaded last.
             switch (_documentEditorMode)
             {
-                case DocumentEditorMode.Acceptance:
+                case DocumentEditorMode.AcceptReject:
                     await LoadFieldsValuesFromDBAndFillPhoto(EditedDocumentId);
                     await LoadFieldsInvalidFieldsFromDb(EditedDocumentId);
                     break;
@@ -141,20 +139,20 @@ namespace LocalServices
 
                 switch (fieldKind)
                 {
-                    case FieldKind.Date:
+                    case FieldKind.date:
                         // Date and time are filled only for the field the form names as the
                         // creating date or creating time, using the device's local clock.
                         if (!(docForm.ReadonlyProperties.ContainsKey("creating_date") && docForm.ReadonlyProperties["creating_date"] == field.Identification)) continue;
                         var date = DateTime.Now;
                         await viewModel.SetValue(date.ToString("yyyy-MM-dd"));
                         continue;
-                    case FieldKind.Time:
+                    case FieldKind.time:
                         if (!(docForm.ReadonlyProperties.ContainsKey("creating_time") && docForm.ReadonlyProperties["creating_time"] == field.Identification)) continue;
                         date = DateTime.Now;
                         await viewModel.SetValue(date.ToString("HH:mm:ss"));
                         continue;
-                    case FieldKind.List:
-                    case FieldKind.SingleSelect:
+                    case FieldKind.optionSelectorMultiple:
+                    case FieldKind.optionSelector:
                         if (docForm.StatusDefaults.ContainsKey(field.Identification))
                         {
                             var vm = (ListComponentVM) viewModel;
@@ -164,9 +162,9 @@ namespace LocalServices
 
                         continue;
 
-                    case FieldKind.Number:
-                    case FieldKind.GeographicCoordinatesLatitude:
-                    case FieldKind.GeographicCoordinatesLongitude:
+                    case FieldKind.numeric:
+                    case FieldKind.floatField:
+                    case FieldKind.integer:
                         // One field can match both the latitude and the longitude keys; in that
                         // case the longitude value is set last and stays. With no photos, a null
                         // value is set.
@@ -182,12 +180,12 @@ namespace LocalServices
                         continue;
 
 
-                    case FieldKind.LoggedUser:
+                    case FieldKind.memberList:
                         if (!(docForm.ReadonlyProperties.ContainsKey("creating_user") &&
                               docForm.ReadonlyProperties["creating_user"] == field.Identification)) continue;
                         // The user is matched to a project member by username, ignoring case; with
                         // no match, the list is given a single null id.
-                        var actualUserName = await Settings.Get(SettingsDefinitions.ActualUser);
+                        var actualUserName = await Settings.Get(SettingsDefinitions.current_username);
                         var actualUserHref =
                             Controller.ProjectMembersList.FirstOrDefault(mem =>
                                 string.Compare(mem.Username, actualUserName, StringComparison.OrdinalIgnoreCase) == 0)
@@ -196,15 +194,6 @@ namespace LocalServices
                         await vm1.SetValueWithIdList(new List<string> {actualUserHref});
                         continue;
 
-                    case FieldKind.Document:
-                    case FieldKind.DocumentFile:
-                    case FieldKind.Kind:
-                    case FieldKind.User:
-                    case FieldKind.Received:
-                    case FieldKind.Sent:
-                    case FieldKind.Text:
-                    case FieldKind.Seal:
-                        continue;
                 }
             }
         }
@@ -237,7 +226,7 @@ namespace LocalServices
                         // the accept page), or if the status is Unknown.
                         if (((pvmListOk.Any(p => p.Choose) && _rejectPage) || (pvmListNotOk.Any(p => p.Choose) &&
                                                                                !_rejectPage)) ||
-                            doc.Status == DocumentStatus.Unknown)
+                            doc.Status == DocumentStatus.None)
                         {
                             // In the edit/check/accept mode we're supposed to load a document the status of which is
                             // already set in the ACCEPTED/REJECTED/ACCEPTED_WITH_CONDITION/NEW state. Checks that
@@ -254,7 +243,7 @@ namespace LocalServices
                         var fCodesList = row.Item1.FieldCodesList;
                         var currentLanguage = Controller.GetCurrentLanguage();
                         Tuple<IEnumerable<string>, IEnumerable<string>> translatedCodes = Tuple.Create(
-                            TranslationService.NameInCurentLanguage(fCodesList.codes, currentLanguage),
+                            CoreServices.TranslationService.TranslationService.NameInCurentLanguage(fCodesList.codes, currentLanguage),
                             fCodesList.codes.Select(item => item.identification));
 
                         // If nothing on this page's side is chosen, the value is rebuilt from the
@@ -352,7 +341,7 @@ namespace LocalServices
         {
             // In Reporting mode the starting location is saved on the document, so a later load
             // can find which location fields still hold it and disable them.
-            if (_documentEditorMode == DocumentEditorMode.Reporting)
+            if (_documentEditorMode == DocumentEditorMode.CreateNew)
             {
                 var doc = await Controller.GetDocument(EditedDocumentId);
                 doc.InitialLocation = location;
@@ -404,7 +393,7 @@ namespace LocalServices
         {
             return locationValue.IsNullOrEmpty() || JsonConvert.DeserializeObject<List<PropertyViewModel>>(locationValue)
                        .Where(p => p.Choose)
-                       .NotAny();
+                       .IsEmpty();
         }
 
         public void AddPin(Pin pin)
@@ -545,7 +534,7 @@ namespace LocalServices
 
         private async Task LoadTemplatePins()
         {
-            if (_documentEditorMode != DocumentEditorMode.ModifyMulti)
+            if (_documentEditorMode != DocumentEditorMode.EditMultiple)
             {
                 var templateHandler = GetTemplateHandler();
                 var templateSelectedFields = await templateHandler.LoadDocumentTemplateFieldSelectionStatus();
@@ -603,15 +592,15 @@ namespace LocalServices
         public override async Task CreateComponentVMs()
         {
             var docForm = Controller.GetDocumentForm();
-            var fieldsToCreate = await Controller.GetFieldsForDocumentForm(docForm);
+            var fieldsToCreate = await Controller.GetFieldsFromDocumentFormId(docForm.GlobalID);
             var actualProjectMember = await FieldRightsService.GetCurrentProjectMember();
-            if (_documentEditorMode == DocumentEditorMode.Acceptance)
+            if (_documentEditorMode == DocumentEditorMode.AcceptReject)
             {
                 try
                 {
                     foreach (var field in fieldsToCreate)
                     {
-                        var canRead = FieldRightsService.GetUserRights(actualProjectMember, field, Rights.Read);
+                        var canRead = FieldRightsService.GetUserRights(actualProjectMember, field, Rights.display);
                         if(field.Identification == docForm.CheckProperties["attachments"]) CreateFieldAndCompoment(field, canRead);
                         if (field.Identification == docForm.CheckProperties["comments"])
                         {
@@ -656,16 +645,16 @@ namespace LocalServices
                 catch (Exception)
                 {
                     throw new AuxiliaryTemplateException()
-                        {ErrorCode = AuxiliaryTemplateException.ErrorCodes.BadAuxiliaryTemplate};
+                        {ErrorCode = AuxiliaryTemplateException.ErrorCodes.MalformedStatusConfiguration};
                 }
             }
             else
             {
                 var docmentEditorVisible = new List<DocumentEditorMode>()
                 {
-                    DocumentEditorMode.Newrecord,
-                    DocumentEditorMode.Modify,
-                    DocumentEditorMode.ModifyMulti
+                    DocumentEditorMode.CreateNew,
+                    DocumentEditorMode.EditExisting,
+                    DocumentEditorMode.EditMultiple
                 };
               
                 var visibleDocument = docmentEditorVisible.Contains(_documentEditorMode);
@@ -680,7 +669,7 @@ namespace LocalServices
                         continue;
                     }
 
-                    var canRead = FieldRightsService.GetUserRights(actualProjectMember, field, Rights.Read);
+                    var canRead = FieldRightsService.GetUserRights(actualProjectMember, field, Rights.display);
                     CreateFieldAndCompoment(field, canRead);
                 }
             }
@@ -810,12 +799,12 @@ namespace LocalServices
                 var r = await Controller.SaveDocument(title, newKeysCheck, originalAttachments,
                     id,
                     validateBeforeSave,
-                    pinList: null, saveCheck: true,
-                    checkAttachments: !addedCopies.IsEmpty() ? addedCopies : remove, changes: d,
+                    pins: null, saveCheckResult: true,
+                    checkDocumentAttachements: !addedCopies.IsEmpty() ? addedCopies : remove, remoteAttachments: d,
                     fieldCodes,
-                    attachmentMime: ((DocumentEntity) doc).AttachementMimeTypes,
-                    changesMime: mime,
-                    coordinatoryStateChange: saveAndAccept ? DocumentStatus.Closed : DocumentStatus.Accepted);
+                    docAttachementMimeTypes: ((DocumentEntity) doc).AttachementMimeTypes,
+                    docCheckAttachementMimeTypes: mime,
+                    documentStatus: saveAndAccept ? DocumentStatus.CheckNoOk : DocumentStatus.CheckOk);
                 finalResults.Add(r);
                 if (r)
                 {
@@ -841,15 +830,15 @@ namespace LocalServices
                         $"{Path.GetFileName(filePath.Item2)}{counter}");
 
                     await PhotoService.CloneImageAsync(
-                        PhotoService.GetPathForPicture(filePath.Item2, ImageType.Original),
-                        ImageType.Metadata, $"{newFileName}{ImageType.Original}");
+                        PhotoService.GetPathForPicture(filePath.Item2, ImageType.Full),
+                        ImageType.Full, $"{newFileName}{ImageType.Full}");
 
                     await PhotoService.CloneImageAsync(
-                        PhotoService.GetPathForPicture(filePath.Item2, ImageType.List),
-                        ImageType.Metadata, $"{newFileName}{ImageType.List}");
+                        PhotoService.GetPathForPicture(filePath.Item2, ImageType.DocumentThumbnail),
+                        ImageType.Full, $"{newFileName}{ImageType.DocumentThumbnail}");
 
 
-                    await PhotoService.CloneImageAsync(filePath.Item2, ImageType.Metadata,
+                    await PhotoService.CloneImageAsync(filePath.Item2, ImageType.Full,
                         newFileName);
 
                     addedCopies.Add(new Tuple<string, string>(filePath.Item1, filePath.Item2 + counter.ToString()));

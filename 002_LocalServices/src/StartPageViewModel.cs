@@ -84,8 +84,8 @@ namespace LocalServices
         /// Blocks the caller on a settings read each time the property is read, since the async
         /// lookup is waited on synchronously through Task.Run.
         /// </summary>
-        public string ProjectName        => Task.Run(async () => await Settings.Get(SettingsDefinitions.ProjectName)).GetAwaiter().GetResult();
-        public string DocumentTypeName   => Task.Run(async () => await Settings.Get(SettingsDefinitions.DocumentTypeName)).GetAwaiter().GetResult();
+        public string ProjectName        => Task.Run(async () => await Settings.Get(SettingsDefinitions.current_project_name)).GetAwaiter().GetResult();
+        public string DocumentTypeName   => Task.Run(async () => await Settings.Get(SettingsDefinitions.current_documentform_name)).GetAwaiter().GetResult();
         public ICommand ShowMasterDetailCommand { get; protected set; }
         public ICommand CreateButtonCommand     { get; protected set; }
         public ICommand CheckButtonCommand      { get; protected set; }
@@ -119,7 +119,7 @@ namespace LocalServices
         {
             // The form id must be loaded before the subscriptions are made, because the Reload
             // handler navigates with it.
-            _parentDocumentFormId = await Settings.Get(SettingsDefinitions.DocumentParentFormId);
+            _parentDocumentFormId = await Settings.Get(SettingsDefinitions.current_documentform);
             InitializeMessages();
             await InitializeDocumentCount();
         }
@@ -183,16 +183,16 @@ namespace LocalServices
         protected override void InitializeCommands()
         {
             ShowMasterDetailCommand = new SequentialCommand(() => OpenMasterDetail(),
-                                                            CommandMode.IgnoresBusy,
-                                                            name: "Hamburger on StarPage");
+                                                            CommandMode.RunOneAtTheTime,
+                                                            description: "Hamburger on StarPage");
 
             CreateButtonCommand = new SequentialCommand(NavigateToCreatePage,
-                                                        CommandMode.IgnoresBusy,
-                                                        name: "Create new doc button");
+                                                        CommandMode.RunOneAtTheTime,
+                                                        description: "Create new doc button");
 
             CheckButtonCommand = new SequentialCommand(NavigateToCheckPage,
-                                                       CommandMode.IgnoresBusy,
-                                                       name: "Check doc button");
+                                                       CommandMode.RunOneAtTheTime,
+                                                       description: "Check doc button");
         }
 
         protected override void InitializeNavigationBar()
@@ -201,7 +201,7 @@ namespace LocalServices
                                                                           ShowMasterDetailCommand,
                                                                           "hamburgerMenuTest",
                                                                           FontAwesomeStyle.Solid,
-                                                                          TpColors.ColorOnPrimary);
+                                                                          TpColors.PrimaryOnDarkColor);
 
             NavigationBar = new NavigationBarViewModel {LeftToolBar = leftToolBar};
             NavigationBar.Show();

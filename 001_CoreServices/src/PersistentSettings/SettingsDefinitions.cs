@@ -47,5 +47,7 @@ namespace CoreServices.PersistentSettings
         privacy_policy,
         save_to_gallery,
         delete_from_gallery,
+        ReporttDefinitions,
+        InversedReleaseImport,
     }
 }

@@ -8,5 +8,6 @@ namespace CoreServices.Utils
         Preview,
         PinManagement,
         EditDocument,
+        Crop,
     }
 }

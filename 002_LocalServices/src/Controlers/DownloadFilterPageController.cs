@@ -16,6 +16,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using System.Diagnostics.CodeAnalysis;
 using CoreServices.Interfaces.Exception;
+using VelvoNia.Common;
 
 namespace LocalServices.Controlers
 {
@@ -36,7 +37,7 @@ namespace LocalServices.Controlers
         public DownloadFilterPageController(IConnectionService connectionService)
         {
             _connectionService = connectionService;
-            _docFormGlobalID = Task.Run(async () => await Settings.Get(SettingsDefinitions.ProjectGlobalId)).GetAwaiter()
+            _docFormGlobalID = Task.Run(async () => await Settings.Get(SettingsDefinitions.current_documentform)).GetAwaiter()
                 .GetResult();
             DataCellViews = new ObservableCollection<GroupedViewModel<DocumentFilterVM>>();          
         }
@@ -115,7 +116,7 @@ namespace LocalServices.Controlers
             // Criteria are stored per form under the key form id plus setting name, with
             // downloaded and known criteria kept in separate slots.
             var criteria = JsonConvert.SerializeObject(filterCriteria);
-            var settingDefinition = downloaded ? SettingsDefinitions.FilterCriteriaDownloaded : SettingsDefinitions.FilterCriteriaKnown;
+            var settingDefinition = downloaded ? SettingsDefinitions.filter_criteria : SettingsDefinitions.downloadFilter_criteria;
 
             await Settings.Set($"{_docFormGlobalID}{settingDefinition}", criteria);
             Logger.Info($"Save filter Criteria to Db {settingDefinition}");
@@ -124,7 +125,7 @@ namespace LocalServices.Controlers
         [ExcludeFromCodeCoverage]        
         public async Task<Dictionary<string, FilterCriteria>> LoadCriteriaFromLocalDb(bool downloaded)
         {
-            var settingDefinition = downloaded ? SettingsDefinitions.FilterCriteriaDownloaded : SettingsDefinitions.FilterCriteriaKnown;
+            var settingDefinition = downloaded ? SettingsDefinitions.filter_criteria : SettingsDefinitions.downloadFilter_criteria;
             Logger.Info($"Load filter Criteria from Db {settingDefinition}");
             var criteria = await Settings.Get($"{_docFormGlobalID}{settingDefinition}");
 

@@ -18,8 +18,8 @@ namespace LocalServices.Strategies
         public ToolBarViewModel GetActionToolBarViewModel()
         {
             return new ToolBarViewModel()
-                .AddIcon("\uF029", _qrCodeCommand, "QrCodeButtonTest", FontAwesomeStyle.Solid, TpColors.Darkgrey)
-                .AddIcon("\uF019", _actionCommand, "downloadIconTest", FontAwesomeStyle.Solid, TpColors.Darkgrey);
+                .AddIcon("\uF029", _qrCodeCommand, "QrCodeButtonTest", FontAwesomeStyle.Solid, TpColors.Gray)
+                .AddIcon("\uF019", _actionCommand, "downloadIconTest", FontAwesomeStyle.Solid, TpColors.Gray);
         }
 
         /// <summary>

@@ -17,8 +17,8 @@ namespace LocalServices.Strategies
         public ToolBarViewModel GetActionToolBarViewModel()
         {
             return new ToolBarViewModel()
-                .AddIcon("\uF029", _qrCodeCommand, "QrCodeButtonTest", FontAwesomeStyle.Solid, TpColors.Darkgrey)
-                .AddIcon("\uF00C", _actionCommand, "LocalFilterTest", FontAwesomeStyle.Solid, TpColors.Darkgrey);
+                .AddIcon("\uF029", _qrCodeCommand, "QrCodeButtonTest", FontAwesomeStyle.Solid, TpColors.Gray)
+                .AddIcon("\uF00C", _actionCommand, "LocalFilterTest", FontAwesomeStyle.Solid, TpColors.Gray);
         }
 
         /// <summary>

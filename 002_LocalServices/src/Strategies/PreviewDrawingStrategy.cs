@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
 using CoreServices;
 using CoreServices.StorageService.Models;
+using CoreServices.Utils;
 
 namespace LocalServices.Strategies
 {
@@ -12,7 +13,7 @@ namespace LocalServices.Strategies
         public Task ExecuteAsync(DownloadedDocumentEntity selectedDocumentEntity, AttachementStruct selectedDrawingPath, INavigationService navigationService,
             uint pagesToPop)
         {
-            return navigationService.GoToPdfViewerPageAsync(selectedDrawingPath.Path);
+            return navigationService.GoToPdfViewerPageAsync(selectedDrawingPath.Path, PdfViewerMode.Preview);
         }
     }
 }

@@ -59,12 +59,12 @@ namespace CoreServices.VMs
 		protected override void InitializeNavigationBar()
 		{
 			ToolBarViewModel leftToolBar = new ToolBarViewModel()
-				 .AddIcon("\uf26e", ShowMasterDetailCommand, "", FontAwesomeStyle.Solid, TpColors.Text_Primary)
-				 .AddIcon("\uf060", TestAlertCommand, "", FontAwesomeStyle.Solid, TpColors.Text_Primary);
+				 .AddIcon("\uf26e", ShowMasterDetailCommand, "", FontAwesomeStyle.Solid, TpColors.PrimaryOnLightColor)
+				 .AddIcon("\uf060", TestAlertCommand, "", FontAwesomeStyle.Solid, TpColors.PrimaryOnLightColor);
 
 			ToolBarViewModel rightToolBar = new ToolBarViewModel()
-				 .AddIcon("\uf0c9", TestProgressBarCommand, "", FontAwesomeStyle.Solid, TpColors.Text_Primary)
-				 .AddIcon("\uf187", TestActivityIndicatorCommand, "", FontAwesomeStyle.Solid, TpColors.Text_Primary);
+				 .AddIcon("\uf0c9", TestProgressBarCommand, "", FontAwesomeStyle.Solid, TpColors.PrimaryOnLightColor)
+				 .AddIcon("\uf187", TestActivityIndicatorCommand, "", FontAwesomeStyle.Solid, TpColors.PrimaryOnLightColor);
 
 			NavigationBar = new NavigationBarViewModel()
 			{

@@ -22,6 +22,11 @@ namespace LocalServices.VMs.Pages
             Initialize();
         }
 
+        protected override void InitializeCommands()
+        {
+            GoToAcknowledgmentsPageCommand = new SequentialCommand(NavigationService.GoToAcknowledgementsPageAsync, description: "Acknowledgements button");
+        }
+
         protected override void InitializeBottomToolBar()
         {
         }
@@ -32,7 +37,7 @@ namespace LocalServices.VMs.Pages
                                                                           BackButtonPressed,
                                                                           "cancelSettingsButtonTest",
                                                                           FontAwesomeStyle.Solid,
-                                                                          TpColors.ColorOnPrimary);
+                                                                          TpColors.PrimaryOnDarkColor);
 
             NavigationBar = new NavigationBarViewModel {Title = TranslationService.Localize("about"), LeftToolBar = leftToolBar};
             NavigationBar.Show();

@@ -51,7 +51,7 @@ namespace LocalServices.VMs.Pages
 
                     // The reject flag and title go to the check save, with the multi-select ids
                     // when present.
-                    bool saved = await _documentEditorVM.SaveCheckDocument(value: true, _title, _reject, _multiselectionIds);
+                    bool saved = await _documentEditorVM.SaveCheckDocument(validateBeforeSave: true, _title, _reject, _multiselectionIds);
 
                     if (saved)
                     {
@@ -79,8 +79,8 @@ namespace LocalServices.VMs.Pages
                     // on this page without the indicator.
                     ActivityIndicator.Hide();
                 }
-              , CommandMode.IgnoresBusy
-              , name: "Bottom Save Button");
+              , CommandMode.RunOneAtTheTime
+              , description: "Bottom Save Button");
 
             BackButtonPressed = new SequentialCommand(async () =>
                 {
@@ -99,8 +99,8 @@ namespace LocalServices.VMs.Pages
                         await NavigationService.PopPageAsync(true);
                     }
                 }
-              , CommandMode.IgnoresBusy
-              , name: "Back button");
+              , CommandMode.RunOneAtTheTime
+              , description: "Back button");
         }
 
         protected override void InitializeNavigationBar()
@@ -110,7 +110,7 @@ namespace LocalServices.VMs.Pages
                                                                        BackButtonPressed,
                                                                        "BackButtonTest",
                                                                        FontAwesomeStyle.Solid,
-                                                                       TpColors.ColorOnPrimary);
+                                                                       TpColors.PrimaryOnDarkColor);
             NavigationBar.Show();
         }
 

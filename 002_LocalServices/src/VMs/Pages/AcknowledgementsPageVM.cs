@@ -47,7 +47,7 @@ namespace LocalServices.VMs.Pages
                                                                           BackButtonPressed,
                                                                           "cancelSettingsButtonTest",
                                                                           FontAwesomeStyle.Solid,
-                                                                          TpColors.ColorOnPrimary);
+                                                                          TpColors.PrimaryOnDarkColor);
 
             NavigationBar = new NavigationBarViewModel {LeftToolBar = leftToolBar};
             NavigationBar.Show();
@@ -81,8 +81,8 @@ namespace LocalServices.VMs.Pages
                                                    {
                                                        if (resourceId != null) await servicePack.NavigationService.GoToLicensePageAsync(resourceId);
                                                    },
-                                                   CommandMode.IgnoresBusy,
-                                                   name: "License element id: " + resourceId);
+                                                   CommandMode.RunOneAtTheTime,
+                                                   description: "License element id: " + resourceId);
             }
         }
     }

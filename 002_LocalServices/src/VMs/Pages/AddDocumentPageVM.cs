@@ -53,12 +53,12 @@ namespace LocalServices.VMs.Pages
                                                            ShowDialogCommand,
                                                            "showBottomDialogTest",
                                                            FontAwesomeStyle.Solid,
-                                                           TpColors.ColorOnPrimary).
+                                                           TpColors.PrimaryOnDarkColor).
                                                    AddIcon(FontAwesomeIcons.far_uniF08D,
                                                            TapThumbtackCommand,
                                                            "ThumbTackTest",
                                                            FontAwesomeStyle.Solid,
-                                                           TpColors.ColorOnPrimary).AddText(" ").AddText(" ");
+                                                           TpColors.PrimaryOnDarkColor).AddText(" ", null).AddText(" ", null);
             BottomToolBar.Show();
         }
 
@@ -85,15 +85,15 @@ namespace LocalServices.VMs.Pages
                                                             // Multi-select templates save all selected
                                                             // documents; every other mode saves the single
                                                             // document with the localized upload subject.
-                                                            if (_documentEditorVM._documentEditorMode == DocumentEditorMode.MultiselectTemplate)
+                                                            if (_documentEditorVM._documentEditorMode == DocumentEditorMode.EditMultiple)
                                                                 saved = await _documentEditorVM.SaveMultipleDocuments();
                                                             else
-                                                                saved = await _documentEditorVM.SaveDocument(value: true, TranslationService.Localize("uploadSubject"));
+                                                                saved = await _documentEditorVM.SaveDocument(validateBeforeSave: true, TranslationService.Localize("uploadSubject"));
 
                                                             // The template is saved and the edited id queued
                                                             // whatever the save result, while multi-select
                                                             // queues every local id instead.
-                                                            if (_documentEditorVM._documentEditorMode != DocumentEditorMode.MultiselectTemplate)
+                                                            if (_documentEditorVM._documentEditorMode != DocumentEditorMode.EditMultiple)
                                                             {
                                                                 await _documentEditorVM.SaveDocumentTemplate();
                                                                 docsToUpdate.Add(_documentEditorVM.EditedDocumentId);
@@ -124,14 +124,14 @@ namespace LocalServices.VMs.Pages
 
                                                             // Multi-select mode is turned off after the save
                                                             // attempt, even when the save failed.
-                                                            if (_documentEditorVM._documentEditorMode == DocumentEditorMode.MultiselectTemplate)
+                                                            if (_documentEditorVM._documentEditorMode == DocumentEditorMode.EditMultiple)
                                                             {
                                                                 MessageService.Send(IoCMessageCodes.DisableMultiselectMode);
                                                             }
 
                                                         }
-                                                      , CommandMode.IgnoresBusy
-                                                      , name: "Save button");
+                                                      , CommandMode.RunOneAtTheTime
+                                                      , description: "Save button");
 
             TapThumbtackCommand = new SequentialCommand(() =>
                                                         {
@@ -144,17 +144,17 @@ namespace LocalServices.VMs.Pages
 
                                                             // The accent color marks pinning as on, the primary
                                                             // color marks it as off.
-                                                            bottomToolBar.Items[1].Color = _documentEditorVM.PinningModeEnabled ? TpColors.Accent : TpColors.ColorPrimary;
+                                                            bottomToolBar.Items[1].Color = _documentEditorVM.PinningModeEnabled ? TpColors.Orange : TpColors.DarkBlue;
                                                         }
-                                                      , CommandMode.IgnoresBusy
-                                                      , name: "Thumbtack icon");
+                                                      , CommandMode.RunOneAtTheTime
+                                                      , description: "Thumbtack icon");
 
             BackButtonPressed = new SequentialCommand(async () =>
                                                          {
                                                              await OnHardwareBackButtonPressedAsync();
                                                          }
-                                                       , CommandMode.IgnoresBusy
-                                                       , name: "Back button");
+                                                       , CommandMode.RunOneAtTheTime
+                                                       , description: "Back button");
 
             ShowDialogCommand = new SequentialCommand(() =>
                                                       {
@@ -167,8 +167,8 @@ namespace LocalServices.VMs.Pages
                                                               Dialog.Show();
                                                           }
                                                       }, 
-                                                      CommandMode.IgnoresBusy, 
-                                                      name:"Plus button on ContentPage");
+                                                      CommandMode.RunOneAtTheTime, 
+                                                      description: "Plus button on ContentPage");
         }
 
         protected override void InitializeNavigationBar()
@@ -180,17 +180,17 @@ namespace LocalServices.VMs.Pages
                                                                            BackButtonPressed,
                                                                            "BackButtonTest",
                                                                            FontAwesomeStyle.Solid,
-                                                                           TpColors.ColorOnPrimary);
+                                                                           TpColors.PrimaryOnDarkColor);
                 NavigationBar.RightToolBar = new ToolBarViewModel().AddIcon(FontAwesomeIcons.far_uniF023,
                                                                             SaveCommand,
                                                                             "saveButtonTest",
                                                                             FontAwesomeStyle.Solid,
-                                                                            TpColors.ColorOnPrimary);
+                                                                            TpColors.PrimaryOnDarkColor);
             }
             else
             {
                 // New documents get cancel on the left, and other editable modes get back.
-                string key = _documentEditorVM._documentEditorMode == DocumentEditorMode.NewDocument ? "cancel" : "back";
+                string key = _documentEditorVM._documentEditorMode == DocumentEditorMode.CreateNew ? "cancel" : "back";
                 NavigationBar.LeftToolBar = new ToolBarViewModel().AddText(TranslationService.Localize(key), BackButtonPressed, "BackButtonTest");
                 NavigationBar.RightToolBar = new ToolBarViewModel().AddText(TranslationService.Localize("save"), SaveCommand, "saveButtonTest");
             }
@@ -220,14 +220,14 @@ namespace LocalServices.VMs.Pages
             }
             else
             {
-                if (_documentEditorVM._documentEditorMode == DocumentEditorMode.MultiselectTemplate)
+                if (_documentEditorVM._documentEditorMode == DocumentEditorMode.EditMultiple)
                 {
                     MessageService.Send(IoCMessageCodes.DisableMultiselectMode);
                 }
 
                 // New documents are discarded without a prompt, with the attachments removed and
                 // the cancel tracked.
-                if (_documentEditorVM._documentEditorMode == DocumentEditorMode.NewDocument)
+                if (_documentEditorVM._documentEditorMode == DocumentEditorMode.CreateNew)
                 {
                     RemoveAttachments();
                     await NavigationService.PopPageAsync(true);

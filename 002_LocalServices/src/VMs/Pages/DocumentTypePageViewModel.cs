@@ -9,11 +9,11 @@ using CoreServices.Base;
 using CoreServices.Base.Components.ToolBar;
 using CoreServices.Interfaces.Exception;
 using CoreServices.PersistentSettings;
-using CoreServices.QueryManager.Exceptions;
 using CoreServices.QueryManager.Models;
 using CoreServices.RestServices;
 using CoreServices.StorageService.Models;
 using Newtonsoft.Json;
+using Logger = VelvoNia.Common.Logger;
 
 namespace LocalServices.VMs.Pages
 {
@@ -30,7 +30,7 @@ namespace LocalServices.VMs.Pages
         public ICommand BackCommand { get; protected set; }
         public ICommand DownloadCommand { get; protected set; }
 
-        public DocumentTypePageViewModel(string projectEntityID, IServicePack servicePack) : base(CollectionMode.MultipleSelection, servicePack)
+        public DocumentTypePageViewModel(string projectEntityID, IServicePack servicePack) : base(CollectionMode.Normal, servicePack)
         {
             Initialize();
 
@@ -44,15 +44,15 @@ namespace LocalServices.VMs.Pages
 
         protected override void InitializeCommands()
         {
-            BackCommand = new SequentialCommand(BackButton, CommandMode.UserInteraction, description: "Back button");
-            DownloadCommand = new SequentialCommand(DownloadProjectInformation, CommandMode.UserInteraction, description: "Download project info");
-            TappedCommand = new SequentialCommand(ItemTapped, CommandMode.UserInteraction, description: "Document form selected for download");
+            BackCommand = new SequentialCommand(BackButton, CommandMode.RunOneAtTheTime, description: "Back button");
+            DownloadCommand = new SequentialCommand(DownloadProjectInformation, CommandMode.RunOneAtTheTime, description: "Download project info");
+            TappedCommand = new SequentialCommand(ItemTapped, CommandMode.RunOneAtTheTime, description: "Document form selected for download");
         }
 
         protected override void InitializeNavigationBar()
         {
-            var backIcon = new ToolBarViewModel().AddIcon(TpIcons.AngleLeft, BackCommand, "BackDocumentTypePageTest", FontAwesomeStyle.Solid, TpColors.MainRed);
-            var downloadIcon = new ToolBarViewModel().AddIcon(TpIcons.Download, DownloadCommand, "DownloadDocumentTypePageTest", FontAwesomeStyle.Solid, TpColors.MainRed);
+            var backIcon = new ToolBarViewModel().AddIcon(TpIcons.AngleLeft, BackCommand, "BackDocumentTypePageTest", FontAwesomeStyle.Solid, TpColors.Red);
+            var downloadIcon = new ToolBarViewModel().AddIcon(TpIcons.Download, DownloadCommand, "DownloadDocumentTypePageTest", FontAwesomeStyle.Solid, TpColors.Red);
             NavigationBar = new NavigationBarViewModel()
             {
                 Title = TranslationService.Localize("DocumentTypeList"),
@@ -91,7 +91,7 @@ namespace LocalServices.VMs.Pages
                 {
                     TranslationService.FillNonPersistentProperties(documentForm);
 
-                    Items.Add(new IconPickerViewModel(ViewCellType.MultipleChoice, new FontAwesomeIcon("\uF14A", FontAwesomeStyle.Regular), new FontAwesomeIcon("\uF0C8", FontAwesomeStyle.Regular), documentForm.GlobalID, documentForm.DisplayName, documentForm.Identification, TappedCommand) { Choose = documentForm.FavoriteDocumentType});
+                    Items.Add(new IconPickerViewModel(ViewCellType.NormalIconPicker, new FontAwesomeIcon("\uF14A", FontAwesomeStyle.Regular), new FontAwesomeIcon("\uF0C8", FontAwesomeStyle.Regular), documentForm.GlobalID, documentForm.DisplayName, documentForm.Identification, TappedCommand) { Choose = documentForm.FavoriteDocumentType});
                 }
 
                 // An empty list is not an error; the user is told and the page stays open with
@@ -152,7 +152,7 @@ namespace LocalServices.VMs.Pages
                 return;
             }
 
-            var connectionType = StaticSettings.ApplicationService.ConnectionType();
+            var connectionType = IoC.Get<INetworkStatus>().ConnectionType();
             AppCenterUtils.TrackEventWithParameters("Connection", ("Type", connectionType));
             try
             {
@@ -168,9 +168,9 @@ namespace LocalServices.VMs.Pages
                 await DownloadProjectContentDeep();
                 // Only the first ticked form in list order, which is by name, becomes current; the
                 // other ticked forms are downloaded but not made current.
-                await PersistentSettings.Settings.SetCurrentDocumentFormAndProject(Items.First(doc => doc.Choose).Id, BusinessLogic, TranslationService);
+                await Settings.SetCurrentDocumentFormAndProject(Items.First(doc => doc.Choose).Id, BusinessLogic, TranslationService);
                 
-                await NavigationService.ShowProgressBarPage();
+                await NavigationService.ShowProgressBarPage("");
                 await BusinessLogic.GetFilterCriteriaRecommender().NotifyDocumentFormChanged();
                 await NavigationService.HideProgressBarPage();
                 await NavigationService.PopPageToRootAsync();
@@ -178,10 +178,10 @@ namespace LocalServices.VMs.Pages
 
                 // Read after SetCurrentDocumentFormAndProject has run, so this value may already
                 // hold the project just chosen.
-                var oldProjectId = await Settings.Get(SettingsDefinitions.CurrentProjectID);
+                var oldProjectId = await Settings.Get(SettingsDefinitions.current_project);
                 if (_projectEntity.GlobalID.Is(oldProjectId))
                 {
-                    var projectInformationString = await Settings.Get(SettingsDefinitions.CurrentServer);
+                    var projectInformationString = await Settings.Get(SettingsDefinitions.current_server);
                     // CurrentServer holds the server record as JSON; niceName is sent as the
                     // instance name.
                     var projectInformation = JsonConvert.DeserializeObject<Server>(projectInformationString);

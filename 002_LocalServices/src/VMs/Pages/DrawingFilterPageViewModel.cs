@@ -12,6 +12,7 @@ using LocalServices.VMs.Components;
 using CoreServices.Services;
 using CoreServices.StorageService.Models;
 using CoreServices.QueryManager.Models;
+using Logger = VelvoNia.Common.Logger;
 
 namespace LocalServices.VMs.Pages
 {
@@ -83,25 +84,25 @@ namespace LocalServices.VMs.Pages
 
         protected override void InitializeCommands()
         {
-            DrawingClickedCommand = new SequentialCommand(DrawingClicked, CommandMode.Ignore, double.NaN, "Drawing selected for viewing");
+            DrawingClickedCommand = new SequentialCommand(DrawingClicked, CommandMode.RunOneAtTheTime, double.NaN, "Drawing selected for viewing");
 
-            FilterCriteriaClickedCommand = new SequentialCommand(CriteriaClicked, CommandMode.Ignore, double.NaN, "Add drawing filtering criteria");
+            FilterCriteriaClickedCommand = new SequentialCommand(CriteriaClicked, CommandMode.RunOneAtTheTime, double.NaN, "Add drawing filtering criteria");
 
-            BackCommand = new SequentialCommand(() => BackPressed(false), CommandMode.Ignore, double.NaN, "Back button");
+            BackCommand = new SequentialCommand(() => BackPressed(false), CommandMode.RunOneAtTheTime, double.NaN, "Back button");
 
             // Unlike the other commands, this one uses a 500 value instead of NaN.
-            RemoveGroupCriteriaCommand = new SequentialCommand(RemoveGroupCriteria, CommandMode.Ignore, 500, "Remove group criteria");
+            RemoveGroupCriteriaCommand = new SequentialCommand(RemoveGroupCriteria, CommandMode.RunOneAtTheTime, 500, "Remove group criteria");
 
-            RefreshCommand = new SequentialCommand(RefreshPressed, CommandMode.Ignore, double.NaN, "Refresh drawings");
+            RefreshCommand = new SequentialCommand(RefreshPressed, CommandMode.RunOneAtTheTime, double.NaN, "Refresh drawings");
         }
 
         protected override void InitializeNavigationBar()
         {
             var leftToolBar = new ToolBarViewModel()
-                .AddIcon(FontAwesomeIcons.Back, BackCommand, "BackButtonTest", iconColor: TpColors.TpCore);
+                .AddIcon(FontAwesomeIcons.Back, BackCommand, "BackButtonTest", color: TpColors.DarkBlue);
 
             var rightToolBar = new ToolBarViewModel()
-                .AddIcon(FontAwesomeIcons.Refresh, RefreshCommand, "RefreshButtonTest", iconColor: TpColors.TpCore);
+                .AddIcon(FontAwesomeIcons.Refresh, RefreshCommand, "RefreshButtonTest", color: TpColors.DarkBlue);
 
             NavigationBar = new NavigationBarViewModel
             {
@@ -138,8 +139,8 @@ namespace LocalServices.VMs.Pages
             // Both lists and the lookup dictionaries are recreated on every load so that a refresh
             // never mixes old fields or drawings with new ones. _filterCriteria is created only
             // when absent, so a preset filter from the constructor survives.
-            DrawingList = new PickListViewModel<ChoosableViewModel>(CollectionMode.Unique);
-            FilterList = new PickListViewModel<FilterCriteriaViewModel>(CollectionMode.Unique);
+            DrawingList = new PickListViewModel<ChoosableViewModel>(CollectionMode.Normal);
+            FilterList = new PickListViewModel<FilterCriteriaViewModel>(CollectionMode.Normal);
 
             _fieldTypeGlobalID_FieldTypeEntities = new Dictionary<string, FieldTypeEntity>();
             _filterListStack = new Stack<PickListViewModel<FilterCriteriaViewModel>>();
@@ -185,7 +186,7 @@ namespace LocalServices.VMs.Pages
         async Task SelectFirstDocument(List<DownloadedDocumentEntity> visibleDocuments)
         {
             DownloadedDocumentEntity drawingDoc = visibleDocuments.First();
-            IEnumerable<AttachementStruct> drawingPdfs = drawingDoc.ReallyAllAttachmentStructs().Where(att => att.MimeClass == MimeClass.PortableDocumentFormat);
+            IEnumerable<AttachementStruct> drawingPdfs = drawingDoc.ReallyAllAttachmentStructs().Where(att => att.MimeClass == MimeClass.PdfDocument);
             if (drawingPdfs.Count() == 1)
             {
                 AttachementStruct drawingPdf = drawingPdfs.First();
@@ -232,10 +233,10 @@ namespace LocalServices.VMs.Pages
                 // One row is added per PDF attachment, so a document with two PDFs appears twice
                 // and a document with none is not listed. The payload keeps the document and
                 // attachment pair for DrawingClicked.
-                var attachements = document.ReallyAllAttachmentStructs().Where(att => att.MimeClass == MimeClass.PortableDocumentFormat);
+                var attachements = document.ReallyAllAttachmentStructs().Where(att => att.MimeClass == MimeClass.PdfDocument);
                 foreach (var attachement in attachements)
                 {
-                    DrawingList.Items.Add(new ChoosableViewModel(ViewCellType.ImageText, document.GlobalID, attachement.Path.RemoveAttachmentUniqueID(), DrawingClickedCommand)
+                    DrawingList.Items.Add(new ChoosableViewModel(ViewCellType.Normal, document.GlobalID, attachement.Path.RemoveAttachmentUniqueID(), DrawingClickedCommand)
                     {
                         Payload = (document, attachement)
                     });
@@ -278,7 +279,7 @@ namespace LocalServices.VMs.Pages
                 // FilterList entirely.
                 if (_possibleFilterCriteria.ContainsKey(fieldTypeEntity.GlobalID) &&  _possibleFilterCriteria[fieldTypeEntity.GlobalID].IsNotEmpty())
                 {
-                    FilterList.Items.Add(new FilterCriteriaViewModel(ViewCellType.ButtonText, fieldTypeEntity.GlobalID, fieldTypeEntity.DisplayName?.Replace($" ({fieldTypeEntity.Identification})", ""),
+                    FilterList.Items.Add(new FilterCriteriaViewModel(ViewCellType.FilterNormal, fieldTypeEntity.GlobalID, fieldTypeEntity.DisplayName?.Replace($" ({fieldTypeEntity.Identification})", ""),
                                                                      FilterCriteriaClickedCommand, TranslationService)
                     {
                         RemoveCriteriaCommand = RemoveGroupCriteriaCommand
@@ -306,7 +307,7 @@ namespace LocalServices.VMs.Pages
                     _filterListStack.Push(FilterList);
                     var fieldEntity = _fieldTypeGlobalID_FieldTypeEntities[filterField.Id];
                     
-                    FilterList = new PickListViewModel<FilterCriteriaViewModel>(CollectionMode.Unique) { Id = fieldEntity.GlobalID };
+                    FilterList = new PickListViewModel<FilterCriteriaViewModel>(CollectionMode.Normal) { Id = fieldEntity.GlobalID };
                     var codes = fieldEntity.FieldCodesList.codes;
                     // Names and ids both come from the same criterias list, so names[i] lines up
                     // with ids[i]. This holds only if NameInCurentLanguage returns one name per
@@ -321,7 +322,7 @@ namespace LocalServices.VMs.Pages
                         // Payload carries the field GlobalID so that FieldTypeValueClicked can
                         // find which field a value belongs to, since the value cell's Id is the
                         // code identification.
-                        FilterList.Items.Add(new FilterCriteriaViewModel(ViewCellType.Text, ids[i], names[i], new SequentialCommand(FieldTypeValueClicked, CommandMode.Ignore, double.NaN, "Filter criteria selected"), TranslationService)
+                        FilterList.Items.Add(new FilterCriteriaViewModel(ViewCellType.NormalPicker, ids[i], names[i], new SequentialCommand(FieldTypeValueClicked, CommandMode.RunOneAtTheTime, double.NaN, "Filter criteria selected"), TranslationService)
                         {
                             Choose = isChecked,
                             Payload = fieldEntity.GlobalID
@@ -393,7 +394,7 @@ namespace LocalServices.VMs.Pages
                 else
                 {
                     var viewCell = GetCell(fieldID);
-                    SetViewCellProperties(viewCell, string.Join(", ", TranslationService.Localize("FilterPageAll")), FontAwesomeIcons.Checkbox, FontAwesomeStyle.Light, TpColors.TpGray);
+                    SetViewCellProperties(viewCell, string.Join(", ", TranslationService.Localize("FilterPageAll")), FontAwesomeIcons.Checkbox, FontAwesomeStyle.Regular, TpColors.Gray);
                 }
 
                 OnPropertyChanged("FilterList");
@@ -465,7 +466,7 @@ namespace LocalServices.VMs.Pages
             if (newValues.IsNullOrEmpty() && !_filterCriteria.ContainsKey(fieldID))
             {
                 _filterCriteria.Remove(fieldID);
-                SetViewCellProperties(viewCell, string.Join(", ", TranslationService.Localize("FilterPageAll")), "\uF3C5", FontAwesomeStyle.Light, TpColors.TpGray);
+                SetViewCellProperties(viewCell, string.Join(", ", TranslationService.Localize("FilterPageAll")), "\uF3C5", FontAwesomeStyle.Regular, TpColors.Gray);
             }
             else
             {
@@ -478,7 +479,7 @@ namespace LocalServices.VMs.Pages
                 // Codes are kept in FieldCodesList order, not in the order of the selected values,
                 // so the joined text follows the field's code order.
                 var codes = fieldTypeEntity.FieldCodesList.codes.Where((code) => newValues.Any((crit) => code.identification.Is(crit)));
-                SetViewCellProperties(viewCell, string.Join(", ", TranslationService.NameInCurentLanguage(codes)), "\uF057", FontAwesomeStyle.Duotone, TpColors.TpRed);
+                SetViewCellProperties(viewCell, string.Join(", ", TranslationService.NameInCurentLanguage(codes)), "\uF057", FontAwesomeStyle.Solid, TpColors.Red);
             }
         }
 

@@ -1,7 +1,6 @@
 using System.Windows.Input;
 using CoreServices;
 using CoreServices.Base;
-using CoreServices.Interpolation;
 using LocalServices.Strategies;
 
 namespace LocalServices.VMs.Pages
@@ -88,7 +87,7 @@ namespace LocalServices.VMs.Pages
 		{
 			// The back icon runs the caller's command rather than the base back handler, so the
 			// caller decides what leaving the filter page does.
-			ToolBarViewModel toolBarViewModel = new ToolBarViewModel().AddIcon("\uF060", this._backCommand, "BackButtonTest", CoreServices.Base.Components.ToolBar.FontAwesomeStyle.Solid, TpColors.Primary);
+			ToolBarViewModel toolBarViewModel = new ToolBarViewModel().AddIcon("\uF060", this._backCommand, "BackButtonTest", CoreServices.Base.Components.ToolBar.FontAwesomeStyle.Solid, TpColors.DarkBlue);
 			this.NavigationBar = new NavigationBarViewModel
 			{
 				Title = this._filterStrategy.PageTitle,

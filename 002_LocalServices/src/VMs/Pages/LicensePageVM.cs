@@ -30,7 +30,7 @@ namespace LocalServices.VMs.Pages
 
 		protected override void InitializeNavigationBar()
 		{
-			ToolBarViewModel toolBarViewModel = new ToolBarViewModel().AddIcon("\uF060", base.BackButtonPressed, "cancelSettingsButtonTest", CoreServices.Base.Components.ToolBar.FontAwesomeStyle.Solid, TpColors.Primary);
+			ToolBarViewModel toolBarViewModel = new ToolBarViewModel().AddIcon("\uF060", base.BackButtonPressed, "cancelSettingsButtonTest", CoreServices.Base.Components.ToolBar.FontAwesomeStyle.Solid, TpColors.DarkBlue);
 			this.NavigationBar = new NavigationBarViewModel
 			{
 				LeftToolBar = toolBarViewModel

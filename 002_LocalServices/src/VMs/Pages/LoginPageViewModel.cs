@@ -7,7 +7,6 @@ using System.Windows.Input;
 using CoreServices;
 using CoreServices.Base;
 using CoreServices.Controllers;
-using CoreServices.FileSystem;
 using CoreServices.Interfaces;
 using CoreServices.PersistentSettings;
 using CoreServices.QueryManager.Models;
@@ -17,7 +16,7 @@ using IdentityModel.OidcClient;
 using Microsoft.AppCenter;
 using Newtonsoft.Json;
 using VelvoNia.BioAuthenticationPage.Abstractions;
-using VelvoNia.BioAuthenticationPage.Implementation;
+using VelvoNia.Common;
 
 namespace LocalServices.VMs.Pages
 {
@@ -85,11 +84,11 @@ namespace LocalServices.VMs.Pages
 				if (!this._isLoginProcessing)
 				{
 					AuthorizationType authorizationType = this.AuthorizationType;
-					if (authorizationType == AuthorizationType.Credentials)
+					if (authorizationType == AuthorizationType.Enterprise)
 					{
 						return this.UserName.IsNotNullOrEmpty() && this.Password.IsNotNullOrEmpty() && this.SelectedServer.IsNot(base.TranslationService.Localize("selectServer"));
 					}
-					if (authorizationType == AuthorizationType.SSO)
+					if (authorizationType == AuthorizationType.Sso)
 					{
 						return this.SelectedServer.IsNot(base.TranslationService.Localize("selectServer"));
 					}
@@ -178,7 +177,7 @@ namespace LocalServices.VMs.Pages
 		{
 			get
 			{
-				return this.AuthorizationType == AuthorizationType.Credentials;
+				return this.AuthorizationType == AuthorizationType.Enterprise;
 			}
 		}
 
@@ -230,7 +229,7 @@ namespace LocalServices.VMs.Pages
 			this._biometricAuthenticationService.PostponeAuthentication();
 			this.IsPasswordCharacters = true;
 			string releaseVersion = servicePack.AppDetails?.GetReleaseVersion();
-			this.SetMessageText("Brightline QUALITY,\n" + base.TranslationService.Localize("version") + ": " + releaseVersion, MessageType.Secondary, OperationResult.None);
+			this.SetMessageText("Brightline QUALITY,\n" + base.TranslationService.Localize("version") + ": " + releaseVersion, MessageType.Secondary, OperationResult.DEFAULT);
 		}
 
 		/// <summary>
@@ -250,14 +249,14 @@ namespace LocalServices.VMs.Pages
 			this._biometricAuthenticationService.PostponeAuthentication();
 			this.IsPasswordCharacters = true;
 			string releaseVersion = servicePack.AppDetails?.GetReleaseVersion();
-			this.SetMessageText("Brightline QUALITY,\n" + base.TranslationService.Localize("version") + ": " + releaseVersion, MessageType.Secondary, OperationResult.None);
+			this.SetMessageText("Brightline QUALITY,\n" + base.TranslationService.Localize("version") + ": " + releaseVersion, MessageType.Secondary, OperationResult.DEFAULT);
 		}
 
 		protected override void InitializeCommands()
 		{
-			this.PickServerInstanceCommand = new SequentialCommand(new Func<Task>(this.SelectServerInstance), CommandMode.Quick, double.NaN, "Select server instance");
-			this.LoginCommand = new SequentialCommand(new Func<Task>(this.PerformLogin), CommandMode.Quick, double.NaN, "Login button");
-			this.ShowPasswordCommand = new SequentialCommand(new Action(this.ShowPassword), CommandMode.Quick, double.NaN, "Show password");
+			this.PickServerInstanceCommand = new SequentialCommand(new Func<Task>(this.SelectServerInstance), CommandMode.RunOneAtTheTime, double.NaN, "Select server instance");
+			this.LoginCommand = new SequentialCommand(new Func<Task>(this.PerformLogin), CommandMode.RunOneAtTheTime, double.NaN, "Login button");
+			this.ShowPasswordCommand = new SequentialCommand(new Action(this.ShowPassword), CommandMode.RunOneAtTheTime, double.NaN, "Show password");
 		}
 
 		protected override void InitializeNavigationBar()
@@ -291,7 +290,7 @@ namespace LocalServices.VMs.Pages
 			{
 				if (this._wasInSsoAuth)
 				{
-					this.SetMessageText(base.TranslationService.Localize("wait"), MessageType.Inform, OperationResult.None);
+					this.SetMessageText(base.TranslationService.Localize("wait"), MessageType.Inform, OperationResult.DEFAULT);
 					for (int i = 1; i <= this._waitingTime * 10; i++)
 					{
 						if (this._authResult.AccessToken.IsNullOrEmpty())
@@ -330,12 +329,12 @@ namespace LocalServices.VMs.Pages
 		/// </summary>
 		private async Task InitializeServerInstances()
 		{
-			string currentServersListJson = await Settings.Get(SettingsDefinitions.ServersList, 0);
+			string currentServersListJson = await Settings.Get(SettingsDefinitions.remote_servers_json, 0);
 			if (currentServersListJson != null)
 			{
 				this.AviableServers = JsonConvert.DeserializeObject<List<Server>>(currentServersListJson);
 			}
-			string currentServerJson = await Settings.Get(SettingsDefinitions.SelectedServer, 0);
+			string currentServerJson = await Settings.Get(SettingsDefinitions.current_server, 0);
 			this.SelectedServer = base.TranslationService.Localize("selectServer");
 			if (currentServerJson != null)
 			{
@@ -343,13 +342,13 @@ namespace LocalServices.VMs.Pages
 				this.SelectedServer = currentServer.niceName;
 				if (ConstSettings.EnterpriseConfiguredInstances.Contains(currentServer.instance))
 				{
-					this.AuthorizationType = AuthorizationType.Credentials;
+					this.AuthorizationType = AuthorizationType.Enterprise;
 				}
 				else
 				{
-					this.AuthorizationType = AuthorizationType.SSO;
+					this.AuthorizationType = AuthorizationType.Sso;
 				}
-				await Settings.Set(SettingsDefinitions.AuthorizationType, this.AuthorizationType.ToString(), 0);
+				await Settings.Set(SettingsDefinitions.authorization_type, this.AuthorizationType.ToString(), 0);
 			}
 		}
 
@@ -397,16 +396,16 @@ namespace LocalServices.VMs.Pages
 			bool result;
 			switch (this.AuthorizationType)
 			{
-			case AuthorizationType.Credentials:
+			case AuthorizationType.Enterprise:
 			{
 				if (this.UserName.IsNullOrEmpty() || this.Password.IsNullOrEmpty())
 				{
-					this.SetMessageText(base.TranslationService.Localize("errorValidationMessage"), MessageType.Error, OperationResult.None);
+					this.SetMessageText(base.TranslationService.Localize("errorValidationMessage"), MessageType.Error, OperationResult.DEFAULT);
 					result = false;
 				}
 				else
 				{
-					this.SetMessageText(base.TranslationService.Localize("wait"), MessageType.Inform, OperationResult.None);
+					this.SetMessageText(base.TranslationService.Localize("wait"), MessageType.Inform, OperationResult.DEFAULT);
 					// Only spaces are trimmed from the user name, both for the login call and for
 					// the AppCenter user id.
 					OperationResult res = await this.PerformLogin(this.UserName.Trim(new char[]
@@ -419,7 +418,7 @@ namespace LocalServices.VMs.Pages
 					}));
 					if (res == OperationResult.OK)
 					{
-						string instanceJson = await Settings.Get(SettingsDefinitions.SelectedServer, 0);
+						string instanceJson = await Settings.Get(SettingsDefinitions.current_server, 0);
 						// Reads the selected server back from settings for the analytics event, so
 						// that setting must exist after a successful login.
 						Server currentServer = JsonConvert.DeserializeObject<Server>(instanceJson);
@@ -428,7 +427,7 @@ namespace LocalServices.VMs.Pages
 						{
 							new ValueTuple<string, string>("Name", currentServer.niceName)
 						});
-						this.SetMessageText(string.Empty, MessageType.Normal, OperationResult.None);
+						this.SetMessageText(string.Empty, MessageType.Normal, OperationResult.DEFAULT);
 						result = true;
 					}
 					else
@@ -441,10 +440,10 @@ namespace LocalServices.VMs.Pages
 				}
 				break;
 			}
-			case AuthorizationType.SSO:
+			case AuthorizationType.Sso:
 				try
 				{
-					this.SetMessageText(base.TranslationService.Localize("wait"), MessageType.Inform, OperationResult.None);
+					this.SetMessageText(base.TranslationService.Localize("wait"), MessageType.Inform, OperationResult.DEFAULT);
 					this._wasInSsoAuth = true;
 					// The empty continuation absorbs faults of the authorize task. Cancelling the
 					// token through the OnAppearing timeout makes the await throw
@@ -455,14 +454,14 @@ namespace LocalServices.VMs.Pages
 					}, this._cancellation.Token).ContinueWith(delegate(Task t)
 					{
 					}, this._cancellation.Token);
-					this.SetMessageText(base.TranslationService.Localize("wait"), MessageType.Inform, OperationResult.None);
+					this.SetMessageText(base.TranslationService.Localize("wait"), MessageType.Inform, OperationResult.DEFAULT);
 					// A LoginResult marked as an error, or one without an access token, counts as
 					// failure. _accessTokenIsNull stops the OnAppearing loop from resetting the
 					// state a second time.
 					if (this._authResult.IsError || this._authResult.AccessToken.IsNullOrEmpty())
 					{
 						Logger.OneLine("error: " + this._authResult.Error);
-						this.SetMessageText(base.TranslationService.Localize("loginFailed"), MessageType.Error, OperationResult.Exception);
+						this.SetMessageText(base.TranslationService.Localize("loginFailed"), MessageType.Error, OperationResult.FAILURE);
 						this.RefreshCancellationToken();
 						this._isLoginProcessing = false;
 						this._accessTokenIsNull = true;
@@ -476,21 +475,21 @@ namespace LocalServices.VMs.Pages
 						base.BusinessLogic.SetUserCredentials(string.Empty, this._authResult.AccessToken);
 						ProjectMember user = await base.BusinessLogic.GetUserLoginFromSession();
 						AppCenter.SetUserId(user.Username);
-						await Settings.Set(SettingsDefinitions.CurrentlyLoggedUsername, user.Username, 0);
-						await Settings.Set(SettingsDefinitions.CurrentlyLoggedPersonname, user.Firstname + " " + user.Lastname, 0);
-						await this._secureStorageService.SetAsync(SecureStorageKeys.RefreshToken, this._authResult.RefreshToken);
+						await Settings.Set(SettingsDefinitions.current_username, user.Username, 0);
+						await Settings.Set(SettingsDefinitions.current_logged_name, user.Firstname + " " + user.Lastname, 0);
+						await this._secureStorageService.SetAsync(SecureStorageKeys.refreshToken, this._authResult.RefreshToken);
 						await Settings.DeleteSetting(SettingsDefinitions.ReporttDefinitions);
 						if (ConfigurableSettings.SupportedBackend == SupportedBackends.Work365)
 						{
 							await Settings.Set(SettingsDefinitions.InversedReleaseImport, "delete", 0);
 						}
-						this.SetMessageText(string.Empty, MessageType.Inform, OperationResult.None);
+						this.SetMessageText(string.Empty, MessageType.Inform, OperationResult.DEFAULT);
 						result = true;
 					}
 				}
 				catch (TaskCanceledException)
 				{
-					OperationResult result2 = OperationResult.Exception;
+					OperationResult result2 = OperationResult.FAILURE;
 					this.SetMessageText(base.TranslationService.Localize("loginFailed"), MessageType.Error, result2);
 					this.RefreshCancellationToken();
 					result = false;
@@ -501,7 +500,7 @@ namespace LocalServices.VMs.Pages
 					// An HttpRequestException, either direct or as the inner exception, is
 					// reported as a server error; anything else is reported as a generic
 					// exception.
-					OperationResult result2 = (e is HttpRequestException || e.InnerException is HttpRequestException) ? OperationResult.ServerError : OperationResult.Exception;
+					OperationResult result2 = (e is HttpRequestException || e.InnerException is HttpRequestException) ? OperationResult.NETWORKFAILURE : OperationResult.FAILURE;
 					this.SetMessageText(base.TranslationService.Localize("loginFailed"), MessageType.Error, result2);
 					this.RefreshCancellationToken();
 					result = false;
@@ -519,18 +518,18 @@ namespace LocalServices.VMs.Pages
 		/// and ServerError are mapped, so any other code would throw KeyNotFoundException from the
 		/// dictionary lookup.
 		/// </summary>
-		private void SetMessageText(string message, MessageType type, OperationResult resultCode = OperationResult.None)
+		private void SetMessageText(string message, MessageType type, OperationResult resultCode = OperationResult.DEFAULT)
 		{
-			if (resultCode != OperationResult.None)
+			if (resultCode != OperationResult.DEFAULT)
 			{
 				this.InfoMessage = new Dictionary<OperationResult, string>
 				{
 					{
-						OperationResult.Exception,
+						OperationResult.FAILURE,
 						base.TranslationService.Localize("loginFailed")
 					},
 					{
-						OperationResult.ServerError,
+						OperationResult.NETWORKFAILURE,
 						base.TranslationService.Localize("serverFetchErrorCantProceed")
 					}
 				}[resultCode];
@@ -553,12 +552,12 @@ namespace LocalServices.VMs.Pages
 			{
 				await base.BusinessLogic.Login(userName, password, loginWithToken);
 				SessionInfo currentLoggedName = await base.BusinessLogic.GetSessionInfo();
-				await Settings.Set(SettingsDefinitions.CurrentlyLoggedUsername, userName.ToLower(), 0);
+				await Settings.Set(SettingsDefinitions.current_username, userName.ToLower(), 0);
 				// The title may be null when the session info is null, and commas are removed from
 				// the stored person name.
-				await Settings.Set(SettingsDefinitions.CurrentlyLoggedPersonname, currentLoggedName?.session.member.title.Replace(",", ""), 0);
-				await this._secureStorageService.SetAsync(SecureStorageKeys.Account, password);
-				await Settings.Set(SettingsDefinitions.LastLoginWithToken, loginWithToken.ToString(), 0);
+				await Settings.Set(SettingsDefinitions.current_logged_name, currentLoggedName?.session.member.title.Replace(",", ""), 0);
+				await this._secureStorageService.SetAsync(SecureStorageKeys.userPassword, password);
+				await Settings.Set(SettingsDefinitions.current_user_use_rsatoken, loginWithToken.ToString(), 0);
 				if (ConfigurableSettings.SupportedBackend == SupportedBackends.Work365)
 				{
 					await Settings.Set(SettingsDefinitions.InversedReleaseImport, "delete", 0);
@@ -568,12 +567,12 @@ namespace LocalServices.VMs.Pages
 			catch (HttpRequestException e)
 			{
 				Logger.Error("Login failed.", e, "/build/workspace/QualityApp/LocalServices/VMs/Pages/LoginPageViewModel.cs", 446, "PerformLogin");
-				result = OperationResult.ServerError;
+				result = OperationResult.NETWORKFAILURE;
 			}
 			catch (Exception e2)
 			{
 				Logger.Error("Login failed.", e2, "/build/workspace/QualityApp/LocalServices/VMs/Pages/LoginPageViewModel.cs", 451, "PerformLogin");
-				result = OperationResult.Exception;
+				result = OperationResult.FAILURE;
 			}
 			return result;
 		}
@@ -587,7 +586,7 @@ namespace LocalServices.VMs.Pages
 			if (this.InfoMessage.Is(base.TranslationService.Localize("wait")) || this.InfoMessage.Is(base.TranslationService.Localize("loginFailed")))
 			{
 				string releaseVersion = base.AppDetailService.GetReleaseVersion();
-				this.SetMessageText("Brightline Quality,\n" + base.TranslationService.Localize("version") + ": " + releaseVersion, MessageType.Secondary, OperationResult.None);
+				this.SetMessageText("Brightline Quality,\n" + base.TranslationService.Localize("version") + ": " + releaseVersion, MessageType.Secondary, OperationResult.DEFAULT);
 			}
 		}
 

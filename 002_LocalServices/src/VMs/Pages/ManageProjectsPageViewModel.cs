@@ -12,6 +12,7 @@ using CoreServices.PersistentSettings;
 using CoreServices.StorageService.Models;
 using CoreServices.Utils;
 using CoreServices.VMs.DocumentContent;
+using Logger = VelvoNia.Common.Logger;
 
 namespace LocalServices.VMs.Pages
 {
@@ -30,7 +31,7 @@ namespace LocalServices.VMs.Pages
 
         public ICommand AddProjectCommand { get; protected set; }
 
-        public ManageProjectsPageViewModel(IServicePack servicePack) : base(CollectionMode.Flat, servicePack)
+        public ManageProjectsPageViewModel(IServicePack servicePack) : base(CollectionMode.Normal, servicePack)
         {
             Initialize();
             OnHardwareButtonPressedAsync += OnHardwareBackButtonPressedAsync;
@@ -41,21 +42,21 @@ namespace LocalServices.VMs.Pages
 
         protected override void InitializeCommands()
         {
-            SaveCommand = new SequentialCommand(Save, ID: "Save from project manager");
-            AddProjectCommand = new SequentialCommand(AddNewProject, ID: "Plus button - add new project");
+            SaveCommand = new SequentialCommand(Save, description: "Save from project manager");
+            AddProjectCommand = new SequentialCommand(AddNewProject, description: "Plus button - add new project");
 
-            LongPressingCommand = new SequentialCommand(ProjectLongPressing, ID: "LongTap on project in Project Manager");
-            TappedCommand = new SequentialCommand(ItemTapped, ID: "Project selected in Project Manager");
+            LongPressingCommand = new SequentialCommand(ProjectLongPressing, description: "LongTap on project in Project Manager");
+            TappedCommand = new SequentialCommand(ItemTapped, description: "Project selected in Project Manager");
         }
 
         protected override void InitializeNavigationBar()
         {
             ToolBarViewModel save = new ToolBarViewModel()
-                .AddText(TranslationService.Localize("save"), SaveCommand, id: "doneButtonManageProjectsPageTest");
+                .AddText(TranslationService.Localize("save"), SaveCommand, automationId: "doneButtonManageProjectsPageTest");
 
             ToolBarViewModel addButton = new ToolBarViewModel()
                 .AddIcon("\uF067", AddProjectCommand, "addButtonManageProjectsPageTest",
-                FontAwesomeStyle.Regular, TpColors.govBlue);
+                FontAwesomeStyle.Regular, TpColors.DarkBlue);
 
             NavigationBar = new NavigationBarViewModel
             {
@@ -114,7 +115,7 @@ namespace LocalServices.VMs.Pages
 
         private Task AddNewProject()
         {
-            return NavigationService.GoToPickProjectAsync(PageType.Default);
+            return NavigationService.GoToPickProjectAsync(PageType.WithBackButton);
         }
 
         private async Task<OperationResult> FillList()
@@ -123,7 +124,7 @@ namespace LocalServices.VMs.Pages
             {
                 List<ProjectEntity> projects = await BusinessLogic.GetAllProjectsAsync();
                 projects = projects.Where(p => p.ContentDownloaded).ToList();
-                string currentProj = await Settings.Get(SettingsDefinitions.CurrentProject);
+                string currentProj = await Settings.Get(SettingsDefinitions.current_project);
                 // Throws, and FillList then reports Failed, if two downloaded projects share the
                 // current project's GlobalID.
                 ProjectEntity actualProject = projects.SingleOrDefault(p => p.GlobalID.Is(currentProj));
@@ -149,7 +150,7 @@ namespace LocalServices.VMs.Pages
 
                     TranslationService.FillNonPersistentProperties(project);
 
-                    Items.Add(new GroupedViewModel<ChoosableViewModel>(Theme.Default)
+                    Items.Add(new GroupedViewModel<ChoosableViewModel>(Theme.Light)
                     {
                         Header = project.DisplayName,
                         Id = project.GlobalID
@@ -158,7 +159,7 @@ namespace LocalServices.VMs.Pages
                     foreach (DocumentFormEntity docForm in project.DocumentFormEntityList.Where(form => form.FullyDownloaded && !form.IsDrawingForm()))
                     {
                         TranslationService.FillNonPersistentProperties(docForm);
-                        Items.Last().Add(new ChoosableViewModel(ViewCellType.Block, docForm.GlobalID,
+                        Items.Last().Add(new ChoosableViewModel(ViewCellType.NormalPicker, docForm.GlobalID,
                             docForm.DisplayName, TappedCommand, LongPressingCommand)
                         {
                             Choose = docForm.FavoriteDocumentType
@@ -166,12 +167,12 @@ namespace LocalServices.VMs.Pages
                     }
                 }
 
-                return OperationResult.Success;
+                return OperationResult.OK;
             }
             catch (Exception e)
             {
                 Logger.Error("ReadAllProjectsForManageProjects exception: ", e);
-                return OperationResult.Failed;
+                return OperationResult.FAILURE;
             }
             finally
             {
@@ -232,10 +233,10 @@ namespace LocalServices.VMs.Pages
             // The form entity is kept and only its children are removed. It can therefore still
             // appear in the project's form list, and ShouldDeleteProject decides by
             // FullyDownloaded rather than by presence.
-            await BusinessLogic.DeleteDocumentForm(docFormToRemove, DeleteOption.KeepEntityDeleteChildren);
+            await BusinessLogic.DeleteDocumentForm(docFormToRemove, DeleteOption.KeepInDb);
             // These per-form settings are keyed by the form's GlobalID followed by a fixed suffix.
-            await Settings.DeleteSetting($"{globalId}{SettingsDefinitions.DocumentFormTitleSettings}");
-            await Settings.DeleteSetting($"{globalId}{SettingsDefinitions.EPCSearchModel}");
+            await Settings.DeleteSetting($"{globalId}{SettingsDefinitions.downloadFilter_criteria}");
+            await Settings.DeleteSetting($"{globalId}{SettingsDefinitions.filter_criteria}");
             ProjectEntity project = await BusinessLogic.GetCurrentProjectWithChildrenAsync();
             IEnumerable<string> docFormIds = project.DocumentFormEntityList.Select(docForm => docForm.GlobalID);
             ICachingService cachingService = CoreServices.IoC.Get<ICachingService>();
@@ -244,7 +245,7 @@ namespace LocalServices.VMs.Pages
             cachingService?.ClearAll();
             if (await ShouldDeleteProject(docFormIds))
             {
-                await BusinessLogic.DeleteProject(project, DeleteOption.KeepEntityDeleteChildren);
+                await BusinessLogic.DeleteProject(project, DeleteOption.KeepInDb);
             }
 
             await SetupNewActiveDocumentForm(project);
@@ -273,7 +274,7 @@ namespace LocalServices.VMs.Pages
             if (Items.Count == 1 && Items.First().Count == 1)
             {
                 await ClearAllProjectSettings();
-                await NavigationService.GoToPickProjectAsync(PageType.Root);
+                await NavigationService.GoToPickProjectAsync(PageType.WithHamburgerButton);
             }
             else
             {
@@ -311,10 +312,10 @@ namespace LocalServices.VMs.Pages
         {
             // Clears every current-project setting, so the app no longer has an active project
             // after the last document type is removed.
-            await Settings.DeleteSetting(SettingsDefinitions.CurrentProject);
-            await Settings.DeleteSetting(SettingsDefinitions.CurrentProjectNum);
-            await Settings.DeleteSetting(SettingsDefinitions.CurrentDocumentFormServer);
-            await Settings.DeleteSetting(SettingsDefinitions.CurrentDocumentFormBundleSize);
+            await Settings.DeleteSetting(SettingsDefinitions.current_project);
+            await Settings.DeleteSetting(SettingsDefinitions.current_project_name);
+            await Settings.DeleteSetting(SettingsDefinitions.current_documentform);
+            await Settings.DeleteSetting(SettingsDefinitions.current_documentform_name);
         }
     }
 }

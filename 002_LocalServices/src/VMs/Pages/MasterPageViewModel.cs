@@ -17,6 +17,7 @@ using CoreServices.Strategies;
 using CoreServices.Utils;
 using CoreServices.VMs.DocumentContent;
 using VelvoNia.BioAuthenticationPage.Abstractions;
+using Logger = VelvoNia.Common.Logger;
 
 namespace LocalServices.VMs.Pages
 {
@@ -91,6 +92,17 @@ namespace LocalServices.VMs.Pages
             MessageService.Unsubscribe(IoCMessageCodes.RefreshSideBar);
         }
         
+        protected override void InitializeCommands()
+        {
+            ManageProjectCommand = new SequentialCommand(HandleManageProjectNavigation, description: "Manage projects button");
+            SettingsCommand = new SequentialCommand(NavigationService.GoToSettingsPageAsync, description: "Settings button");
+            AboutCommand = new SequentialCommand(NavigationService.GoToAboutPageAsync, description: "About button");
+            LogOutCommand = new SequentialCommand(LogOutAsync, description: "Log out button");
+            RefreshCommand = new SequentialCommand(RefreshProjectClickAsync, description: "Refresh project button");
+            ChangeDocumentFormCommand = new SequentialCommand(ChangeDocumentFormAsync, description: "Document form selected");
+            OpenDrawingCommand = new SequentialCommand(OpenDrawing, description: "Drawing form selected");
+        }
+
         protected override void InitializeNavigationBar()
         {
             NavigationBar = new NavigationBarViewModel
@@ -156,7 +168,7 @@ namespace LocalServices.VMs.Pages
                         // PopulateMenuItems has just rebuilt the list, so it is normally absent at
                         // this point.
                         MenuButtons.Items.Insert(0, new IconPickerViewModel(
-                            ViewCellType.OneButtonClick,
+                            ViewCellType.NormalIconPicker,
                             new FontAwesomeIcon("\uF303", FontAwesomeStyle.Solid),
                             "",
                             this.TranslationService.Localize("projectsManager"),
@@ -173,26 +185,26 @@ namespace LocalServices.VMs.Pages
 
         private void PopulateMenuItems()
         {
-            MenuButtons = new PickListViewModel<IconPickerViewModel>(CollectionMode.List)
+            MenuButtons = new PickListViewModel<IconPickerViewModel>(CollectionMode.Normal)
             {
                 Items = new System.Collections.ObjectModel.ObservableCollection<IconPickerViewModel>
                 {
                     new IconPickerViewModel(
-                        ViewCellType.OneButtonClick,
+                        ViewCellType.NormalIconPicker,
                         new FontAwesomeIcon("\uF059", FontAwesomeStyle.Regular),
                         "",
                         this.TranslationService.Localize("about"),
                         AboutCommand
                     ),
                     new IconPickerViewModel(
-                        ViewCellType.OneButtonClick,
+                        ViewCellType.NormalIconPicker,
                         new FontAwesomeIcon("\uF013", FontAwesomeStyle.Solid),
                         "",
                         this.TranslationService.Localize("settings"),
                         SettingsCommand
                     ),
                     new IconPickerViewModel(
-                        ViewCellType.OneButtonClick,
+                        ViewCellType.NormalIconPicker,
                         new FontAwesomeIcon("\uF2F5", FontAwesomeStyle.Solid),
                         "",
                         this.TranslationService.Localize("logOut"),
@@ -209,7 +221,7 @@ namespace LocalServices.VMs.Pages
         {
             try
             {
-                var loggedName = await Settings.Get(SettingsDefinitions.LoggedName);
+                var loggedName = await Settings.Get(SettingsDefinitions.current_logged_name);
 
                 // A null or empty stored name becomes an empty string, so the title comparison
                 // never sees null. Read errors are logged and also yield empty.
@@ -230,11 +242,11 @@ namespace LocalServices.VMs.Pages
         {
             try
             {
-                var projectList = new PickListViewModel<GroupedViewModel<IconPickerViewModel>>(CollectionMode.Group);
+                var projectList = new PickListViewModel<GroupedViewModel<IconPickerViewModel>>(CollectionMode.Groups);
                 var projects = await BusinessLogic.GetAllProjectsAsync();
                 var fontService = IoC.Get<IFontService>();
-                var currentDocumentForm = await Settings.Get(SettingsDefinitions.CurrentDocumentFormGlobalId);
-                var currentProject = await Settings.Get(SettingsDefinitions.CurrentProjectGlobalId);
+                var currentDocumentForm = await Settings.Get(SettingsDefinitions.current_documentform);
+                var currentProject = await Settings.Get(SettingsDefinitions.current_project);
 
                 foreach (var project in projects)
                 {
@@ -247,7 +259,7 @@ namespace LocalServices.VMs.Pages
                     // only a drawing form gets no group.
                     if (project.FavoriteProject && docFormDefinitions.Any(form => form.FullyDownloaded && form.FavoriteDocumentType && !form.IsDrawingForm()))
                     {
-                        var group = new GroupedViewModel<IconPickerViewModel>(Theme.DarkTheme)
+                        var group = new GroupedViewModel<IconPickerViewModel>(Theme.Dark)
                         {
                             Header = project.DisplayName,
                             Id = project.GlobalID,
@@ -287,7 +299,7 @@ namespace LocalServices.VMs.Pages
                             var choose = dfe.GlobalID.Is(currentDocumentForm);
 
                             group.Add(new IconPickerViewModel(
-                                ViewCellType.ThreeButtonClick,
+                                ViewCellType.NormalIconPicker,
                                 selectedIcon,
                                 new FontAwesomeIcon("\uF368", FontAwesomeStyle.Brands),
                                 dfe.GlobalID,
@@ -435,10 +447,10 @@ namespace LocalServices.VMs.Pages
                 {
                     // The current project and form settings are rewritten before the side bar
                     // refresh is sent, so the rebuilt list highlights the right entries.
-                    await Settings.Set(SettingsDefinitions.CurrentProjectName, project.DisplayName);
-                    await Settings.Set(SettingsDefinitions.CurrentDocumentFormName, documentForm.Name);
-                    await Settings.Set(SettingsDefinitions.CurrentDocumentFormGlobalId, documentForm.GlobalID);
-                    await Settings.Set(SettingsDefinitions.CurrentProjectGlobalId, project.GlobalID);
+                    await Settings.Set(SettingsDefinitions.current_project_name, project.DisplayName);
+                    await Settings.Set(SettingsDefinitions.current_documentform_name, documentForm.Name);
+                    await Settings.Set(SettingsDefinitions.current_documentform, documentForm.GlobalID);
+                    await Settings.Set(SettingsDefinitions.current_project, project.GlobalID);
                     MessageService.Send(IoCMessageCodes.RefreshSideBar);
                 }
                 else
@@ -454,7 +466,7 @@ namespace LocalServices.VMs.Pages
         {
             if (documentForm is IconPickerViewModel clickedForm)
             {
-                var currentDocumentForm = await Settings.Get(SettingsDefinitions.CurrentDocumentFormGlobalId);
+                var currentDocumentForm = await Settings.Get(SettingsDefinitions.current_documentform);
 
                 // Tapping the form that is already current does nothing, which avoids a needless
                 // navigation reset.
@@ -482,7 +494,7 @@ namespace LocalServices.VMs.Pages
         {
             if (drawing is IconPickerViewModel clickedDrawing)
             {
-                await NavigationService.GoToDrawingFilterPage(clickedDrawing.Id, new PreviewDrawingStrategy(), new GoBackDrawingStrategy());
+                await NavigationService.GoToDrawingFilterPage(clickedDrawing.Id, new PreviewDrawingStrategy(), new GoBackDrawingStrategy(), null);
             }
         }
 
@@ -499,25 +511,25 @@ namespace LocalServices.VMs.Pages
                 var cachingService = IoC.Get<ICachingService>();
                 cachingService?.ClearAll();
                 
-                var authTypeValue = await Settings.Get(SettingsDefinitions.AuthorizationType);
+                var authTypeValue = await Settings.Get(SettingsDefinitions.authorization_type);
                 var authType =
-                    authTypeValue == null ? AuthorizationType.None : (AuthorizationType)Enum.Parse(
+                    authTypeValue == null ? AuthorizationType.Enterprise : (AuthorizationType)Enum.Parse(
                         typeof(AuthorizationType), authTypeValue);
                 switch (authType)
                 {
-                    case AuthorizationType.None:
+                    case AuthorizationType.Enterprise:
                         // open Welcome Page and remove all pages from Navigation Stack
                         await SetupLogoutSettings(); 
                         await BusinessLogic.Logout();
-                        await _secureStorageService.RemoveAsync(SecureStorageKeys.Username);
-                        await _secureStorageService.RemoveAsync(SecureStorageKeys.Password);
+                        await _secureStorageService.RemoveAsync(SecureStorageKeys.refreshToken);
+                        await _secureStorageService.RemoveAsync(SecureStorageKeys.userPassword);
                         await NavigationService.StartUIFlowAsync();
                         break;
-                    case AuthorizationType.Server:
+                    case AuthorizationType.Sso:
                         // A stored username means a server sign-in session exists to end, so an
                         // SSO logout is attempted first. With no stored username, only the local
                         // logout steps run.
-                        if ((await _secureStorageService.GetAsync(SecureStorageKeys.Username)).IsNotNullOrEmpty())
+                        if ((await _secureStorageService.GetAsync(SecureStorageKeys.refreshToken)).IsNotNullOrEmpty())
                         {
                             // Biometric prompts are postponed while the logout browser is open.
                             // The default branch re-enables them when the user stays signed in.
@@ -543,8 +555,8 @@ namespace LocalServices.VMs.Pages
                             {
                                 case BrowserResultType.Success:
                                     await SetupLogoutSettings();
-                                    await _secureStorageService.RemoveAsync(SecureStorageKeys.Username);
-                                    await _secureStorageService.RemoveAsync(SecureStorageKeys.Password);
+                                    await _secureStorageService.RemoveAsync(SecureStorageKeys.refreshToken);
+                                    await _secureStorageService.RemoveAsync(SecureStorageKeys.userPassword);
                                     await NavigationService.StartUIFlowAsync();
                                     break;
                                 default:
@@ -552,7 +564,7 @@ namespace LocalServices.VMs.Pages
                                     // is sent to project picking instead of the start page.
                                     if (ProjectList.Items.IsEmpty())
                                     {
-                                        await NavigationService.GoToPickProjectAsync();
+                                        await NavigationService.GoToPickProjectAsync(PageType.WithHamburgerButton);
                                     }
                                     else
                                     {
@@ -566,7 +578,7 @@ namespace LocalServices.VMs.Pages
                         {
                             await SetupLogoutSettings();
                             await BusinessLogic.Logout();
-                            await _secureStorageService.RemoveAsync(SecureStorageKeys.Password);
+                            await _secureStorageService.RemoveAsync(SecureStorageKeys.userPassword);
                             await NavigationService.StartUIFlowAsync();
                         }
                         break;
@@ -577,13 +589,13 @@ namespace LocalServices.VMs.Pages
             catch (Exception ex)
             {
                 Console.WriteLine (ex.Message+ex.StackTrace.ToString());
-                await Logger.SendErrorToBackendAsync(ex);
+                await Logger.SendSingleLogToDatadogAsync(ex.ToString());
 
                 // ProjectList may still be null if FillList failed before assigning it, and this
                 // recovery path dereferences it.
                 if (ProjectList.Items.IsEmpty())
                 {
-                    await NavigationService.GoToPickProjectAsync();
+                    await NavigationService.GoToPickProjectAsync(PageType.WithHamburgerButton);
                 }
                 else
                 {
@@ -596,11 +608,11 @@ namespace LocalServices.VMs.Pages
         {
             // The last user and server are copied before the logout flag's effects apply, so the
             // sign-in flow can prefill them.
-            await Settings.Set(SettingsDefinitions.Logout, "true");
-            var user = await Settings.Get(SettingsDefinitions.Username);
-            await Settings.Set(SettingsDefinitions.LastUser, user);
-            var server = await Settings.Get(SettingsDefinitions.ServerAdress);
-            await Settings.Set(SettingsDefinitions.LastServer, server);
+            await Settings.Set(SettingsDefinitions.wasLogOut, "true");
+            var user = await Settings.Get(SettingsDefinitions.current_username);
+            await Settings.Set(SettingsDefinitions.previous_username, user);
+            var server = await Settings.Get(SettingsDefinitions.current_server);
+            await Settings.Set(SettingsDefinitions.previous_server, server);
         }
     }
 }

@@ -10,6 +10,7 @@ using CoreServices.Interfaces;
 using CoreServices.PersistentSettings;
 using CoreServices.StorageService.Models;
 using LocalServices.VMs.Components;
+using Logger = VelvoNia.Common.Logger;
 
 namespace LocalServices.VMs.Pages
 {
@@ -31,14 +32,14 @@ namespace LocalServices.VMs.Pages
 
         // ReSharper disable once SuggestBaseTypeForParameter
         public ProjectPageViewModel(PageType type, IServicePack servicePack) :
-            base(CollectionMode.SingleSelection, servicePack)
+            base(CollectionMode.Normal, servicePack)
         {
             _pageType = type;
             Initialize();
 
             // On the home first page there is no earlier page to return to, so the back button is
             // blocked.
-            if (type == PageType.HomeFirstPage)
+            if (type == PageType.WithHamburgerButton)
             {
                 BlockBackButtonOnThisPage();
             }
@@ -50,11 +51,20 @@ namespace LocalServices.VMs.Pages
             Initialization = FillList();
         }
 
+        protected override void InitializeCommands()
+        {
+            TappedCommand = new SequentialCommand(ProjectPressed, description: "Project selected");
+            RefreshProjectListCommand = new SequentialCommand(Refresh, description: "Refresh project list");
+            LeftButtonCommand = _pageType == PageType.WithBackButton
+                ? new SequentialCommand(() => NavigationService.PopPageAsync(true), description: "Back button")
+                : new SequentialCommand(NavigationService.OpenMasterDetailPage, description: "Hamburger button");
+        }
+
         protected override void InitializeNavigationBar()
         {
             var leftToolBar = new ToolBarViewModel();
 
-            if (_pageType == PageType.FromGoToProjectsPage)
+            if (_pageType == PageType.WithBackButton)
             {
                 leftToolBar.AddIcon("\uF060", LeftButtonCommand, "backButtonPageTest");
             }
@@ -99,7 +109,7 @@ namespace LocalServices.VMs.Pages
                 // the list item.
                 TranslationService.FillNonPersistentProperties(project);
 
-                Items.Add(new ProjectViewViewModel(ViewCellType.ListItemType1,
+                Items.Add(new ProjectViewViewModel(ViewCellType.Full,
                                                    project.GlobalID, project.DisplayName, project.Acronym,
                                                    TappedCommand)
                           {

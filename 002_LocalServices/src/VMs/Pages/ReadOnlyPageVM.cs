@@ -10,7 +10,6 @@ using CoreServices.Base;
 using CoreServices.Base.Components.ToolBar;
 using CoreServices.Controllers;
 using CoreServices.PersistentSettings;
-using CoreServices.QueryManager.ServiceCalls;
 using CoreServices.StorageService.Models;
 using CoreServices.VMs;
 using CoreServices.VMs.DocumentContent;
@@ -57,7 +56,7 @@ namespace LocalServices.VMs.Pages
             Items = new ObservableCollection<DownloadedDocumentVM>(docVms);
             SelectedItem = selected;
             _documentsController = documentsController;
-            BackPressed = new SequentialCommand(OnBackButtonPressed, CommandMode.SkipRepetition, double.NaN,
+            BackPressed = new SequentialCommand(OnBackButtonPressed, CommandMode.RunOneAtTheTime, double.NaN,
                                                 "Back button");
 
             Initialize();
@@ -146,7 +145,7 @@ namespace LocalServices.VMs.Pages
                     Items[SelectedItem].GreenButtonCommand = documentVM.GreenButtonCommand;
                     Items[SelectedItem].RedButtonCommand = documentVM.RedButtonCommand;
                     var attachment = documentVM.Attachments.FirstOrDefault();
-                    var photoPath = attachment == null ? "noimage2.png" : IoC.PhotoService.GetPathForAttachment(attachment, ImageType.OriginalImage);
+                    var photoPath = attachment == null ? "noimage2.png" : IoC.PhotoService.GetPathForAttachment(attachment, ImageType.Full);
                     Items[SelectedItem].Attachments = documentVM.Attachments;
                     Items[SelectedItem].PhotoPath = photoPath;
                     Items[SelectedItem].PhotoCount = documentVM.Attachments.Count.ToString();
@@ -166,7 +165,7 @@ namespace LocalServices.VMs.Pages
                     // If the document has no attachments, it falls back to its first attachment
                     // struct. With no AdditionalData on it, the placeholder image is shown.
                     var imageStruct = allAttachmentStructs.FirstOrDefault() ?? downloadedDocument.FirstAttachmentStruct();
-                    var photoPath = IoC.PhotoService.GetPathForAttachment(imageStruct, ImageType.OriginalImage);
+                    var photoPath = IoC.PhotoService.GetPathForAttachment(imageStruct, ImageType.Full);
                     Items[SelectedItem].PhotoPath =
                         string.IsNullOrEmpty(imageStruct?.AdditionalData) ? "noimage2.png" : photoPath;
                     Items[SelectedItem].PhotoCount = allAttachmentStructs.Count.ToString();
@@ -185,11 +184,11 @@ namespace LocalServices.VMs.Pages
 
                 switch (status)
                 {
-                    case DocumentStatus.Approved:
+                    case DocumentStatus.CheckOk:
                         NavigationBar.Title = "\uf00c";
                         NavigationBar.TitleColor = ApprovedColor;
                         break;
-                    case DocumentStatus.Rejected:
+                    case DocumentStatus.CheckNoOk:
                         NavigationBar.Title = "\uF12A";
                         NavigationBar.TitleColor = RejectedColor;
                         break;
@@ -211,7 +210,7 @@ namespace LocalServices.VMs.Pages
         {
             // A missing or non-numeric stored id allows processing. Only a parsed id that differs
             // from SelectedItem blocks it.
-            var documentId = await Settings.Get(SettingsDefinitions.LatestDocumentId, StorageType.Application);
+            var documentId = await Settings.Get(SettingsDefinitions.current_carousel_document_id, StorageType.Ram);
             if (!string.IsNullOrEmpty(documentId) && Int32.TryParse(documentId, out int currentPageId))
             {
                 if (currentPageId != SelectedItem)

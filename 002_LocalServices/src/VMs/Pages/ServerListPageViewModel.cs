@@ -25,7 +25,7 @@ namespace LocalServices.VMs.Pages
 
         public bool InitializationError => false;
 
-        public ServerListPageViewModel(IServicePack servicePack) : base(CollectionMode.SingleSelection, servicePack)
+        public ServerListPageViewModel(IServicePack servicePack) : base(CollectionMode.Normal, servicePack)
         {
             Initialize();
 
@@ -38,11 +38,11 @@ namespace LocalServices.VMs.Pages
 
         protected override void InitializeCommands()
         {
-            TappedCommand = new SequentialCommand(ItemClicked, CommandMode.SkipRepetition);
-            RefreshButtonCommand = new SequentialCommand(Refresh, CommandMode.SkipRepetition, double.NaN,
+            TappedCommand = new SequentialCommand(ItemClicked, CommandMode.RunOneAtTheTime);
+            RefreshButtonCommand = new SequentialCommand(Refresh, CommandMode.RunOneAtTheTime, double.NaN,
                                                          "Refresh server list");
             BackButtonCommand = new SequentialCommand(() => NavigationService.PopPageAsync(true),
-                                CommandMode.SkipRepetition, 300, "Back button");
+                                CommandMode.RunOneAtTheTime, 300, "Back button");
         }
 
         protected override void InitializeNavigationBar()
@@ -73,7 +73,7 @@ namespace LocalServices.VMs.Pages
         private async Task FillList()
         {
             var currentServersListJson =
-                await Settings.Get(SettingsDefinitions.ServersList, StorageType.Document);
+                await Settings.Get(SettingsDefinitions.remote_servers_json, StorageType.Databse);
 
             if (currentServersListJson != null)
             {
@@ -88,7 +88,7 @@ namespace LocalServices.VMs.Pages
                     {
                         // The whole server is serialized as the item Id, so the selected server
                         // setting stores the full JSON. Payload holds the instance.
-                        Items.Add(new ChoosableViewModel(ViewCellType.ListItemType3, JsonConvert.SerializeObject(server),
+                        Items.Add(new ChoosableViewModel(ViewCellType.Normal, JsonConvert.SerializeObject(server),
                                                          server.niceName, TappedCommand)
                                   {
                                       Payload = server.instance
@@ -103,16 +103,16 @@ namespace LocalServices.VMs.Pages
             var clickedServer = clickedItem as ChoosableViewModel;
             if (clickedServer != null)
             {
-                await Settings.Set(SettingsDefinitions.SelectedServer, clickedServer.Id, StorageType.Document);
+                await Settings.Set(SettingsDefinitions.current_server, clickedServer.Id, StorageType.Databse);
 
                 // For QM Engineers
                 if (clickedServer.Payload.ToString().Is(_testInstanceNumber))
                 {
-                    await Settings.Set(SettingsDefinitions.Instance, Instance.Dev.ToString(), StorageType.Document);
+                    await Settings.Set(SettingsDefinitions.current_serverType, Instance.Test.ToString(), StorageType.Databse);
                 }
                 else
                 {
-                    await Settings.Set(SettingsDefinitions.Instance, Instance.Prod.ToString(), StorageType.Document);
+                    await Settings.Set(SettingsDefinitions.current_serverType, Instance.Production.ToString(), StorageType.Databse);
                 }
                 await BusinessLogic.ServerInstanceChanged();
             }
