@@ -170,7 +170,7 @@ namespace LocalServices
             
             // Checking needs a check home screen configuration; without one, the check button asks
             // for a refresh instead of navigating.
-            _isCheckAllowed  = documentForm.CheckHomescreenConfiguration != null;
+            _isCheckAllowed  = documentForm.CheckHomescreenConfiguration.IsNotEmpty();
             // Saving is allowed by either AllowedToSend or AllowedToSendnew; editing, on the next
             // line, is allowed by AllowedToSend or AllowedToSendas.
             _savePermission  = documentForm.AllowedToSend || documentForm.AllowedToSendnew;

@@ -48,7 +48,7 @@ namespace CoreServices.Services
                 {
                     // Numbering fields match by prefix; other text fields match a case-insensitive
                     // substring of the trimmed value.
-                    if (documentFormEntity.NumberingProperties.ContainsValue(documentFormEntity.GetFieldIdentification(index)))
+                    if (documentFormEntity.NumberingProperties.ContainsValue(documentFormEntity.FieldTypeEntityList.First(f => f.SequenceNumber == index).Identification))
                     {
                         filteredDocuments = filteredDocuments.Where(d => selectedCriteria.Any(crit => d.FieldValues[index].StartsWith(crit))).ToList();
                     }
