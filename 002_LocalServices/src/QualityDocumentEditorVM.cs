@@ -339,9 +339,9 @@ namespace LocalServices
 
         public async Task FillLocationFields(Dictionary<string, string> location)
         {
-            // In Reporting mode the starting location is saved on the document, so a later load
+            // In EditExisting mode the starting location is saved on the document, so a later load
             // can find which location fields still hold it and disable them.
-            if (_documentEditorMode == DocumentEditorMode.CreateNew)
+            if (_documentEditorMode == DocumentEditorMode.EditExisting)
             {
                 var doc = await Controller.GetDocument(EditedDocumentId);
                 doc.InitialLocation = location;
