@@ -84,8 +84,8 @@ namespace LocalServices
         /// Blocks the caller on a settings read each time the property is read, since the async
         /// lookup is waited on synchronously through Task.Run.
         /// </summary>
-        public string ProjectName        => Task.Run(async () => await Settings.Get(SettingsDefinitions.ProjectName)).GetAwaiter().GetResult();
-        public string DocumentTypeName   => Task.Run(async () => await Settings.Get(SettingsDefinitions.DocumentTypeName)).GetAwaiter().GetResult();
+        public string ProjectName        => Task.Run(async () => await Settings.Get(SettingsDefinitions.current_project_name)).GetAwaiter().GetResult();
+        public string DocumentTypeName   => Task.Run(async () => await Settings.Get(SettingsDefinitions.current_documentform_name)).GetAwaiter().GetResult();
         public ICommand ShowMasterDetailCommand { get; protected set; }
         public ICommand CreateButtonCommand     { get; protected set; }
         public ICommand CheckButtonCommand      { get; protected set; }
@@ -119,7 +119,7 @@ namespace LocalServices
         {
             // The form id must be loaded before the subscriptions are made, because the Reload
             // handler navigates with it.
-            _parentDocumentFormId = await Settings.Get(SettingsDefinitions.DocumentParentFormId);
+            _parentDocumentFormId = await Settings.Get(SettingsDefinitions.current_documentform);
             InitializeMessages();
             await InitializeDocumentCount();
         }
@@ -170,7 +170,7 @@ namespace LocalServices
             
             // Checking needs a check home screen configuration; without one, the check button asks
             // for a refresh instead of navigating.
-            _isCheckAllowed  = documentForm.CheckHomescreenConfiguration != null;
+            _isCheckAllowed  = documentForm.CheckHomescreenConfiguration.IsNotEmpty();
             // Saving is allowed by either AllowedToSend or AllowedToSendnew; editing, on the next
             // line, is allowed by AllowedToSend or AllowedToSendas.
             _savePermission  = documentForm.AllowedToSend || documentForm.AllowedToSendnew;
@@ -183,15 +183,15 @@ namespace LocalServices
         protected override void InitializeCommands()
         {
             ShowMasterDetailCommand = new SequentialCommand(() => OpenMasterDetail(),
-                                                            CommandMode.IgnoresBusy,
+                                                            CommandMode.RunOneAtTheTime,
                                                             name: "Hamburger on StarPage");
 
             CreateButtonCommand = new SequentialCommand(NavigateToCreatePage,
-                                                        CommandMode.IgnoresBusy,
+                                                        CommandMode.RunOneAtTheTime,
                                                         name: "Create new doc button");
 
             CheckButtonCommand = new SequentialCommand(NavigateToCheckPage,
-                                                       CommandMode.IgnoresBusy,
+                                                       CommandMode.RunOneAtTheTime,
                                                        name: "Check doc button");
         }
 
@@ -201,7 +201,7 @@ namespace LocalServices
                                                                           ShowMasterDetailCommand,
                                                                           "hamburgerMenuTest",
                                                                           FontAwesomeStyle.Solid,
-                                                                          TpColors.ColorOnPrimary);
+                                                                          TpColors.PrimaryOnDarkColor);
 
             NavigationBar = new NavigationBarViewModel {LeftToolBar = leftToolBar};
             NavigationBar.Show();

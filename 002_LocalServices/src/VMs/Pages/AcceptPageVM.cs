@@ -51,7 +51,7 @@ namespace LocalServices.VMs.Pages
 
                     // The reject flag and title go to the check save, with the multi-select ids
                     // when present.
-                    bool saved = await _documentEditorVM.SaveCheckDocument(value: true, _title, _reject, _multiselectionIds);
+                    bool saved = await _documentEditorVM.SaveCheckDocument(validateBeforeSave: true, _title, _reject, _multiselectionIds);
 
                     if (saved)
                     {
@@ -79,7 +79,7 @@ namespace LocalServices.VMs.Pages
                     // on this page without the indicator.
                     ActivityIndicator.Hide();
                 }
-              , CommandMode.IgnoresBusy
+              , CommandMode.RunOneAtTheTime
               , name: "Bottom Save Button");
 
             BackButtonPressed = new SequentialCommand(async () =>
@@ -99,7 +99,7 @@ namespace LocalServices.VMs.Pages
                         await NavigationService.PopPageAsync(true);
                     }
                 }
-              , CommandMode.IgnoresBusy
+              , CommandMode.RunOneAtTheTime
               , name: "Back button");
         }
 
@@ -110,7 +110,7 @@ namespace LocalServices.VMs.Pages
                                                                        BackButtonPressed,
                                                                        "BackButtonTest",
                                                                        FontAwesomeStyle.Solid,
-                                                                       TpColors.ColorOnPrimary);
+                                                                       TpColors.PrimaryOnDarkColor);
             NavigationBar.Show();
         }
 

@@ -47,7 +47,7 @@ namespace LocalServices.VMs.Pages
                                                                           BackButtonPressed,
                                                                           "cancelSettingsButtonTest",
                                                                           FontAwesomeStyle.Solid,
-                                                                          TpColors.ColorOnPrimary);
+                                                                          TpColors.PrimaryOnDarkColor);
 
             NavigationBar = new NavigationBarViewModel {LeftToolBar = leftToolBar};
             NavigationBar.Show();
@@ -81,7 +81,7 @@ namespace LocalServices.VMs.Pages
                                                    {
                                                        if (resourceId != null) await servicePack.NavigationService.GoToLicensePageAsync(resourceId);
                                                    },
-                                                   CommandMode.IgnoresBusy,
+                                                   CommandMode.RunOneAtTheTime,
                                                    name: "License element id: " + resourceId);
             }
         }
