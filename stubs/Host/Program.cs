@@ -1,24 +1,47 @@
-// A stand-in for the phone: starts the app on the host and passes the console's lines to it.
+// A stand-in for the phone: does MainActivity's part (the packages, the device values, the app) and
+// passes the console's lines to the app.
 using System;
+using System.Collections.Generic;
+using Quality.Services;
+using VelvoNia.API.Client;
+using VelvoNia.Authentication;
+using VelvoNia.BioAuthenticationPage;
+using VelvoNia.Common;
+using VelvoNia.ProjectFetcher;
 using Xamarin.Forms;
 
 namespace Quality.Host
 {
+    /// <summary>The package of the host's device stand-ins, where App finds them.</summary>
+    public sealed class HostPackage : IPackage
+    {
+    }
+
     public static class Program
     {
-        /// <summary>Runs Quality.App, or the Application type named by the arguments: an assembly's path and a type name.</summary>
+        /// <summary>The packages as MainActivity hands them to App, with the host's device stand-ins.</summary>
+        public static List<IPackage> Packages => new List<IPackage>
+        {
+            new CommonPackage(), new AuthenticationPackage(), new ApiClientPackage(), new ProjectFetcherPackage(),
+            new BioAuthenticationPackage(), new HostPackage(),
+        };
+
+        /// <summary>Does what MainActivity does before and around `new App()`; the clipboard's text is written to the output.</summary>
+        public static App CreateApp(Action<string> clipboard)
+        {
+            App.EnsureAssembliesAreLoaded(Packages);
+            App.OSVersion = Environment.OSVersion.VersionString;
+            MessagingCenter.Subscribe<object, string>(typeof(Program), Clipboard.TextSetSignalName, (_, text) => clipboard("(clipboard: " + text + ")"));
+            var app = new App();
+            App.DensityScale = 3;
+            App.StatusBarHeight = 24;
+            return app;
+        }
+
         public static int Main(string[] args)
         {
-            var appType = args.Length >= 2
-                ? System.Reflection.Assembly.LoadFrom(args[0]).GetType(args[1], true)
-                : System.Type.GetType("Quality.App, Quality");
-            if (appType == null)
-            {
-                Console.Error.WriteLine("Quality.App is not in the build; give an assembly's path and an Application type's name.");
-                return 2;
-            }
             using (var phone = new Phone(Console.Error))
-                phone.Run(() => (Application)Activator.CreateInstance(appType), Console.In, Console.Out, Console.IsInputRedirected);
+                phone.Run(() => CreateApp(Console.WriteLine), Console.In, Console.Out, Console.IsInputRedirected);
             return 0;
         }
     }
