@@ -233,9 +233,13 @@ namespace Quality.Host
 
         private static string NullIfEmpty(string text) => string.IsNullOrEmpty(text) ? null : text;
 
-        /// <summary>The target with the AutomationId, else the one with the text (case ignored when nothing matches exactly).</summary>
-        public Target Find(string key) =>
-            Targets.FirstOrDefault(t => t.Id == key) ?? Targets.FirstOrDefault(t => t.Text == key || (t.Text?.Split(" | ").Contains(key) ?? false))
-            ?? Targets.FirstOrDefault(t => string.Equals(t.Text, key, StringComparison.OrdinalIgnoreCase));
+        /// <summary>The target with the AutomationId, else the one with the text (case ignored when nothing matches exactly),
+        /// else for "first/second" the target called second after the one called first (an item under its group's header).</summary>
+        public Target Find(string key) => Find(Targets, key)
+            ?? (key.Split('/', 2) is { Length: 2 } path && Find(Targets, path[0]) is Target first ? Find(Targets.Skip(Targets.IndexOf(first) + 1).ToList(), path[1]) : null);
+
+        private static Target Find(List<Target> targets, string key) =>
+            targets.FirstOrDefault(t => t.Id == key) ?? targets.FirstOrDefault(t => t.Text == key || (t.Text?.Split(" | ").Contains(key) ?? false))
+            ?? targets.FirstOrDefault(t => string.Equals(t.Text, key, StringComparison.OrdinalIgnoreCase));
     }
 }
