@@ -38,6 +38,7 @@ namespace Quality.Host
                 ["back"] = _ => Back(),
                 ["sleep"] = _ => Sleep(true) ? "(the app went to the background)" : null,
                 ["resume"] = _ => Sleep(false) ? "(the app came back)" : null,
+                ["finger"] = Fingerprint.Set,
             };
         }
 
