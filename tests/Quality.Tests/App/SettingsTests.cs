@@ -57,7 +57,7 @@ namespace Quality.Tests.App
             var page = await OpenAsync();
             Assert.Equal(new[] { "Off" }, Ticked(page.BioAuthOptions));
             Assert.Empty(Ticked(page.PrivacyOptions));
-            Assert.Equal("On, after 1 minute in the background", page.BioAuthOptions.Items.Single(o => o.Id == "Minute").DisplayName);
+            Assert.Equal("After 1 minute", page.BioAuthOptions.Items.Single(o => o.Id == "Minute").DisplayName);
 
             await TapAsync(page.BioAuthOptions, "Minute");
             await TapAsync(page.PrivacyOptions, "Agree");
