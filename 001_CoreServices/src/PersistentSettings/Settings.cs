@@ -27,6 +27,7 @@ namespace CoreServices.PersistentSettings
         public static void Init(ISettingsBakingStore bakingStore)
         {
             _bakingStore = bakingStore;
+            _settingsCache.Clear();
         }
 
         public static async Task SetCurrentProject(ProjectEntity project, IBusinessLogic businessLogic)

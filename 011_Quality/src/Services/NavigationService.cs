@@ -10,6 +10,7 @@ using CoreServices.Interfaces.Exception;
 using CoreServices.StorageService.Models;
 using CoreServices.Utils;
 using LocalServices.VMs.Pages;
+using VelvoNia.BioAuthenticationPage.Abstractions;
 using Xamarin.Forms;
 
 namespace Quality.Services
@@ -90,7 +91,7 @@ namespace Quality.Services
 
         public Task GoToPickProjectDocumentTypesAsync(string projectID) => Push(new DocumentTypePageViewModel(projectID, Pack));
 
-        public Task GoToSettingsPageAsync() => NotAvailable("settings");
+        public Task GoToSettingsPageAsync() => Push(new SettingsPageVM(Pack, IoC.Get<IBiometricAuthenticationService>()));
 
         public Task GoToAuthPageAsync()
         {

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Quality.Tests.BioAuth
 {
-    [Collection("Xamarin.Forms")]
+    [Collection("Environment")]
     public class BioAuthTests
     {
         private readonly Phone _phone = new Phone();
