@@ -38,10 +38,13 @@ namespace Quality.Host
             return app;
         }
 
+        /// <summary>The screens go to the standard output; the app's console log goes to the standard error.</summary>
         public static int Main(string[] args)
         {
+            var screen = Console.Out;
+            Console.SetOut(Console.Error);
             using (var phone = new Phone(Console.Error))
-                phone.Run(() => CreateApp(Console.WriteLine), Console.In, Console.Out, Console.IsInputRedirected);
+                phone.Run(() => CreateApp(screen.WriteLine), Console.In, screen, Console.IsInputRedirected);
             return 0;
         }
     }
