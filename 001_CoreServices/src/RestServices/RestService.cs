@@ -210,16 +210,16 @@ namespace CoreServices.RestServices
 
                 user.UserId = username;
                 user.Token = await GetNewToken(username, password, loginWithToken);
+                // Without single sign-on the refresh token's entry is a change marker: TryReauthorize
+                // compares it before and after taking its lock to tell whether another caller has
+                // already refreshed. With single sign-on it holds the provider's refresh token.
+                await _secureStorageService.SetAsync(SecureStorageKeys.refreshToken, user.Token);
             }
             else
             {
                 user.Token = newToken;
             }
 
-            // The stored refresh token doubles as a change marker: TryReauthorize compares it
-            // before and after taking its lock to tell whether another caller has already
-            // refreshed.
-            await _secureStorageService.SetAsync(SecureStorageKeys.refreshToken, user.Token);
             return user.Token;
         }
 
