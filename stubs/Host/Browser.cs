@@ -32,12 +32,17 @@ namespace Quality.Host
         /// <summary>Opens the start URL and returns when a page redirects to the end URL (the app's callback), or when the user cancels.</summary>
         public async Task<BrowserResult> InvokeAsync(BrowserOptions options, CancellationToken cancellationToken = default)
         {
-            _open = new TaskCompletionSource<BrowserResult>(TaskCreationOptions.RunContinuationsAsynchronously);
+            var open = _open = new TaskCompletionSource<BrowserResult>(TaskCreationOptions.RunContinuationsAsynchronously);
             _endUrl = options.EndUrl;
             using (cancellationToken.Register(() => Close(new BrowserResult { ResultType = BrowserResultType.UserCancel })))
             {
-                Phone.Current?.Note(await Load(new HttpRequestMessage(HttpMethod.Get, options.StartUrl)));
-                return await _open.Task;
+                var page = await Load(new HttpRequestMessage(HttpMethod.Get, options.StartUrl));
+                if (Phone.Current != null)
+                {
+                    Phone.Current.Note(page);
+                    Phone.Current.WaitsForUser = _open != null;
+                }
+                return await open.Task;
             }
         }
 
@@ -99,6 +104,8 @@ namespace Quality.Host
             var open = _open;
             _open = null;
             _formAction = null;
+            if (Phone.Current != null)
+                Phone.Current.WaitsForUser = false;
             return open != null && open.TrySetResult(result);
         }
     }

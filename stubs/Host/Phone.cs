@@ -47,6 +47,10 @@ namespace Quality.Host
 
         public Application App { get; private set; }
 
+        /// <summary>Set while a device stand-in waits for the user (the browser's page): the screen is then shown
+        /// without waiting for the app.</summary>
+        public bool WaitsForUser { get; set; }
+
         /// <summary>The commands besides wait and quit, by name: each gets the rest of the line and runs on
         /// the UI thread; what it returns is shown above the screen. Device actions are added here.</summary>
         public Dictionary<string, Func<string, string>> Commands { get; }
@@ -171,7 +175,7 @@ namespace Quality.Host
             foreach (var page in shown.Except(_shown))
                 page.SendAppearing();
             _shown = shown;
-            return _alerts.Count > 0;
+            return _alerts.Count > 0 || WaitsForUser;
         }
 
         private string Tap(string key)

@@ -28,6 +28,7 @@ namespace CoreServices.Controllers
             // filled; failing any of these, the cache is rebuilt.
             if (await PreviousUserTheSame(savedUserName, savedServer, defaultForm) && BusinessLogic.IsLocalCacheFilled)
             {
+                await Settings.DeleteSetting(SettingsDefinitions.wasLogOut);
                 await StartInLoggedMode(defaultForm);
             }
             else

@@ -72,22 +72,26 @@ namespace Quality.Tests.Sso
             var server = JArray.Parse(await Settings.Get(SettingsDefinitions.remote_servers_json)).First(s => (string)s["instance"] == "957");
             await Settings.Set(SettingsDefinitions.current_server, server.ToString());
             SsoLogic = new BusinessLogic(this, this, Sso, false);
+            SsoLogic.InitSettingsBackend();
             await SsoLogic.Initialize();
             BaseController.BusinessLogic = SsoLogic;
             IoC.RegisterConstant<IBusinessLogic>(SsoLogic);
             BaseController.ShowProgressBarPageAsync = (_, _) => Recorder.ShowProgressBarPage("");
             BaseController.HideProgressBarPageAsync = Recorder.HideProgressBarPage;
             BaseController.ShowProjectsPageAsync = _ => Recorder.GoToPickProjectAsync(PageType.WithHamburgerButton);
+            BaseController.ShowStartPageAsync = (_, _) => Recorder.GoToStartPage();
             BaseController.RestartUI = () => Recorder.Calls.Add("RestartUI");
         }
 
         /// <summary>What the login page does with a sign-in at the provider.</summary>
         public async Task<LoginResult> SignInAsync()
         {
+            await Settings.DeleteSetting(SettingsDefinitions.previous_username);
             var login = await Sso.AuthorizeAsync();
             SsoLogic.SetUserCredentials("", login.AccessToken);
             await Storage.SetAsync(SecureStorageKeys.refreshToken, login.RefreshToken);
             await Settings.Set(SettingsDefinitions.authorization_type, AuthorizationType.Sso.ToString());
+            await Settings.Set(SettingsDefinitions.current_username, "tom.keller");
             return login;
         }
     }
@@ -116,6 +120,7 @@ namespace Quality.Tests.Sso
         [Fact]
         public async Task TheLoginPageSignsInAtTheProviderAndKeepsTheUserAndTheRefreshToken()
         {
+            await Settings.DeleteSetting(SettingsDefinitions.previous_username);
             await LoginAsync();
 
             Assert.Equal("Keller, Tom", (await _s.SsoLogic.GetSessionInfo()).session.member.title);
@@ -155,9 +160,16 @@ namespace Quality.Tests.Sso
         }
 
         [Fact]
-        public async Task TheSideMenusLogoutEndsTheProviderSession()
+        public async Task TheSideMenusLogoutEndsTheProviderSessionAndTheSameUserResumesAfterSigningInAgain()
         {
             var login = await _s.SignInAsync();
+            await _s.SsoLogic.FirstRunInitLocalCache();
+            var project = (await _s.SsoLogic.GetAllProjectsAsync()).Single(p => p.Acronym == "BRN");
+            await _s.SsoLogic.FetchProjectsDocumentForms(project);
+            var form = (await _s.SsoLogic.GetDocumentFormDefForProject(project)).Single(f => f.Identification == "QTY_quality");
+            await _s.SsoLogic.FullyDownloadDocumentForms(project, new List<string> { form.GlobalID });
+            await Settings.Set(SettingsDefinitions.current_project, project.GlobalID);
+            await Settings.Set(SettingsDefinitions.current_documentform, form.GlobalID);
             var menu = new MasterPageViewModel(_s.Pack, _s.Sso, _s.Storage);
             await menu.Initialization;
 
@@ -166,6 +178,10 @@ namespace Quality.Tests.Sso
             Assert.Equal("StartUIFlow", _s.Recorder.Calls.Last());
             Assert.Null(await _s.Storage.GetAsync(SecureStorageKeys.refreshToken));
             await Assert.ThrowsAsync<SSOAuthorizationException>(() => _s.Sso.TryReauthorize(login.RefreshToken));
+
+            await LoginAsync();
+            Assert.Equal("GoToStartPage", _s.Recorder.Calls.Last());
+            Assert.Equal(UserState.LoggedIn, await new MainController(_s.Recorder).StartUIFlow());
         }
 
         [Fact]
