@@ -25,6 +25,7 @@ namespace Quality.Host
         public Phone(TextWriter log = null)
         {
             _log = log ?? TextWriter.Null;
+            Current = this;
             _ui = new UiThread(ex =>
             {
                 Note("! crash: " + ex.GetType().Name + ": " + ex.Message);
@@ -40,6 +41,9 @@ namespace Quality.Host
                 ["resume"] = _ => Sleep(false) ? "(the app came back)" : null,
             };
         }
+
+        /// <summary>The phone that is on, for the device stand-ins the app creates.</summary>
+        public static Phone Current { get; private set; }
 
         public Application App { get; private set; }
 
@@ -240,7 +244,8 @@ namespace Quality.Host
 
         private static string Buttons(params string[] buttons) => string.Concat(buttons.Where(b => b != null).Select(b => " [" + b + "]"));
 
-        private void Note(string note)
+        /// <summary>Shows a line above the next screen.</summary>
+        public void Note(string note)
         {
             if (note != null)
                 _ui.Post(() => _notes.Add(note), quiet: true);
