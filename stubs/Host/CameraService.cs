@@ -21,7 +21,11 @@ namespace Quality.Host
         public Task<string> TakePhotoAsync()
         {
             _open = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
-            Phone.Current?.Note("(the camera is open: photo <path> takes that picture, photo alone cancels)");
+            if (Phone.Current != null)
+            {
+                Phone.Current.Note("(the camera is open: photo <path> takes that picture, photo alone cancels)");
+                Phone.Current.WaitsForUser = true;
+            }
             return _open.Task;
         }
 
@@ -39,6 +43,7 @@ namespace Quality.Host
             }
             var open = _open;
             _open = null;
+            Phone.Current.WaitsForUser = false;
             open.SetResult(photo);
             return photo == null ? "(the camera was closed)" : "(photo taken: " + Path.GetFileName(photo) + ")";
         }

@@ -28,7 +28,11 @@ namespace Quality.Host
         public Task<string> ScanDocument(BasePageViewModel viewModel = null)
         {
             _open = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
-            Phone.Current?.Note("(the scanner is open: scan <path> [<path> ...] scans those pictures as pages, scan alone cancels)");
+            if (Phone.Current != null)
+            {
+                Phone.Current.Note("(the scanner is open: scan <path> [<path> ...] scans those pictures as pages, scan alone cancels)");
+                Phone.Current.WaitsForUser = true;
+            }
             return _open.Task;
         }
 
@@ -59,6 +63,7 @@ namespace Quality.Host
             }
             var open = _open;
             _open = null;
+            Phone.Current.WaitsForUser = false;
             open.SetResult(pdf);
             return pdf.Length == 0 ? "(the scanner was closed)" : "(scanned " + pages.Length + " page(s) into " + Path.GetFileName(pdf) + ")";
         }

@@ -22,7 +22,11 @@ namespace Quality.Host
         public Task<FilePickerServiceResult> GetFilesAsync()
         {
             _open = new TaskCompletionSource<FilePickerServiceResult>(TaskCreationOptions.RunContinuationsAsynchronously);
-            Phone.Current?.Note("(the file picker is open: file <path> [<path> ...] picks those files, file alone cancels)");
+            if (Phone.Current != null)
+            {
+                Phone.Current.Note("(the file picker is open: file <path> [<path> ...] picks those files, file alone cancels)");
+                Phone.Current.WaitsForUser = true;
+            }
             return _open.Task;
         }
 
@@ -42,6 +46,7 @@ namespace Quality.Host
             }).ToList();
             var open = _open;
             _open = null;
+            Phone.Current.WaitsForUser = false;
             open.SetResult(picked.Any() ? FilePickerServiceResult.Successful(picked) : FilePickerServiceResult.Cancel());
             return picked.Any() ? "(picked: " + string.Join(", ", picked.Select(Path.GetFileName)) + ")" : "(the file picker was closed)";
         }

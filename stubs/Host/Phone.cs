@@ -39,6 +39,7 @@ namespace Quality.Host
                 ["back"] = _ => Back(),
                 ["sleep"] = _ => Sleep(true) ? "(the app went to the background)" : null,
                 ["resume"] = _ => Sleep(false) ? "(the app came back)" : null,
+                ["finger"] = Fingerprint.Set,
             };
         }
 
@@ -46,6 +47,10 @@ namespace Quality.Host
         public static Phone Current { get; private set; }
 
         public Application App { get; private set; }
+
+        /// <summary>Set while a device stand-in waits for the user (the browser's page): the screen is then shown
+        /// without waiting for the app.</summary>
+        public bool WaitsForUser { get; set; }
 
         /// <summary>The commands besides wait and quit, by name: each gets the rest of the line and runs on
         /// the UI thread; what it returns is shown above the screen. Device actions are added here.</summary>
@@ -171,7 +176,7 @@ namespace Quality.Host
             foreach (var page in shown.Except(_shown))
                 page.SendAppearing();
             _shown = shown;
-            return _alerts.Count > 0;
+            return _alerts.Count > 0 || WaitsForUser;
         }
 
         private string Tap(string key)
