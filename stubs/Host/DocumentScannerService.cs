@@ -2,6 +2,7 @@
 // (`scan <path> [<path> ...]`) are the scanned pages; as the scanner does, it makes an A4 PDF of
 // them in the app's storage folder. A PDF named alone is taken as it is.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -68,7 +69,7 @@ namespace Quality.Host
             return pdf.Length == 0 ? "(the scanner was closed)" : "(scanned " + pages.Length + " page(s) into " + Path.GetFileName(pdf) + ")";
         }
 
-        private static void WritePdf(System.Collections.Generic.List<SKImage> images, string pdf)
+        private static void WritePdf(List<SKImage> images, string pdf)
         {
             const float width = 595, height = 842, margin = 20;
             using (var stream = File.Create(pdf))
