@@ -25,6 +25,7 @@ namespace Quality.Host
         public Phone(TextWriter log = null)
         {
             _log = log ?? TextWriter.Null;
+            Current = this;
             _ui = new UiThread(ex =>
             {
                 Note("! crash: " + ex.GetType().Name + ": " + ex.Message);
@@ -42,7 +43,14 @@ namespace Quality.Host
             };
         }
 
+        /// <summary>The phone that is on, for the device stand-ins the app creates.</summary>
+        public static Phone Current { get; private set; }
+
         public Application App { get; private set; }
+
+        /// <summary>Set while a device stand-in waits for the user (the browser's page): the screen is then shown
+        /// without waiting for the app.</summary>
+        public bool WaitsForUser { get; set; }
 
         /// <summary>The commands besides wait and quit, by name: each gets the rest of the line and runs on
         /// the UI thread; what it returns is shown above the screen. Device actions are added here.</summary>
@@ -168,7 +176,7 @@ namespace Quality.Host
             foreach (var page in shown.Except(_shown))
                 page.SendAppearing();
             _shown = shown;
-            return _alerts.Count > 0;
+            return _alerts.Count > 0 || WaitsForUser;
         }
 
         private string Tap(string key)
@@ -241,7 +249,8 @@ namespace Quality.Host
 
         private static string Buttons(params string[] buttons) => string.Concat(buttons.Where(b => b != null).Select(b => " [" + b + "]"));
 
-        private void Note(string note)
+        /// <summary>Shows a line above the next screen.</summary>
+        public void Note(string note)
         {
             if (note != null)
                 _ui.Post(() => _notes.Add(note), quiet: true);
