@@ -32,7 +32,7 @@ namespace Quality
         private static readonly Type[] DeviceServices =
         {
             typeof(ISleepMode), typeof(ICapabilities), typeof(IExifManager), typeof(IPdfScreenshot), typeof(IDocumentScannerService),
-            typeof(IFilePickerService), typeof(IFingerprint), typeof(IBrowser),
+            typeof(IFilePickerService), typeof(ICameraService), typeof(IFingerprint), typeof(IBrowser),
         };
 
         private static readonly List<Assembly> PackageAssemblies = new List<Assembly>();
@@ -81,7 +81,7 @@ namespace Quality
             var biometricEssentials = new BiometricEssentials(IoC.ServicePack);
             IoC.RegisterConstant<IBiometricAuthenticationEssentials>(biometricEssentials);
             IoC.RegisterConstant<IBiometricAuthenticationService>(new BiometricAuthenticationService(IoC.Get<IFingerprint>(), biometricEssentials, biometricEssentials, new GetSystemTicks(), secureStorage));
-            IPhotoService photoService = null;
+            IPhotoService photoService = new PhotoService();
             IoC.RegisterConstant(photoService);
             ISSoAuthorization ssoAuthorization = new SsoAuthorization();
             IoC.RegisterConstant(ssoAuthorization);
