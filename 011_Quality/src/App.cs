@@ -130,12 +130,12 @@ namespace Quality
 
         protected override void OnSleep()
         {
-            IoC.Get<IBiometricAuthenticationService>()?.NotifyAppDidEnterBackgroundAsync();
+            IoC.Get<IBiometricAuthenticationService>().NotifyAppDidEnterBackgroundAsync();
         }
 
         protected override void OnResume()
         {
-            IoC.Get<IBiometricAuthenticationService>()?.HandleAuthenticationAsync();
+            IoC.Get<IBiometricAuthenticationService>().HandleAuthenticationAsync();
         }
 
         private static void RegisterDeviceServices()
