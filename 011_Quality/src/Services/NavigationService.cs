@@ -123,6 +123,7 @@ namespace Quality.Services
             var controller = new MainController(Pack.AlertService);
             if (Application.Current.MainPage is FlyoutPage old)
             {
+                // The old side menu's finalizer would unsubscribe the new one from RefreshSideBar.
                 GC.SuppressFinalize(old.Flyout.BindingContext);
             }
             Application.Current.MainPage = new FlyoutPage
