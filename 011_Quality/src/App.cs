@@ -81,6 +81,7 @@ namespace Quality
             var biometricEssentials = new BiometricEssentials(IoC.ServicePack);
             IoC.RegisterConstant<IBiometricAuthenticationEssentials>(biometricEssentials);
             IoC.RegisterConstant<IBiometricAuthenticationService>(new BiometricAuthenticationService(IoC.Get<IFingerprint>(), biometricEssentials, biometricEssentials, new GetSystemTicks(), secureStorage));
+            Resources.MergedDictionaries.Add(new BioAuthResources(new ResourceService()));
             IPhotoService photoService = new PhotoService();
             IoC.RegisterConstant(photoService);
             ISSoAuthorization ssoAuthorization = new SsoAuthorization();

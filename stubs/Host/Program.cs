@@ -1,4 +1,4 @@
-// A stand-in for the phone: does MainActivity's part (the packages, the device values, the app) and
+// A stand-in for the phone: does MainActivity's part (the packages, the device values, the app, App Center) and
 // passes the console's lines to the app.
 using System;
 using System.Collections.Generic;
@@ -33,6 +33,7 @@ namespace Quality.Host
             App.OSVersion = Environment.OSVersion.VersionString;
             MessagingCenter.Subscribe<object, string>(typeof(Program), Clipboard.TextSetSignalName, (_, text) => clipboard("(clipboard: " + text + ")"));
             var app = new App();
+            Microsoft.AppCenter.AppCenter.Start("YOUR_APPCENTER_APP_SECRET", typeof(Microsoft.AppCenter.Analytics.Analytics), typeof(Microsoft.AppCenter.Crashes.Crashes));
             App.DensityScale = 3;
             App.StatusBarHeight = 24;
             return app;

@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using CoreServices;
+using CoreServices.BusinnessLogic;
+using Microsoft.AspNetCore.Builder;
+using Plugin.Fingerprint.Abstractions;
+using Quality.Host;
+using Quality.Services;
+using Serilog.Events;
+using VelvoNia.BioAuthenticationPage;
+using VelvoNia.BioAuthenticationPage.Abstractions;
+using VelvoNia.Common;
+using Xunit;
+
+namespace Quality.Tests.App
+{
+    /// <summary>
+    /// Privacy consent, biometric unlock, about and error reports through the app as the host starts it;
+    /// the test is the app's log (Logger) and, for biometric unlock, its clock.
+    /// </summary>
+    [Collection("Environment")]
+    public class MenuJobsTests : IAsyncLifetime, Serilog.ILogger, IGetSystemTicks
+    {
+        private readonly ConcurrentQueue<string> _log = new ConcurrentQueue<string>();
+        private readonly ConcurrentQueue<string> _clipboard = new ConcurrentQueue<string>();
+        private WebApplication _server;
+        private Phone _phone;
+
+        public int TickCount { get; private set; }
+
+        public void Write(LogEvent logEvent) => _log.Enqueue(logEvent.MessageTemplate.Text);
+
+        private static string FreeUrl()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return url;
+        }
+
+        public async Task InitializeAsync()
+        {
+            var url = FreeUrl();
+            _server = await global::Quality.StandInServer.StandInServer.StartAsync(url, Path.Combine(AppContext.BaseDirectory, "data"));
+            Environment.SetEnvironmentVariable("QUALITY_INSTANCE_SERVER_URL", url + "/");
+            Environment.SetEnvironmentVariable("QUALITY_CONFIGURATION_URL", url + "/configurations/documents");
+            Environment.SetEnvironmentVariable(DeviceService.DataDirVariable, Directory.CreateTempSubdirectory("quality").FullName);
+            Logger.LoggerInstance = this;
+        }
+
+        public async Task DisposeAsync()
+        {
+            _phone.Execute("");
+            _phone.Dispose();
+            Logger.LoggerInstance = null;
+            AppCenterUtils.Disable();
+            ConfigurableSettings.SupportedBackend = SupportedBackends.Fieldapp;
+            BusinessLogic.AppVersion = "0.0.0";
+            await _server.StopAsync();
+        }
+
+        /// <summary>A start as a new process has it: the statistics are off until the start turns them on.</summary>
+        private string Start()
+        {
+            _phone?.Execute("");
+            _phone?.Dispose();
+            AppCenterUtils.Disable();
+            _log.Clear();
+            _phone = new Phone();
+            return _phone.Start(() => Program.CreateApp(_clipboard.Enqueue));
+        }
+
+        private string Do(params string[] commands)
+        {
+            var screen = "";
+            foreach (var command in commands)
+            {
+                screen = _phone.Execute(command);
+            }
+            return screen;
+        }
+
+        private string SignIn() => Do("type UserName anna.berger", "type Password quality956", "tap LoginCommand");
+
+        private void SignInAndDownload()
+        {
+            Start();
+            Do("tap PickServerInstanceCommand", "tap Stand-in 956");
+            SignIn();
+            Do("tap North bridge", "tap Quality", "tap DownloadDocumentTypePageTest", "wait Check");
+        }
+
+        private bool Tracked(string name) => _log.Any(line => line.Contains("Analytics event \"" + name + "\""));
+
+        [Fact]
+        public void AgreeingTurnsTheStatisticsOnAtEveryStartAndDisagreeingLeavesThemOff()
+        {
+            SignInAndDownload();
+            Do("tap menu", "tap Settings", "tap Agree");
+            Start();
+            Do("wait Check", "tap menu", "tap Log out");
+            SignIn();
+            Assert.True(Tracked("Login"));
+
+            Do("wait Check", "tap menu", "tap Settings", "tap Disagree");
+            Start();
+            Do("wait Check", "tap menu", "tap Log out");
+            SignIn();
+            Assert.Contains("#CheckButtonCommand", Do("wait Check"));
+            Assert.False(Tracked("Login"));
+        }
+
+        private string Away(int milliseconds)
+        {
+            Do("sleep");
+            TickCount += milliseconds;
+            return Do("resume");
+        }
+
+        [Fact]
+        public void AfterTheActivationTimeInTheBackgroundTheBiometricPageWantsAGoodFingerAndNotBefore()
+        {
+            SignInAndDownload();
+            Do("tap menu", "tap Settings", "tap After 1 minute", "back");
+            var essentials = (BiometricEssentials)IoC.Get<IBiometricAuthenticationEssentials>();
+            IoC.RegisterConstant<IBiometricAuthenticationService>(new BiometricAuthenticationService(IoC.Get<IFingerprint>(), essentials, essentials, this, IoC.Get<ISecureStorage>()));
+
+            Assert.Contains("== Quality · StartPage", Away(59000));
+            Assert.Contains("stack: Quality · StartPage > BioAuthPage", Away(61000));
+            Assert.Contains("== BioAuthPage", Do("finger fail", "tap Tap to unlock"));
+            Assert.Contains("#CreateButtonCommand", Do("finger ok", "tap Tap to unlock", "wait CreateButtonCommand"));
+        }
+
+        [Fact]
+        public void AboutLeadsThroughTheAcknowledgementsToALicencesFacts()
+        {
+            SignInAndDownload();
+            Assert.Contains("#Version: Version: ", Do("tap menu", "tap About"));
+            Assert.Contains("- Plugin.Fingerprint | Sven-Michael Stübe", Do("tap Acknowledgements"));
+            Assert.Contains("SIL Open Font License 1.1\nSPDX identifier: OFL-1.1", Do("tap Font Awesome").Replace("\r", ""));
+        }
+
+        [Fact]
+        public void AServerErrorsReportIsCopiedToTheClipboard()
+        {
+            var url = FreeUrl();
+            Environment.SetEnvironmentVariable("QUALITY_INSTANCE_SERVER_URL", url + "/");
+            Assert.Contains("alert: Server list: The server cannot be reached.", Start());
+            Do("answer copy");
+            Assert.Contains(_clipboard, text => text.StartsWith("(clipboard: ErrorAdmin: ") && text.Contains(url.Substring(7)));
+        }
+    }
+}
