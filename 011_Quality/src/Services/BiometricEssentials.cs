@@ -9,7 +9,8 @@ namespace Quality.Services
 {
     /// <summary>
     /// What the biometric page (006) and its service ask of the app: their texts from the app's
-    /// resources, and the page stack through the navigation service, which shows BioAuthPage.
+    /// resources, and the page stack through the navigation service, which shows BioAuthPage over
+    /// everything (modal), so that the side menu can't lead past it.
     /// </summary>
     public class BiometricEssentials : IBiometricAuthenticationEssentials, IBiometricAuthenticationServiceEssentials, IBiometricAuthenticationTranslations
     {
@@ -46,7 +47,7 @@ namespace Quality.Services
 
         public Task PopPageAsync()
         {
-            return _servicePack.NavigationService.PopPageAsync();
+            return Application.Current.MainPage.Navigation.PopModalAsync();
         }
 
         public string GetBioAuthPageName()

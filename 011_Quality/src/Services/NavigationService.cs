@@ -96,7 +96,7 @@ namespace Quality.Services
         public Task GoToAuthPageAsync()
         {
             HideMasterDetailPage();
-            return Navigation.PushAsync(BiometricEssentials.CreateAuthPage());
+            return Flyout.Navigation.PushModalAsync(BiometricEssentials.CreateAuthPage());
         }
 
         public string PeekPageName() => (Flyout.Navigation.ModalStack.LastOrDefault() ?? Navigation.NavigationStack.LastOrDefault())?.GetType().Name;

@@ -132,8 +132,8 @@ namespace Quality.Tests.App
             IoC.RegisterConstant<IBiometricAuthenticationService>(new BiometricAuthenticationService(IoC.Get<IFingerprint>(), essentials, essentials, this, IoC.Get<ISecureStorage>()));
 
             Assert.Contains("== Quality · StartPage", Away(59000));
-            Assert.Contains("stack: Quality · StartPage > BioAuthPage", Away(61000));
-            Assert.Contains("== BioAuthPage", Do("finger fail", "tap Tap to unlock"));
+            Assert.Contains("== BioAuthPage", Away(61000));
+            Assert.Contains("== BioAuthPage", Do("finger fail", "tap Tap to unlock", "tap menu", "tap Settings"));
             Assert.Contains("#CreateButtonCommand", Do("finger ok", "tap Tap to unlock", "wait CreateButtonCommand"));
         }
 
