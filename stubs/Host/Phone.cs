@@ -73,6 +73,7 @@ namespace Quality.Host
                     () => a.SetResult(a.Cancel))));
                 App = createApp();
                 Application.SetCurrentApplication(App);
+                PdfRenderer.AddTo(this);
                 App.SendStart();
                 return 0;
             });
