@@ -42,7 +42,7 @@ namespace Quality.Tests.LocalServices
         public Task GoToLicensePageAsync(string resourceId) => Note("GoToLicensePage " + resourceId);
         public Task GoToPickServerInstance() => Note("GoToPickServerInstance");
         public Task GoToStartPage() => Note("GoToStartPage");
-        public Task GoToPdfViewerPageAsync(string pdfFileName, PdfViewerMode pdfViewerMode, Pin initialPin = null) => Note("GoToPdfViewerPage " + pdfFileName);
+        public Task GoToPdfViewerPageAsync(string pdfFileName, PdfViewerMode pdfViewerMode, Pin initialPin = null) => Note("GoToPdfViewerPage " + pdfFileName + (initialPin == null ? "" : " pinned " + initialPin.LocalId));
         public Task GoToManageProjectsAsync() => Note("GoToManageProjects");
         public bool IsManageProjectPageOnTop() => false;
         public Task GoToPickProjectAsync(PageType type) => Note("GoToPickProject " + type);
