@@ -263,6 +263,10 @@ namespace CoreServices.BusinnessLogic
                 form.FavoriteDocumentType = true;
                 await Db.SaveEntity(form);
             }
+            if (drawingForm != null && toDownload.Contains(drawingForm))
+            {
+                await DownloadDrawingsFromHref((await FetchDrawingsDocuments(project, drawingForm)).DocumentHrefs, drawingForm);
+            }
 
             project.ContentDownloaded = true;
             project.FavoriteProject = true;

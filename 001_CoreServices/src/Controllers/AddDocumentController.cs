@@ -193,6 +193,14 @@ namespace CoreServices.Controllers
 				// pins.
 				newDocument.ClearAllPdfPins();
 				pins?.pins.ForEach(pin => newDocument.AddPin(pin));
+				var (pinDrawing, pinX, pinY) = newDocument.Pins.ToFieldValues();
+				var values = newDocument.FieldValues;
+				foreach (var (key, value) in new[] { ("drawing", pinDrawing), ("x", pinX), ("y", pinY) })
+				{
+					var pinField = _documentFormEntity.PinProperties.TryGetValue(key, out var fieldId) ? FieldsEntityList.FirstOrDefault(field => field.Identification == fieldId) : null;
+					if (pinField != null && value != null) values[pinField.SequenceNumber] = value;
+				}
+				newDocument.FieldValues = values;
 				ValidationResult validationResult = await ValidateBeforeSave(_documentFormEntity, newDocument, visibleFields);
 
 				// With validateBeforeSave false, invalid documents are still saved and only marked

@@ -99,8 +99,8 @@ namespace CoreServices.QueryManager
                 {
                     var href = file["document_file"]?["href"]?.ToString();
                     var mime = file["document_file"]?["mime_type"]?.ToString() ?? "application/octet-stream";
-                    var extension = Path.GetExtension(file["document_file"]?["name"]?.ToString() ?? string.Empty);
-                    var path = FileStorageService.AbsolutePath($"{(checkAttachment ? "s_check_" : string.Empty)}{Guid.NewGuid():N}{extension}");
+                    var name = Path.GetFileName(file["document_file"]?["name"]?.ToString() ?? string.Empty);
+                    var path = FileStorageService.AbsolutePath($"{(checkAttachment ? "s_check_" : string.Empty)}{Guid.NewGuid():N}_{paths.Count}_{name}");
                     paths.Add(path);
                     attachments.Add(Tuple.Create(href, path));
                     mimeTypes.Add(mime);

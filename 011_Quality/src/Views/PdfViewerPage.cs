@@ -24,7 +24,7 @@ namespace Quality.Views
             Mode = mode;
             InitialPin = initialPin;
             _pinsChosen = pinsChosen;
-            Title = FileStorageService.FileNameFromPath(pdfFilePath);
+            Title = FileStorageService.FileNameFromPath(pdfFilePath).RemoveAttachmentUniqueID();
             NavigationPage.SetHasNavigationBar(this, false);
             var translation = IoC.TranslationService;
             Content = new StackLayout
