@@ -18,7 +18,7 @@ namespace Quality.Services
     /// The side menu (a FlyoutPage) and the page stack of its detail. A view model's page is found by
     /// name: XxxViewModel, XxxVM, XxxPageViewModel or XxxPageVM is shown by Quality.Views.XxxPage(object vm).
     /// </summary>
-    public class NavigationService : INavigationService
+    public partial class NavigationService : INavigationService
     {
         private static readonly string[] ViewModelSuffixes = { "PageViewModel", "PageVM", "ViewModel", "VM" };
         private MessageStrategy _progress;
@@ -75,8 +75,6 @@ namespace Quality.Services
         public Task GoToPickServerInstance() => Push(new ServerListPageViewModel(Pack));
 
         public Task GoToStartPage() => SetRoot(new LocalServices.StartPageViewModel(Pack));
-
-        public Task GoToPdfViewerPageAsync(string pdfFileName, PdfViewerMode pdfViewerMode, Pin initialPin = null) => NotAvailable("PDF viewer");
 
         public Task GoToManageProjectsAsync() => Push(new ManageProjectsPageViewModel(Pack));
 
@@ -139,11 +137,6 @@ namespace Quality.Services
             catch (DownloadApiPointsException)
             {
             }
-        }
-
-        public Task GoToDrawingFilterPage(string drawingID, IDrawingActionStrategy drawingActionStrategy, IDrawingBackActionStrategy drawingBackActionStrategy, IDictionary<string, List<string>> filter)
-        {
-            return Push(new DrawingFilterPageViewModel(drawingID, drawingActionStrategy, drawingBackActionStrategy, filter, Pack));
         }
 
         public async Task<IQRCodeScanStrategy> GoToQRCodeScanPage()
