@@ -195,7 +195,8 @@ namespace CoreServices.Controllers
 				pins?.pins.ForEach(pin => newDocument.AddPin(pin));
 				var (pinDrawing, pinX, pinY) = newDocument.Pins.ToFieldValues();
 				var values = newDocument.FieldValues;
-				foreach (var (key, value) in new[] { ("drawing", pinDrawing), ("x", pinX), ("y", pinY) })
+				var pinPage = (newDocument.Pins.pins.LastOrDefault()?.PageNumber + 1)?.ToString();
+				foreach (var (key, value) in new[] { ("drawing", pinDrawing), ("page", pinPage), ("x", pinX), ("y", pinY) })
 				{
 					var pinField = _documentFormEntity.PinProperties.TryGetValue(key, out var fieldId) ? FieldsEntityList.FirstOrDefault(field => field.Identification == fieldId) : null;
 					if (pinField != null && value != null) values[pinField.SequenceNumber] = value;

@@ -88,7 +88,7 @@ namespace Quality.Tests.Server
             var form = await _s.FormAsync("QTY_quality");
             Assert.True(form.FullyDownloaded);
             Assert.Equal("basis_number", form.NumberingProperties["noneditable_number"]);
-            Assert.Equal(18, form.FieldTypeEntityList.Count);
+            Assert.Equal(19, form.FieldTypeEntityList.Count);
             Assert.Equal(new[] { "open", "done", "rejected" }, form.FieldTypeEntityList.Single(f => f.Identification == "QTY_status").FieldCodesList.codes.Select(c => c.identification));
             Assert.Contains(form.FieldDependencyEntityList, d => d.RootValue == "civil");
             Assert.True((await _s.FormAsync("QTY_drawings")).FullyDownloaded);
@@ -105,7 +105,7 @@ namespace Quality.Tests.Server
             Assert.True(await _s.Logic.RefreshProjectWithChildren(_s.Project));
 
             form = await _s.FormAsync("QTY_quality");
-            Assert.Equal(18, form.FieldTypeEntityList.Count);
+            Assert.Equal(19, form.FieldTypeEntityList.Count);
             Assert.Equal("Kept", _s.Values(form, (await _s.Logic.GetDocuments(form)).Single(d => d.ID == document.ID))["QTY_title"]);
             await _s.Logic.DeleteDocumentEntity(document);
         }

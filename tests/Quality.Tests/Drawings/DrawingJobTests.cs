@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using CoreServices;
+using CoreServices.BusinnessLogic;
+using Microsoft.AspNetCore.Builder;
+using Quality.Host;
+using Quality.Services;
+using Xunit;
+
+namespace Quality.Tests.Drawings
+{
+    /// <summary>
+    /// The drawings as a user reaches them on the phone stand-in (the app as the host starts it), against
+    /// the backend stand-in on a port of its own, from a fresh data folder.
+    /// </summary>
+    [Collection("Environment")]
+    public class DrawingJobTests : IAsyncLifetime
+    {
+        private WebApplication _server;
+        private Phone _phone;
+
+        public async Task InitializeAsync()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            _server = await global::Quality.StandInServer.StandInServer.StartAsync(url, Path.Combine(AppContext.BaseDirectory, "data"));
+            Environment.SetEnvironmentVariable("QUALITY_INSTANCE_SERVER_URL", url + "/");
+            Environment.SetEnvironmentVariable("QUALITY_CONFIGURATION_URL", url + "/configurations/documents");
+            Environment.SetEnvironmentVariable(DeviceService.DataDirVariable, Directory.CreateTempSubdirectory("quality").FullName);
+            _phone = new Phone();
+            _phone.Start(() => Program.CreateApp(_ => { }));
+            Do("tap PickServerInstanceCommand", "tap Stand-in 956", "type UserName anna.berger", "type Password quality956", "tap LoginCommand",
+                "tap North bridge", "tap Quality", "tap DownloadDocumentTypePageTest", "wait Check");
+        }
+
+        public async Task DisposeAsync()
+        {
+            _phone.Execute("");
+            _phone.Dispose();
+            ConfigurableSettings.SupportedBackend = SupportedBackends.Fieldapp;
+            BusinessLogic.AppVersion = "0.0.0";
+            await _server.StopAsync();
+        }
+
+        private string Do(params string[] commands) => commands.Aggregate("", (_, command) => _phone.Execute(command));
+
+        [Fact]
+        public void ADrawingNarrowedByItsFloorOpensAndAPinOnItsFirstPageStartsADocument()
+        {
+            var drawings = Do("tap menu", "tap Drawing locations");
+            Assert.Contains("- first-floor.pdf", drawings);
+            var narrowed = Do("tap Floor", "tap Ground floor", "tap BackButtonTest");
+            Assert.Contains("- Floor | Ground floor", narrowed);
+            Assert.DoesNotContain("first-floor.pdf", narrowed);
+
+            Assert.Contains("stack: Quality · StartPage > Drawings · DrawingFilterPage > ground-floor.pdf · PdfViewerPage", Do("tap ground-floor.pdf"));
+            Assert.Contains("(pin on page 1 at 150, 200 of 842 x 595)", Do("pin 1 150 200"));
+            Assert.Contains("#PinLabel: 1: 0.17814727, 0.33613443", Do("tap PinOkButton"));
+        }
+
+        [Fact]
+        public void ADrawingFilterThatMatchesNothingShowsItsAlert()
+        {
+            _phone.Commands["roof"] = argument =>
+            {
+                _ = AddDrawingOnTheRoofAsync();
+                return null;
+            };
+
+            Assert.Contains("alert: Notice: There are no drawings for this location.", Do("roof"));
+            Assert.Contains("stack: Quality · StartPage\n", Do("answer ok").Replace("\r", ""));
+        }
+
+        private static async Task AddDrawingOnTheRoofAsync()
+        {
+            var project = await IoC.BusinessLogic.GetCurrentProjectWithChildrenAsync();
+            var floor = project.DocumentFormEntityList.First(form => form.IsDrawingForm()).FieldTypeEntityList.First(field => field.Identification == "QTY_floor");
+            var form = await IoC.BusinessLogic.GetCurrentDocumentFormWithChildrenAsync();
+            await new PdfDocumentService().AddDrawingToDocument(form.GlobalID, null, new Dictionary<string, List<string>> { [floor.GlobalID] = new List<string> { "roof" } }, (pins, location, pages) => Task.CompletedTask);
+        }
+    }
+}
