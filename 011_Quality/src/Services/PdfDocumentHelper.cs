@@ -31,7 +31,7 @@ namespace Quality.Services
         {
             var businessLogic = IoC.BusinessLogic;
             var drawingForm = selectedDocumentEntity.DocumentFormEntity
-                ?? (await businessLogic.GetCurrentProjectWithChildrenAsync()).DocumentFormEntityList.First(form => form.ID == selectedDocumentEntity.DocumentFormId);
+                ?? (await businessLogic.GetCurrentProjectWithChildrenAsync()).DocumentFormEntityList.First(form => form.IsDrawingForm());
             var currentForm = await businessLogic.GetDocumentFormWithChildren(currentDocumentFormId);
             var drawingFields = await businessLogic.GetFieldsForDocumentForm(drawingForm);
             var location = drawingFields

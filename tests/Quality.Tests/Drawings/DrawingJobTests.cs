@@ -66,24 +66,32 @@ namespace Quality.Tests.Drawings
         }
 
         [Fact]
-        public void ADrawingFilterThatMatchesNothingShowsItsAlert()
+        public void ADrawingForADocumentOpensAloneWhereItsFloorHasOneAndAFloorWithoutDrawingsShowsTheAlert()
         {
-            _phone.Commands["roof"] = argument =>
+            (PinScreenshots Pins, Dictionary<string, string> Location, uint Pop) handed = default;
+            _phone.Commands["drawing"] = floor =>
             {
-                _ = AddDrawingOnTheRoofAsync();
+                _ = AddDrawingAsync(floor, (pins, location, pages) => Task.FromResult(handed = (pins, location, pages)));
                 return null;
             };
 
-            Assert.Contains("alert: Notice: There are no drawings for this location.", Do("roof"));
+            Assert.Contains("stack: Quality · StartPage > ground-floor.pdf · PdfViewerPage", Do("drawing ground", "wait PdfViewerPage"));
+            Do("pin 1 421 297.5", "tap PinOkButton");
+            var pin = handed.Pins.Items.Single().SelectedPin;
+            Assert.Equal((0, 0.5f, 0.5f, 1u), (pin.PageNumber, pin.normalisedX, pin.normalisedY, handed.Pop));
+            Assert.EndsWith("/documents/4", pin.PdfGlobalIdentificator);
+            Assert.Equal("ground", (string)Newtonsoft.Json.Linq.JArray.Parse(handed.Location["QTY_floor"]).Single(code => (bool)code["Choose"])["Id"]);
+
+            Assert.Contains("alert: Notice: There are no drawings for this location.", Do("back", "drawing roof", "wait alert"));
             Assert.Contains("stack: Quality · StartPage\n", Do("answer ok").Replace("\r", ""));
         }
 
-        private static async Task AddDrawingOnTheRoofAsync()
+        private static async Task AddDrawingAsync(string floor, Func<PinScreenshots, Dictionary<string, string>, uint, Task> documentDelegate)
         {
             var project = await IoC.BusinessLogic.GetCurrentProjectWithChildrenAsync();
-            var floor = project.DocumentFormEntityList.First(form => form.IsDrawingForm()).FieldTypeEntityList.First(field => field.Identification == "QTY_floor");
+            var field = project.DocumentFormEntityList.First(form => form.IsDrawingForm()).FieldTypeEntityList.First(f => f.Identification == "QTY_floor");
             var form = await IoC.BusinessLogic.GetCurrentDocumentFormWithChildrenAsync();
-            await new PdfDocumentService().AddDrawingToDocument(form.GlobalID, null, new Dictionary<string, List<string>> { [floor.GlobalID] = new List<string> { "roof" } }, (pins, location, pages) => Task.CompletedTask);
+            await new PdfDocumentService().AddDrawingToDocument(form.GlobalID, null, new Dictionary<string, List<string>> { [field.GlobalID] = new List<string> { floor } }, documentDelegate);
         }
     }
 }
