@@ -85,7 +85,7 @@ namespace CoreServices.QueryManager
                 var options = field.FieldCodesList.codes.Select(code => new PropertyViewModel
                 {
                     Id = code.identification,
-                    Name = code.descriptions_translated?.FirstOrDefault()?.text ?? code.identification,
+                    Name = code.descriptions_translated == null ? code.identification : TranslationService.TranslationService.NameInCurentLanguage(new List<CodesClass> { code }, Controllers.BaseController.CurrentLanguage).First(),
                     Choose = chosen.Contains(code.identification)
                 }).ToList();
                 options.AddRange(chosen.Where(id => options.All(o => o.Id != id)).Select(id => new PropertyViewModel { Id = id, Name = id, Choose = true }));
