@@ -11,7 +11,6 @@ using CoreServices.Utils;
 using PDFtoImage;
 using Quality.Views;
 using SkiaSharp;
-using Xamarin.Forms;
 
 namespace Quality.Host
 {
