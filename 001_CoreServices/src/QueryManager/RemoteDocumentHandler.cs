@@ -135,7 +135,7 @@ namespace CoreServices.QueryManager
                 return result;
             });
 
-            var sentFields = new JArray(fields.Where(f => !f.IsReadOnly && f.VisibleOnlyPreview != true).Select(f => new JObject
+            var sentFields = new JArray(fields.Where(f => f.VisibleOnlyPreview != true).Select(f => new JObject
             {
                 ["definition"] = new JObject { ["href"] = f.GlobalID },
                 ["value"] = f.Type == "document_file_list"
