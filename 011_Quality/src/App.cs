@@ -32,7 +32,7 @@ namespace Quality
         private static readonly Type[] DeviceServices =
         {
             typeof(ISleepMode), typeof(ICapabilities), typeof(IExifManager), typeof(IPdfScreenshot), typeof(IDocumentScannerService),
-            typeof(IFilePickerService), typeof(IFingerprint), typeof(IBrowser),
+            typeof(IFilePickerService), typeof(IFingerprint), typeof(IBrowser), typeof(ICameraService),
         };
 
         private static readonly List<Assembly> PackageAssemblies = new List<Assembly>();
@@ -81,7 +81,7 @@ namespace Quality
             var biometricEssentials = new BiometricEssentials(IoC.ServicePack);
             IoC.RegisterConstant<IBiometricAuthenticationEssentials>(biometricEssentials);
             IoC.RegisterConstant<IBiometricAuthenticationService>(new BiometricAuthenticationService(IoC.Get<IFingerprint>(), biometricEssentials, biometricEssentials, new GetSystemTicks(), secureStorage));
-            IPhotoService photoService = null;
+            IPhotoService photoService = new PhotoService();
             IoC.RegisterConstant(photoService);
             ISSoAuthorization ssoAuthorization = null;
             IoC.RegisterConstant(ssoAuthorization);
@@ -104,6 +104,7 @@ namespace Quality
             BaseController.ShowProgressBarPageAsync = (text, _) => navigation.ShowProgressBarPage(text);
             BaseController.HideProgressBarPageAsync = navigation.HideProgressBarPage;
             BaseController.SidebarVisibility = visible => (visible ? (Action)navigation.EnableMasterDetailPage : navigation.DisableMasterDetailPage)();
+            navigation.AssignDocumentDelegates();
 
             new MainController(alerts);
             StartAsync(businessLogic, navigation);

@@ -18,7 +18,7 @@ namespace Quality.Services
     /// The side menu (a FlyoutPage) and the page stack of its detail. A view model's page is found by
     /// name: XxxViewModel, XxxVM, XxxPageViewModel or XxxPageVM is shown by Quality.Views.XxxPage(object vm).
     /// </summary>
-    public class NavigationService : INavigationService
+    public partial class NavigationService : INavigationService
     {
         private static readonly string[] ViewModelSuffixes = { "PageViewModel", "PageVM", "ViewModel", "VM" };
         private MessageStrategy _progress;
@@ -64,7 +64,6 @@ namespace Quality.Services
             }
         }
 
-        public Task GoToHomePageAsync(string docId) => NotAvailable("create list");
 
         public Task GoToHomePageCheckAsync(string docId) => NotAvailable("check list");
 

@@ -66,7 +66,6 @@ namespace Quality.Tests.Documents
         {
             var editor = await New();
             await Field<IComponentVM>(editor, "QTY_title").SetValue(title);
-            await Choose(editor, "QTY_status", "open");
             foreach (var (field, value) in values)
             {
                 await Field<IComponentVM>(editor, field).SetValue(value);
@@ -99,6 +98,7 @@ namespace Quality.Tests.Documents
         {
             var editor = await _s.New();
             var defect = DocumentsSession.Field<ListComponentVM>(editor, "QTY_defect");
+            Assert.Equal("open", DocumentsSession.Field<ListComponentVM>(editor, "QTY_status").GetValue().Single(v => v.Choose).Id);
             Assert.Empty(defect.GetFilteredValues());
 
             await DocumentsSession.Choose(editor, "QTY_trade", "civil");
@@ -111,7 +111,6 @@ namespace Quality.Tests.Documents
             Assert.False(await editor.SaveDocument(true, "subject"));
             Assert.Equal(new[] { "Alert savingNotPossible" }, _s.Recorder.Calls);
             await DocumentsSession.Field<IComponentVM>(editor, "QTY_title").SetValue("Cable loose");
-            await DocumentsSession.Choose(editor, "QTY_status", "open");
             await DocumentsSession.Choose(editor, "QTY_defect", "cable");
             Assert.True(await editor.SaveDocument(true, "subject"));
 
@@ -126,7 +125,6 @@ namespace Quality.Tests.Documents
             var editor = await _s.New();
             await DocumentsSession.Field<IComponentVM>(editor, "QTY_title").SetValue("Crack");
             await DocumentsSession.Field<IComponentVM>(editor, "QTY_comment").SetValue("north side");
-            await DocumentsSession.Choose(editor, "QTY_status", "open");
             DocumentsSession.Field<IComponentVM>(editor, "QTY_title").SelectedToTemplate = true;
             var page = new AddDocumentPageVM(_s.Pack, editor);
 

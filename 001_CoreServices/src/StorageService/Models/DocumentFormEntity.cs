@@ -342,7 +342,7 @@ namespace CoreServices.StorageService.Models
         public Dictionary<string, string> StatusDefaults
         {
             get => StatusDefaultsBlobbed.IsNullOrEmpty()
-                ? new Dictionary<string, string>()
+                ? (StatusesNewCreated ?? new Dictionary<string, List<string>>()).Where(status => status.Value.Any()).ToDictionary(status => status.Key, status => status.Value.First())
                 : JsonConvert.DeserializeObject<Dictionary<string, string>>(StatusDefaultsBlobbed);
             set
             {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -81,9 +80,8 @@ namespace LocalServices.VMs.Pages
                 ((ChoosableViewModel)item).Choose = !((ChoosableViewModel)item).Choose;
             }, CommandMode.RunOneAtTheTime, name: "Document long pressed");
             NewDocumentCommand = new SequentialCommand(() => Create(() => _controller.CreateNewDocumentAsync((PhotoMetaData)null)), CommandMode.RunOneAtTheTime, name: "New document");
-            NewFromPhotosCommand = new SequentialCommand(() => CreateFromPicked(paths => _controller.CreateNewDocumentAsync(paths.Select(ReadPhotoMetaData).ToList())),
-                CommandMode.RunOneAtTheTime, name: "New document from photos");
-            NewFromFileCommand = new SequentialCommand(() => CreateFromPicked(paths => _controller.CreateNewDocumentAsync(paths)), CommandMode.RunOneAtTheTime, name: "New document from file");
+            NewFromPhotosCommand = new SequentialCommand(CreateFromPhotos, CommandMode.RunOneAtTheTime, name: "New document from photos");
+            NewFromFileCommand = new SequentialCommand(CreateFromFiles, CommandMode.RunOneAtTheTime, name: "New document from file");
             EditSelectedCommand = new SequentialCommand(async () =>
             {
                 var ids = Selected().Select(doc => doc.ID).ToList();
@@ -135,23 +133,30 @@ namespace LocalServices.VMs.Pages
             }
         }
 
-        private async Task CreateFromPicked(Func<List<string>, Task> open)
+        /// <summary>
+        /// The camera opens again after each photo until the user closes it.
+        /// </summary>
+        private async Task CreateFromPhotos()
+        {
+            var photos = new List<string>();
+            for (var photo = await IoC.Get<ICameraService>().TakePhotoAsync(); photo != null; photo = await IoC.Get<ICameraService>().TakePhotoAsync())
+            {
+                photos.Add(photo);
+            }
+
+            if (photos.Any())
+            {
+                await Create(() => _controller.CreateNewDocumentAsync(photos.Select(ReadPhotoMetaData).ToList()));
+            }
+        }
+
+        private async Task CreateFromFiles()
         {
             var result = await IoC.Get<IFilePickerService>().GetFilesAsync();
             if (result.Status == FilePickerServiceStatus.Successful && result.Paths.Any())
             {
-                await Create(() => open(result.Paths.Select(CopyToStorage).ToList()));
+                await Create(() => _controller.CreateNewDocumentAsync(result.Paths));
             }
-        }
-
-        /// <summary>
-        /// Attachments are kept by file name in the device's storage folder, so a picked file is copied there under a new name.
-        /// </summary>
-        public static string CopyToStorage(string path)
-        {
-            var stored = FileStorageService.AbsolutePath(Guid.NewGuid().ToString("N") + Path.GetExtension(path));
-            FileStorageService.CopyFile(path, stored);
-            return stored;
         }
 
         public static PhotoMetaData ReadPhotoMetaData(string path)
