@@ -109,6 +109,11 @@ namespace LocalServices.VMs.Pages
         {
         }
 
+        public override void OnAppearing()
+        {
+            ActivityIndicator.HideIfVisible();
+        }
+
         private List<DocumentEntity> Selected() => Items.Where(item => item.Choose).Select(item => (DocumentEntity)item.Payload).ToList();
 
         private void SetMultiselect(bool on)
