@@ -83,7 +83,7 @@ namespace Quality
             IoC.RegisterConstant<IBiometricAuthenticationService>(new BiometricAuthenticationService(IoC.Get<IFingerprint>(), biometricEssentials, biometricEssentials, new GetSystemTicks(), secureStorage));
             IPhotoService photoService = new PhotoService();
             IoC.RegisterConstant(photoService);
-            ISSoAuthorization ssoAuthorization = null;
+            ISSoAuthorization ssoAuthorization = new SsoAuthorization();
             IoC.RegisterConstant(ssoAuthorization);
             var businessLogic = new BusinessLogic(photoService, connection, ssoAuthorization, false);
             IoC.RegisterConstant<IBusinessLogic>(businessLogic);
