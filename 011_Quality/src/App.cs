@@ -32,7 +32,7 @@ namespace Quality
         private static readonly Type[] DeviceServices =
         {
             typeof(ISleepMode), typeof(ICapabilities), typeof(IExifManager), typeof(IPdfScreenshot), typeof(IDocumentScannerService),
-            typeof(IFilePickerService), typeof(IFingerprint), typeof(IBrowser), typeof(ICameraService),
+            typeof(IFilePickerService), typeof(ICameraService), typeof(IFingerprint), typeof(IBrowser),
         };
 
         private static readonly List<Assembly> PackageAssemblies = new List<Assembly>();
@@ -131,12 +131,12 @@ namespace Quality
 
         protected override void OnSleep()
         {
-            IoC.Get<IBiometricAuthenticationService>()?.NotifyAppDidEnterBackgroundAsync();
+            IoC.Get<IBiometricAuthenticationService>().NotifyAppDidEnterBackgroundAsync();
         }
 
         protected override void OnResume()
         {
-            IoC.Get<IBiometricAuthenticationService>()?.HandleAuthenticationAsync();
+            IoC.Get<IBiometricAuthenticationService>().HandleAuthenticationAsync();
         }
 
         private static void RegisterDeviceServices()
