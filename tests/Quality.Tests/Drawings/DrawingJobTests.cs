@@ -8,8 +8,10 @@ using System.Threading.Tasks;
 using CoreServices;
 using CoreServices.BusinnessLogic;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
 using Quality.Host;
 using Quality.Services;
+using Quality.StandInServer;
 using Xunit;
 
 namespace Quality.Tests.Drawings
@@ -52,7 +54,7 @@ namespace Quality.Tests.Drawings
         private string Do(params string[] commands) => commands.Aggregate("", (_, command) => _phone.Execute(command));
 
         [Fact]
-        public void ADrawingNarrowedByItsFloorOpensAndAPinOnItsFirstPageStartsADocument()
+        public void ADrawingNarrowedByItsFloorOpensAndAPinOnItsFirstPageMakesADocumentThatUploadsWithThePin()
         {
             var drawings = Do("tap menu", "tap Drawing locations");
             Assert.Contains("- first-floor.pdf", drawings);
@@ -62,7 +64,17 @@ namespace Quality.Tests.Drawings
 
             Assert.Contains("stack: Quality · StartPage > Drawings · DrawingFilterPage > ground-floor.pdf · PdfViewerPage", Do("tap ground-floor.pdf"));
             Assert.Contains("(pin on page 1 at 150, 200 of 842 x 595)", Do("pin 1 150 200"));
-            Assert.Contains("#PinLabel: 1: 0.17814727, 0.33613443", Do("tap PinOkButton"));
+            var editor = Do("tap PinOkButton");
+            Assert.Contains("stack: Quality · StartPage > Drawings · DrawingFilterPage > AddDocumentPage", editor);
+            Assert.Contains("label: Ground floor", editor);
+
+            Do("type QTY_title Crack at the pin", "tap saveButtonTest", "tap BackButtonTest", "tap CreateButtonCommand", "tap UploadCommand", "answer yes");
+            Assert.Contains("The documents were uploaded", Do(""));
+            var values = _server.Services.GetRequiredService<Store>().Documents.Last()["values"];
+            Assert.Equal(new[] { "Crack at the pin", "[\"ground\"]", "1", "0.17814727", "0.33613443" },
+                new[] { "QTY_title", "QTY_floor", "QTY_pin_page", "QTY_pin_x", "QTY_pin_y" }.Select(field => values[field].ToJsonString().Trim('"')));
+            Assert.EndsWith("/documents/4", values["QTY_pin_drawing"].ToString());
+            Assert.Single(values["QTY_photos"].AsArray());
         }
 
         [Fact]
