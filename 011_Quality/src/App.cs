@@ -69,6 +69,7 @@ namespace Quality
             IoC.RegisterConstant<IDeviceMetadataService>(new DeviceMetadataService(appDetails));
             IoC.RegisterConstant<IExceptionHandler>(new ExceptionHandler());
             IoC.RegisterConstant<IFieldRightsService>(new FieldRightsService());
+            IoC.RegisterConstant<IPdfDocumentService>(new PdfDocumentService());
             IoC.RegisterConstant<ICachingService>(new CoreServices.CachingService.CachingService());
             IoC.RegisterConstant<IClipboard>(new Clipboard());
             IoC.RegisterConstant<IConnectionService>(connection);
