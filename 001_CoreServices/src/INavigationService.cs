@@ -86,6 +86,11 @@ namespace CoreServices
         /// </summary>
         Task<IQRCodeScanStrategy> GoToQRCodeScanPage();
 
+        /// <summary>
+        /// The documents an upload left on the device, with why.
+        /// </summary>
+        Task GoToExceptionDetailPageAsync(QueryManager.Models.UploadResult uploadResult);
+
         Task GoToAboutPageAsync();
     }
 }

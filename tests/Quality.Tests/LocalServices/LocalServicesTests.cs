@@ -56,6 +56,7 @@ namespace Quality.Tests.LocalServices
         public Task StartUIFlowAsync() => Note("StartUIFlow");
         public Task GoToDrawingFilterPage(string drawingID, IDrawingActionStrategy drawingActionStrategy, IDrawingBackActionStrategy drawingBackActionStrategy, IDictionary<string, List<string>> filter) => Note("GoToDrawingFilterPage " + drawingID);
         public Task<IQRCodeScanStrategy> GoToQRCodeScanPage() => Task.FromResult<IQRCodeScanStrategy>(null);
+        public Task GoToExceptionDetailPageAsync(global::CoreServices.QueryManager.Models.UploadResult uploadResult) => Note("GoToExceptionDetailPage");
         public Task GoToAboutPageAsync() => Note("GoToAboutPage");
         public Task ShowLocalisedInfoAlert(string title, string message, string dismiss) => Note("Alert " + message);
         public Task ShowInfoAlert(string title, string message, string dismiss) => Note("Alert " + message);

@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using CoreServices;
 using CoreServices.Base;
+using CoreServices.Interfaces.Exception;
 using CoreServices.QueryManager.Models;
 
 namespace LocalServices.VMs.Pages
@@ -20,6 +22,11 @@ namespace LocalServices.VMs.Pages
 			this._uploadResult = uploadResult;
 			this.Initialize();
 		}
+
+		/// <summary>
+		/// The documents the server refused, each with its number and the server's reason.
+		/// </summary>
+		public List<DetailsStructure> NotUploadedDocuments => _uploadResult.UploadDetailsStructure?.NotUploadedDocuments ?? new List<DetailsStructure>();
 
 		private Task<string> GetSpecialInfoAboutDocumentAsync(string id)
 		{

@@ -9,7 +9,7 @@ namespace LocalServices.VMs.Pages
 	/// Filter screen whose navigation bar title and right-hand actions come from the supplied
 	/// filter strategy, plus a reset-all button reflecting the current criteria count.
 	/// </summary>
-	public class FilterPageViewModel : BasePageViewModel
+	public partial class FilterPageViewModel : BasePageViewModel
 	{
 		public string ResetAllButtonText
 		{
