@@ -45,6 +45,7 @@ namespace Quality.Tests.Check
 
             Assert.Equal("QTY_status", form.FindStatusField());
             Assert.Equal(("open", "done", "rejected"), (form.StatusesNewCreated["QTY_status"].Single(), form.StatusesCheckOk["QTY_status"].Single(), form.StatusesCheckNotOk["QTY_status"].Single()));
+            Assert.Equal("open", form.StatusDefaults["QTY_status"]);
         }
 
         [Fact]

@@ -336,13 +336,14 @@ namespace CoreServices.StorageService.Models
         public string StatusConfigurationBlobbed { get; set; }
 
         /// <summary>
-        /// Status Defaults
+        /// Status Defaults: unless stored, each status field's first new-created code of the user's role
         /// </summary>
         [NotMapped]
         public Dictionary<string, string> StatusDefaults
         {
             get => StatusDefaultsBlobbed.IsNullOrEmpty()
-                ? new Dictionary<string, string>()
+                ? StatusConfiguration == null || Project?.ProjectMemberList == null ? new Dictionary<string, string>()
+                    : StatusFieldIds?.Where(id => StatusesNewCreated[id].Any()).ToDictionary(id => id, id => StatusesNewCreated[id].First()) ?? new Dictionary<string, string>()
                 : JsonConvert.DeserializeObject<Dictionary<string, string>>(StatusDefaultsBlobbed);
             set
             {
