@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -25,6 +26,7 @@ namespace LocalServices.VMs.Pages
         private readonly AddDocumentController _addController;
         private readonly HomePageCheckController _controller;
         private List<DownloadedDocumentEntity> _documents = new List<DownloadedDocumentEntity>();
+        private DocumentFormEntity _form;
 
         public ICommand DownloadCommand { get; protected set; }
         public ICommand FilterCommand { get; protected set; }
@@ -60,19 +62,28 @@ namespace LocalServices.VMs.Pages
         private async Task LoadAsync(Task previous)
         {
             await previous;
-            await _addController.Initialization;
-            await _controller.LoadDownloadedDocumentsList();
-            var ticked = Items.Where(i => i.Choose).Select(i => i.Id).ToList();
-            _documents = await _controller.FilterDocuments(_controller.DownloadedData.ToList());
-            var numberIndex = _addController.GetDocumentForm().DocumentNumberPropertyIndex;
-            Items.Clear();
-            foreach (var document in _documents)
+            try
             {
-                var status = document.Status == DocumentStatus.None ? "" : TranslationService.Localize(document.Status == DocumentStatus.CheckOk ? "accepted" : "rejected");
-                Items.Add(new ChoosableViewModel(ViewCellType.NormalPicker, document.ID.ToString(), $"{document.FieldValues.ElementAtOrDefault(numberIndex)} {document.Name}",
-                    status, TappedCommand, LongPressingCommand) { Payload = document, Choose = ticked.Contains(document.ID.ToString()) });
+                await _addController.Initialization;
+                _form = _form ?? await BusinessLogic.GetDocumentFormWithChildren(_parentDocumentFormId);
+                TranslationService.FillNonPersistentProperties(_form);
+                NavigationBar.Title = _form.DisplayName;
+                await _controller.LoadDownloadedDocumentsList();
+                var ticked = Items.Where(i => i.Choose).Select(i => i.Id).ToList();
+                _documents = await _controller.FilterDocuments(_controller.DownloadedData.ToList());
+                Items.Clear();
+                foreach (var document in _documents)
+                {
+                    var status = document.Status == DocumentStatus.None ? "" : TranslationService.Localize(document.Status == DocumentStatus.CheckOk ? "accepted" : "rejected");
+                    Items.Add(new ChoosableViewModel(ViewCellType.NormalPicker, document.ID.ToString(), $"{document.FieldValues.ElementAtOrDefault(_form.DocumentNumberPropertyIndex)} {document.Name}",
+                        status, TappedCommand, LongPressingCommand) { Payload = document, Choose = ticked.Contains(document.ID.ToString()) });
+                }
+                MessageService.Send(IoCMessageCodes.UpdateCheckDocumentCount, _controller.DownloadedData.Count);
             }
-            MessageService.Send(IoCMessageCodes.UpdateCheckDocumentCount, _controller.DownloadedData.Count);
+            catch (Exception exception)
+            {
+                await HandleException(exception);
+            }
         }
 
         protected override void InitializeCommands()
@@ -93,7 +104,6 @@ namespace LocalServices.VMs.Pages
         {
             NavigationBar = new NavigationBarViewModel
             {
-                Title = _addController.GetDocumentForm()?.DisplayName,
                 LeftToolBar = new ToolBarViewModel().AddIcon("\uF060", BackButtonPressed, "BackButtonTest"),
                 RightToolBar = new ToolBarViewModel()
                     .AddIcon("\uF019", DownloadCommand, "DownloadButtonTest")
@@ -171,9 +181,8 @@ namespace LocalServices.VMs.Pages
         /// </summary>
         private DownloadedDocumentVM ToViewModel(DownloadedDocumentEntity document)
         {
-            var form = _addController.GetDocumentForm();
             var title = document.Name;
-            var fields = form.FieldTypeEntityList.Where(f => f.IsVisible && f.Type != "document_file_list").OrderBy(f => f.DisplayOrder)
+            var fields = _form.FieldTypeEntityList.Where(f => f.IsVisible && f.Type != "document_file_list").OrderBy(f => f.DisplayOrder)
                 .GroupBy(f => f.ParentSectionIdentifier)
                 .Select(section =>
                 {
