@@ -32,7 +32,7 @@ namespace Quality
         private static readonly Type[] DeviceServices =
         {
             typeof(ISleepMode), typeof(ICapabilities), typeof(IExifManager), typeof(IPdfScreenshot), typeof(IDocumentScannerService),
-            typeof(IFilePickerService), typeof(IFingerprint), typeof(IBrowser),
+            typeof(IFilePickerService), typeof(IFingerprint), typeof(IBrowser), typeof(IQRCodeScanStrategy),
         };
 
         private static readonly List<Assembly> PackageAssemblies = new List<Assembly>();
@@ -104,6 +104,7 @@ namespace Quality
             BaseController.ShowProgressBarPageAsync = (text, _) => navigation.ShowProgressBarPage(text);
             BaseController.HideProgressBarPageAsync = navigation.HideProgressBarPage;
             BaseController.SidebarVisibility = visible => (visible ? (Action)navigation.EnableMasterDetailPage : navigation.DisableMasterDetailPage)();
+            NavigationService.AssignCheckDelegates();
 
             new MainController(alerts);
             StartAsync(businessLogic, navigation);

@@ -58,7 +58,7 @@ namespace CoreServices.VMs
         public DependenciesManager DpManager;
         
         // flag to delay execution of rest of constructor as Initialize() is an async method
-        private Task Initialized;
+        public Task Initialized;
         
         /// <summary>
         /// Constructor, when DocumentEditorVM is being initialised it;

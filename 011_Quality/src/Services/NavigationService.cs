@@ -18,7 +18,7 @@ namespace Quality.Services
     /// The side menu (a FlyoutPage) and the page stack of its detail. A view model's page is found by
     /// name: XxxViewModel, XxxVM, XxxPageViewModel or XxxPageVM is shown by Quality.Views.XxxPage(object vm).
     /// </summary>
-    public class NavigationService : INavigationService
+    public partial class NavigationService : INavigationService
     {
         private static readonly string[] ViewModelSuffixes = { "PageViewModel", "PageVM", "ViewModel", "VM" };
         private MessageStrategy _progress;
@@ -65,8 +65,6 @@ namespace Quality.Services
         }
 
         public Task GoToHomePageAsync(string docId) => NotAvailable("create list");
-
-        public Task GoToHomePageCheckAsync(string docId) => NotAvailable("check list");
 
         public Task GoToAcknowledgementsPageAsync() => Push(new AcknowledgementsPageVM(Pack));
 
@@ -144,12 +142,6 @@ namespace Quality.Services
         public Task GoToDrawingFilterPage(string drawingID, IDrawingActionStrategy drawingActionStrategy, IDrawingBackActionStrategy drawingBackActionStrategy, IDictionary<string, List<string>> filter)
         {
             return Push(new DrawingFilterPageViewModel(drawingID, drawingActionStrategy, drawingBackActionStrategy, filter, Pack));
-        }
-
-        public async Task<IQRCodeScanStrategy> GoToQRCodeScanPage()
-        {
-            await NotAvailable("QR code scanner");
-            return null;
         }
 
         public Task GoToAboutPageAsync() => Push(new AboutPageVM(Pack));
