@@ -81,7 +81,7 @@ namespace Quality
             var biometricEssentials = new BiometricEssentials(IoC.ServicePack);
             IoC.RegisterConstant<IBiometricAuthenticationEssentials>(biometricEssentials);
             IoC.RegisterConstant<IBiometricAuthenticationService>(new BiometricAuthenticationService(IoC.Get<IFingerprint>(), biometricEssentials, biometricEssentials, new GetSystemTicks(), secureStorage));
-            IPhotoService photoService = null;
+            IPhotoService photoService = new PhotoService();
             IoC.RegisterConstant(photoService);
             ISSoAuthorization ssoAuthorization = null;
             IoC.RegisterConstant(ssoAuthorization);

@@ -336,14 +336,13 @@ namespace CoreServices.StorageService.Models
         public string StatusConfigurationBlobbed { get; set; }
 
         /// <summary>
-        /// Status Defaults: unless stored, each status field's first new-created code of the user's role
+        /// Status Defaults
         /// </summary>
         [NotMapped]
         public Dictionary<string, string> StatusDefaults
         {
             get => StatusDefaultsBlobbed.IsNullOrEmpty()
-                ? StatusConfiguration == null || Project?.ProjectMemberList == null ? new Dictionary<string, string>()
-                    : StatusFieldIds?.Where(id => StatusesNewCreated[id].Any()).ToDictionary(id => id, id => StatusesNewCreated[id].First()) ?? new Dictionary<string, string>()
+                ? (StatusesNewCreated ?? new Dictionary<string, List<string>>()).Where(status => status.Value.Any()).ToDictionary(status => status.Key, status => status.Value.First())
                 : JsonConvert.DeserializeObject<Dictionary<string, string>>(StatusDefaultsBlobbed);
             set
             {
