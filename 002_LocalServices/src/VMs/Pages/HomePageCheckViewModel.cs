@@ -206,16 +206,20 @@ namespace LocalServices.VMs.Pages
         }
 
         /// <summary>
-        /// A list field's value is the JSON of its options: the chosen ones' names are shown.
+        /// A list field's value is the JSON of its options: the chosen ones' names are shown, in the
+        /// current language where the field's codes name them.
         /// </summary>
-        private static string Text(FieldTypeEntity field, string value)
+        private string Text(FieldTypeEntity field, string value)
         {
             if (value == null || !value.TrimStart().StartsWith("[") || !ConstSettings.ListTypeConst.Contains(field.Type))
             {
                 return value;
             }
 
-            return string.Join(", ", JsonConvert.DeserializeObject<List<PropertyViewModel>>(value).Where(p => p.Choose).Select(p => p.Name));
+            var codes = field.FieldCodesList?.codes ?? new List<CodesClass>();
+            var names = codes.Zip(TranslationService.NameInCurentLanguage(codes), (code, name) => (code.identification, name)).ToList();
+            return string.Join(", ", JsonConvert.DeserializeObject<List<PropertyViewModel>>(value).Where(p => p.Choose)
+                .Select(p => names.FirstOrDefault(n => n.identification == p.Id).name ?? p.Name));
         }
     }
 }
