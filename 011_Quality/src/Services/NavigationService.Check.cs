@@ -52,6 +52,7 @@ namespace Quality.Services
             {
                 var editor = new QualityDocumentEditorVM(formId, DocumentEditorMode.AcceptReject, docId, IoC.PhotoService.DeletePhotoWithThumbnails, reject, ids != null);
                 await editor.Initialized;
+                await editor.Controller.LoadsFields(formId);
                 await editor.CreateComponentVMs();
                 await editor.InitializeUIComponents();
                 await Current().Push(new AcceptPageVM(Pack, editor, title, reject, fromFullscreen, docId, ids));

@@ -43,7 +43,7 @@ namespace LocalServices.VMs.Pages
             ViewRefresh.UpdateController(_controller);
 
             MessageService.Unsubscribe<List<int>>(IoCMessageCodes.ReloadDocumentsList);
-            MessageService.Subscribe<List<int>>(IoCMessageCodes.ReloadDocumentsList, ids => Reload());
+            MessageService.Subscribe<List<int>>(IoCMessageCodes.ReloadDocumentsList, Reload);
             Initialize();
             Reload();
         }
@@ -57,9 +57,12 @@ namespace LocalServices.VMs.Pages
             Reload();
         }
 
-        private void Reload() => Initialization = LoadAsync(Initialization);
+        /// <summary>
+        /// Reads the list again; the read-only page is told the documents checked since (ids).
+        /// </summary>
+        private void Reload(List<int> ids = null) => Initialization = LoadAsync(Initialization, ids ?? new List<int>());
 
-        private async Task LoadAsync(Task previous)
+        private async Task LoadAsync(Task previous, List<int> ids)
         {
             await previous;
             try
@@ -79,6 +82,7 @@ namespace LocalServices.VMs.Pages
                         status, TappedCommand, LongPressingCommand) { Payload = document, Choose = ticked.Contains(document.ID.ToString()) });
                 }
                 MessageService.Send(IoCMessageCodes.UpdateCheckDocumentCount, _controller.DownloadedData.Count);
+                _controller.DownloadedData.Where(d => ids.Contains(d.ID)).ToList().ForEach(d => MessageService.Send(IoCMessageCodes.UpdateCarouselPage, ToViewModel(d)));
             }
             catch (Exception exception)
             {
@@ -199,6 +203,7 @@ namespace LocalServices.VMs.Pages
                 DocumentGlobalId = document.GlobalID,
                 DocumentLocalId = document.ID,
                 Status = document.Status,
+                Attachments = document.ReallyAllAttachmentStructs().ToList(),
                 GroupedFields = new ObservableCollection<GroupedViewModel<FieldVM>>(fields),
                 GreenButtonCommand = new SequentialCommand(() => _addController.GoToAcceptPageAsync(_parentDocumentFormId, document.ID, title), name: "Accept"),
                 RedButtonCommand = new SequentialCommand(() => _addController.GoToRejectPageAsync(_parentDocumentFormId, document.ID, title), name: "Reject"),
