@@ -107,7 +107,7 @@ namespace CoreServices.QueryManager
             var draftHref = draft.GetHrefForRel("self");
             var values = document.FieldValues;
             var remoteFiles = (document as DownloadedDocumentEntity)?.ReallyAllAttachmentStructs()
-                .Where(a => a.AdditionalData?.StartsWith("http") == true)
+                .Where(a => a.AdditionalData?.StartsWith("http") == true && fields.All(f => f.GlobalID != a.AdditionalData))
                 .GroupBy(a => a.Path).ToDictionary(g => g.Key, g => g.First().AdditionalData) ?? new Dictionary<string, string>();
             var checkField = form.CheckProperties?.GetValueOrDefault("attachments");
             var filePaths = fields.Where(f => f.Type == "document_file_list").ToDictionary(f => f.SequenceNumber, f =>

@@ -166,7 +166,7 @@ namespace LocalServices.VMs.Pages
             }
             else
             {
-                await AlertService.ShowInfoAlert(TranslationService.Localize("uploadSubject"), string.Format(TranslationService.Localize("uploadedDocuments"), result.UploadedCount, checkedDocuments.Count), TranslationService.Localize("ok"));
+                await AlertService.ShowInfoAlert(TranslationService.Localize("alert"), string.Format(TranslationService.Localize("uploadedDocuments"), result.UploadedCount, checkedDocuments.Count), TranslationService.Localize("ok"));
             }
         }
 
