@@ -32,7 +32,7 @@ namespace Quality
         private static readonly Type[] DeviceServices =
         {
             typeof(ISleepMode), typeof(ICapabilities), typeof(IExifManager), typeof(IPdfScreenshot), typeof(IDocumentScannerService),
-            typeof(IFilePickerService), typeof(IFingerprint), typeof(IBrowser), typeof(IQRCodeScanStrategy),
+            typeof(IFilePickerService), typeof(ICameraService), typeof(IFingerprint), typeof(IBrowser), typeof(IQRCodeScanStrategy),
         };
 
         private static readonly List<Assembly> PackageAssemblies = new List<Assembly>();
@@ -83,7 +83,7 @@ namespace Quality
             IoC.RegisterConstant<IBiometricAuthenticationService>(new BiometricAuthenticationService(IoC.Get<IFingerprint>(), biometricEssentials, biometricEssentials, new GetSystemTicks(), secureStorage));
             IPhotoService photoService = new PhotoService();
             IoC.RegisterConstant(photoService);
-            ISSoAuthorization ssoAuthorization = null;
+            ISSoAuthorization ssoAuthorization = new SsoAuthorization();
             IoC.RegisterConstant(ssoAuthorization);
             var businessLogic = new BusinessLogic(photoService, connection, ssoAuthorization, false);
             IoC.RegisterConstant<IBusinessLogic>(businessLogic);
@@ -131,12 +131,12 @@ namespace Quality
 
         protected override void OnSleep()
         {
-            IoC.Get<IBiometricAuthenticationService>()?.NotifyAppDidEnterBackgroundAsync();
+            IoC.Get<IBiometricAuthenticationService>().NotifyAppDidEnterBackgroundAsync();
         }
 
         protected override void OnResume()
         {
-            IoC.Get<IBiometricAuthenticationService>()?.HandleAuthenticationAsync();
+            IoC.Get<IBiometricAuthenticationService>().HandleAuthenticationAsync();
         }
 
         private static void RegisterDeviceServices()

@@ -10,6 +10,7 @@ using CoreServices.Interfaces.Exception;
 using CoreServices.StorageService.Models;
 using CoreServices.Utils;
 using LocalServices.VMs.Pages;
+using VelvoNia.BioAuthenticationPage.Abstractions;
 using Xamarin.Forms;
 
 namespace Quality.Services
@@ -88,7 +89,7 @@ namespace Quality.Services
 
         public Task GoToPickProjectDocumentTypesAsync(string projectID) => Push(new DocumentTypePageViewModel(projectID, Pack));
 
-        public Task GoToSettingsPageAsync() => NotAvailable("settings");
+        public Task GoToSettingsPageAsync() => Push(new SettingsPageVM(Pack, IoC.Get<IBiometricAuthenticationService>()));
 
         public Task GoToAuthPageAsync()
         {
@@ -120,6 +121,7 @@ namespace Quality.Services
             var controller = new MainController(Pack.AlertService);
             if (Application.Current.MainPage is FlyoutPage old)
             {
+                // The old side menu's finalizer would unsubscribe the new one from RefreshSideBar.
                 GC.SuppressFinalize(old.Flyout.BindingContext);
             }
             Application.Current.MainPage = new FlyoutPage
