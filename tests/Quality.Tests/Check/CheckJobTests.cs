@@ -64,7 +64,8 @@ namespace Quality.Tests.Check
             Assert.Contains("Q-0002", list);
             Assert.DoesNotContain("Q-0001", list);
 
-            Do("tap Q-0002 Loose cable in shaft", "tap Reject", "tap QTY_status Rejected", "type QTY_check_comment Cable still loose", "tap BottomButton", "back");
+            Assert.Contains("Q-0002 Loose cable in shaft | rejected", Do("tap Q-0002 Loose cable in shaft", "tap Reject", "tap QTY_status Rejected",
+                "type QTY_check_comment Cable still loose", "tap BottomButton", "back"));
             Assert.Contains("1 of 1", Do("tap UploadButtonTest"));
 
             var latest = Store.LatestDocuments("BRN", "QTY_quality").Single(d => (string)d["number"] == "Q-0002");

@@ -36,6 +36,8 @@ namespace Quality.Tests.Check
             Assert.Equal(new[] { "Q-0001v2", "Q-0002v1" }, await Numbers(new Dictionary<string, FilterCriteria> { ["QTY_trade"] = Codes("civil", "electrical") }));
             Assert.Equal(new[] { "Q-0002v1" }, await Numbers(new Dictionary<string, FilterCriteria> { ["QTY_trade"] = Codes("civil", "electrical"), ["QTY_status"] = Codes("open") }));
             Assert.Empty(await Numbers(new Dictionary<string, FilterCriteria> { ["QTY_trade"] = Codes("civil"), ["QTY_status"] = Codes("open") }));
+            var tom = _s.Project.ProjectMemberList.Single(m => m.Username == "tom.keller").GlobalId;
+            Assert.Equal(new[] { "Q-0002v1" }, await Numbers(new Dictionary<string, FilterCriteria> { ["QTY_responsible"] = Codes(tom) }));
         }
 
         [Fact]
