@@ -104,6 +104,7 @@ namespace Quality
             BaseController.ShowProgressBarPageAsync = (text, _) => navigation.ShowProgressBarPage(text);
             BaseController.HideProgressBarPageAsync = navigation.HideProgressBarPage;
             BaseController.SidebarVisibility = visible => (visible ? (Action)navigation.EnableMasterDetailPage : navigation.DisableMasterDetailPage)();
+            navigation.AssignDocumentDelegates();
             NavigationService.AssignCheckDelegates();
 
             new MainController(alerts);

@@ -65,7 +65,6 @@ namespace Quality.Services
             }
         }
 
-        public Task GoToHomePageAsync(string docId) => NotAvailable("create list");
 
         public Task GoToAcknowledgementsPageAsync() => Push(new AcknowledgementsPageVM(Pack));
 

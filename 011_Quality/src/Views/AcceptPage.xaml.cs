@@ -1,7 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using CoreServices;
-using CoreServices.FilePicker;
+using CoreServices.Interfaces;
 using CoreServices.VMs;
 using LocalServices.VMs.Pages;
 using Xamarin.Forms.Xaml;
@@ -9,7 +10,7 @@ using Xamarin.Forms.Xaml;
 namespace Quality.Views
 {
     /// <summary>
-    /// Accept or reject: the check fields (status, comment, photos) and the save button; "+" adds photos to the check photos.
+    /// Accept or reject: the check fields (status, comment, photos) and the save button; the camera button adds a photo to the check photos.
     /// </summary>
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AcceptPage : BasePage
@@ -19,13 +20,13 @@ namespace Quality.Views
             InitializeComponent();
         }
 
-        private async void OnAddPhotosClicked(object sender, EventArgs e)
+        private async void OnTakePhotoClicked(object sender, EventArgs e)
         {
             var photoField = ((AcceptPageVM)BindingContext).Components.OfType<InlinePhotoComponentVM>().FirstOrDefault(field => !field.ReadOnly);
-            var result = await IoC.Get<IFilePickerService>().GetFilesAsync();
-            if (photoField != null && result.Status == FilePickerServiceStatus.Successful)
+            var photo = await IoC.Get<ICameraService>().TakePhotoAsync();
+            if (photoField != null && photo != null)
             {
-                await PhotoFieldView.AddAsync(photoField, result.Paths.Select(HomePageViewModel.CopyToStorage).ToList());
+                await PhotoFieldView.AddAsync(photoField, new List<string> { photo });
             }
         }
     }

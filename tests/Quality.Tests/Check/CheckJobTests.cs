@@ -64,12 +64,15 @@ namespace Quality.Tests.Check
             Assert.Contains("Q-0002", list);
             Assert.DoesNotContain("Q-0001", list);
 
+            var photo = Path.Combine(Directory.CreateTempSubdirectory("photo").FullName, "loose.png");
+            File.WriteAllBytes(photo, Store.Files["cable-1.png"].Bytes);
             Assert.Contains("Q-0002 Loose cable in shaft | rejected", Do("tap Q-0002 Loose cable in shaft", "tap Reject", "tap QTY_status Rejected",
-                "type QTY_check_comment Cable still loose", "tap BottomButton", "back"));
+                "type QTY_check_comment Cable still loose", "tap TakePhoto", "photo " + photo, "tap BottomButton", "back"));
             Assert.Contains("1 of 1", Do("tap UploadButtonTest"));
 
             var latest = Store.LatestDocuments("BRN", "QTY_quality").Single(d => (string)d["number"] == "Q-0002");
             Assert.Equal((2, "rejected", "Cable still loose"), ((int)latest["version"], (string)latest["values"]["QTY_status"][0], (string)latest["values"]["QTY_check_comment"]));
+            Assert.Equal(File.ReadAllBytes(photo), Store.Files[(string)Assert.Single(latest["values"]["QTY_check_photos"].AsArray())].Bytes);
         }
 
         [Fact]
