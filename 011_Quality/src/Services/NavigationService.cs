@@ -66,8 +66,6 @@ namespace Quality.Services
         }
 
 
-        public Task GoToHomePageCheckAsync(string docId) => NotAvailable("check list");
-
         public Task GoToAcknowledgementsPageAsync() => Push(new AcknowledgementsPageVM(Pack));
 
         public Task GoToLicensePageAsync(string resourceId) => Push(new LicensePageVM(Pack, LicenseResources.Read(resourceId)));
@@ -138,12 +136,6 @@ namespace Quality.Services
             catch (DownloadApiPointsException)
             {
             }
-        }
-
-        public async Task<IQRCodeScanStrategy> GoToQRCodeScanPage()
-        {
-            await NotAvailable("QR code scanner");
-            return null;
         }
 
         public Task GoToAboutPageAsync() => Push(new AboutPageVM(Pack));
