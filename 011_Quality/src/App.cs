@@ -32,7 +32,7 @@ namespace Quality
         private static readonly Type[] DeviceServices =
         {
             typeof(ISleepMode), typeof(ICapabilities), typeof(IExifManager), typeof(IPdfScreenshot), typeof(IDocumentScannerService),
-            typeof(IFilePickerService), typeof(ICameraService), typeof(IFingerprint), typeof(IBrowser),
+            typeof(IFilePickerService), typeof(ICameraService), typeof(IFingerprint), typeof(IBrowser), typeof(IQRCodeScanStrategy),
         };
 
         private static readonly List<Assembly> PackageAssemblies = new List<Assembly>();
@@ -69,6 +69,7 @@ namespace Quality
             IoC.RegisterConstant<IDeviceMetadataService>(new DeviceMetadataService(appDetails));
             IoC.RegisterConstant<IExceptionHandler>(new ExceptionHandler());
             IoC.RegisterConstant<IFieldRightsService>(new FieldRightsService());
+            IoC.RegisterConstant<IPdfDocumentService>(new PdfDocumentService());
             IoC.RegisterConstant<ICachingService>(new CoreServices.CachingService.CachingService());
             IoC.RegisterConstant<IClipboard>(new Clipboard());
             IoC.RegisterConstant<IConnectionService>(connection);
@@ -105,6 +106,8 @@ namespace Quality
             BaseController.ShowProgressBarPageAsync = (text, _) => navigation.ShowProgressBarPage(text);
             BaseController.HideProgressBarPageAsync = navigation.HideProgressBarPage;
             BaseController.SidebarVisibility = visible => (visible ? (Action)navigation.EnableMasterDetailPage : navigation.DisableMasterDetailPage)();
+            navigation.AssignDocumentDelegates();
+            NavigationService.AssignCheckDelegates();
 
             new MainController(alerts);
             StartAsync(businessLogic, navigation);
