@@ -37,6 +37,9 @@ namespace Quality.Services
             return path == null ? null : FileStorageService.AbsolutePath(path) + type;
         }
 
+        /// <summary>
+        /// The placeholder image for a file of a type the device can't show.
+        /// </summary>
         public string GetPathForAttachment(AttachementStruct attachment, ImageType type)
         {
             switch (attachment.MimeClass)
@@ -45,6 +48,8 @@ namespace Quality.Services
                     return GetPathForPdfScreenshotNoCrop(attachment.Path, type);
                 case MimeClass.Office:
                     return GetPathForOffice(attachment.Path, type);
+                case MimeClass.Unknown:
+                    return NoImage;
                 default:
                     return GetPathForPicture(attachment.Path, type);
             }
