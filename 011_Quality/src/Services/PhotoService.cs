@@ -37,9 +37,6 @@ namespace Quality.Services
             return path == null ? null : FileStorageService.AbsolutePath(path) + type;
         }
 
-        /// <summary>
-        /// The placeholder image for a file of a type the device can't show.
-        /// </summary>
         public string GetPathForAttachment(AttachementStruct attachment, ImageType type)
         {
             switch (attachment.MimeClass)
