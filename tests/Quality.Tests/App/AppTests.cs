@@ -1,13 +1,3 @@
-using System;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading.Tasks;
-using CoreServices;
-using CoreServices.BusinnessLogic;
-using Microsoft.AspNetCore.Builder;
-using Quality.Host;
-using Quality.Services;
 using Xunit;
 
 namespace Quality.Tests.App
@@ -17,69 +7,8 @@ namespace Quality.Tests.App
     /// on a port of its own, driven by a user's taps; each test starts from a fresh data folder.
     /// </summary>
     [Collection("Environment")]
-    public class AppTests : IAsyncLifetime
+    public class AppTests : AppSession
     {
-        private WebApplication _server;
-        private Phone _phone;
-
-        public async Task InitializeAsync()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            _server = await global::Quality.StandInServer.StandInServer.StartAsync(url, Path.Combine(AppContext.BaseDirectory, "data"));
-            Environment.SetEnvironmentVariable("QUALITY_INSTANCE_SERVER_URL", url + "/");
-            Environment.SetEnvironmentVariable("QUALITY_CONFIGURATION_URL", url + "/configurations/documents");
-            Environment.SetEnvironmentVariable(DeviceService.DataDirVariable, Directory.CreateTempSubdirectory("quality").FullName);
-        }
-
-        public async Task DisposeAsync()
-        {
-            Stop();
-            ConfigurableSettings.SupportedBackend = SupportedBackends.Fieldapp;
-            BusinessLogic.AppVersion = "0.0.0";
-            await _server.StopAsync();
-        }
-
-        /// <summary>Turns the phone off once the app is idle, so that no work stops halfway.</summary>
-        private void Stop()
-        {
-            _phone?.Execute("");
-            _phone?.Dispose();
-        }
-
-        private string Start()
-        {
-            Stop();
-            _phone = new Phone();
-            return _phone.Start(() => Program.CreateApp(_ => { }));
-        }
-
-        /// <summary>Runs the commands and returns the last screen.</summary>
-        private string Do(params string[] commands)
-        {
-            var screen = "";
-            foreach (var command in commands)
-            {
-                screen = _phone.Execute(command);
-            }
-            return screen;
-        }
-
-        private string SignIn(string password) => Do("type UserName anna.berger", "type Password " + password, "tap LoginCommand");
-
-        /// <summary>Signs in on 956 and downloads the Quality form of the project.</summary>
-        private string SignInAndDownload(string project)
-        {
-            Start();
-            Do("tap PickServerInstanceCommand", "tap Stand-in 956");
-            SignIn("quality956");
-            return Download(project);
-        }
-
-        private string Download(string project) => Do("tap " + project, "tap Quality", "tap DownloadDocumentTypePageTest", "wait Check");
-
         [Fact]
         public void AFirstStartSignsInOnAFetchedServerDownloadsAFormAndARestartResumesOnItsStartPage()
         {
@@ -106,7 +35,7 @@ namespace Quality.Tests.App
         [Fact]
         public void TheSideMenuChangesTheFormAndRefreshesItsProject()
         {
-            SignInAndDownload("North bridge");
+            SignInAndDownload();
             Do("tap menu", "tap Manage projects", "tap addButtonManageProjectsPageTest");
             Assert.Contains("#ProjectName: West hall", Download("West hall"));
 
@@ -121,7 +50,7 @@ namespace Quality.Tests.App
         [Fact]
         public void ManageProjectsTogglesAFavouriteAndDeletesAFormAfterAYes()
         {
-            SignInAndDownload("North bridge");
+            SignInAndDownload();
             Do("tap menu", "tap Manage projects", "tap addButtonManageProjectsPageTest");
             Download("West hall");
             Assert.Contains("- Quality\n", Do("tap menu", "tap Manage projects", "tap West hall/Quality").Replace("\r", ""));
@@ -137,7 +66,7 @@ namespace Quality.Tests.App
         [Fact]
         public void LogOutShowsTheLoginPageAgainAlsoAfterARestart()
         {
-            SignInAndDownload("North bridge");
+            SignInAndDownload();
             Assert.Contains("stack: LoginPage", Do("tap menu", "tap Log out"));
             Assert.Contains("stack: LoginPage", Start());
             SignIn("quality956");

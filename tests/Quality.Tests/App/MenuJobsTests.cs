@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Concurrent;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using CoreServices;
-using CoreServices.BusinnessLogic;
-using Microsoft.AspNetCore.Builder;
 using Plugin.Fingerprint.Abstractions;
 using Quality.Host;
 using Quality.Services;
@@ -24,76 +19,36 @@ namespace Quality.Tests.App
     /// the test is the app's log (Logger) and, for biometric unlock, its clock.
     /// </summary>
     [Collection("Environment")]
-    public class MenuJobsTests : IAsyncLifetime, Serilog.ILogger, IGetSystemTicks
+    public class MenuJobsTests : AppSession, Serilog.ILogger, IGetSystemTicks
     {
         private readonly ConcurrentQueue<string> _log = new ConcurrentQueue<string>();
         private readonly ConcurrentQueue<string> _clipboard = new ConcurrentQueue<string>();
-        private WebApplication _server;
-        private Phone _phone;
 
         public int TickCount { get; private set; }
 
         public void Write(LogEvent logEvent) => _log.Enqueue(logEvent.MessageTemplate.Text);
 
-        private static string FreeUrl()
+        public override async Task InitializeAsync()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return url;
-        }
-
-        public async Task InitializeAsync()
-        {
-            var url = FreeUrl();
-            _server = await global::Quality.StandInServer.StandInServer.StartAsync(url, Path.Combine(AppContext.BaseDirectory, "data"));
-            Environment.SetEnvironmentVariable("QUALITY_INSTANCE_SERVER_URL", url + "/");
-            Environment.SetEnvironmentVariable("QUALITY_CONFIGURATION_URL", url + "/configurations/documents");
-            Environment.SetEnvironmentVariable(DeviceService.DataDirVariable, Directory.CreateTempSubdirectory("quality").FullName);
+            await base.InitializeAsync();
             Logger.LoggerInstance = this;
         }
 
-        public async Task DisposeAsync()
+        public override Task DisposeAsync()
         {
-            _phone.Execute("");
-            _phone.Dispose();
+            StopPhone();
             Logger.LoggerInstance = null;
             AppCenterUtils.Disable();
-            ConfigurableSettings.SupportedBackend = SupportedBackends.Fieldapp;
-            BusinessLogic.AppVersion = "0.0.0";
-            await _server.StopAsync();
+            return base.DisposeAsync();
         }
 
         /// <summary>A start as a new process has it: the statistics are off until the start turns them on.</summary>
-        private string Start()
+        protected override string Start()
         {
-            _phone?.Execute("");
-            _phone?.Dispose();
+            StopPhone();
             AppCenterUtils.Disable();
             _log.Clear();
-            _phone = new Phone();
-            return _phone.Start(() => Program.CreateApp(_clipboard.Enqueue));
-        }
-
-        private string Do(params string[] commands)
-        {
-            var screen = "";
-            foreach (var command in commands)
-            {
-                screen = _phone.Execute(command);
-            }
-            return screen;
-        }
-
-        private string SignIn() => Do("type UserName anna.berger", "type Password quality956", "tap LoginCommand");
-
-        private void SignInAndDownload()
-        {
-            Start();
-            Do("tap PickServerInstanceCommand", "tap Stand-in 956");
-            SignIn();
-            Do("tap North bridge", "tap Quality", "tap DownloadDocumentTypePageTest", "wait Check");
+            return StartPhone(() => Program.CreateApp(_clipboard.Enqueue));
         }
 
         private bool Tracked(string name) => _log.Any(line => line.Contains("Analytics event \"" + name + "\""));

@@ -1,16 +1,10 @@
-using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using CoreServices;
-using CoreServices.BusinnessLogic;
-using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
-using Quality.Host;
-using Quality.Services;
 using Quality.StandInServer;
+using Quality.Tests.App;
 using Xunit;
 
 namespace Quality.Tests.Check
@@ -20,40 +14,23 @@ namespace Quality.Tests.Check
     /// against the backend stand-in on a port of its own, signed in on 956 with BRN's Quality form downloaded.
     /// </summary>
     [Collection("Environment")]
-    public class CheckJobTests : IAsyncLifetime
+    public class CheckJobTests : AppSession
     {
-        private WebApplication _server;
-        private Phone _phone;
+        private Store Store => Server.Services.GetRequiredService<Store>();
 
-        private Store Store => _server.Services.GetRequiredService<Store>();
-
-        public async Task InitializeAsync()
+        public override async Task InitializeAsync()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            _server = await StandInServer.StandInServer.StartAsync(url, Path.Combine(AppContext.BaseDirectory, "data"));
-            Environment.SetEnvironmentVariable("QUALITY_INSTANCE_SERVER_URL", url + "/");
-            Environment.SetEnvironmentVariable("QUALITY_CONFIGURATION_URL", url + "/configurations/documents");
-            Environment.SetEnvironmentVariable(DeviceService.DataDirVariable, Directory.CreateTempSubdirectory("quality").FullName);
-            _phone = new Phone();
-            _phone.Start(() => Program.CreateApp(_ => { }));
-            Do("tap PickServerInstanceCommand", "tap Stand-in 956", "type UserName anna.berger", "type Password quality956", "tap LoginCommand",
-                "tap North bridge", "tap Quality", "tap DownloadDocumentTypePageTest", "tap CheckButtonCommand", "tap DownloadButtonTest");
+            await base.InitializeAsync();
+            StartAndSignIn();
+            Do("tap North bridge", "tap Quality", "tap DownloadDocumentTypePageTest", "tap CheckButtonCommand", "tap DownloadButtonTest");
         }
 
-        public async Task DisposeAsync()
+        public override Task DisposeAsync()
         {
-            _phone.Execute("");
-            _phone.Dispose();
+            StopPhone();
             IoC.MessageService.UnsubscribeAll();
-            ConfigurableSettings.SupportedBackend = SupportedBackends.Fieldapp;
-            BusinessLogic.AppVersion = "0.0.0";
-            await _server.StopAsync();
+            return base.DisposeAsync();
         }
-
-        private string Do(params string[] commands) => commands.Aggregate("", (_, command) => _phone.Execute(command));
 
         [Fact]
         public void DownloadedByAQRCodeAndACriterion_ARejectionIsUploadedAsANewVersion()

@@ -1,17 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using CoreServices;
-using CoreServices.BusinnessLogic;
-using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
-using Quality.Host;
 using Quality.Services;
 using Quality.StandInServer;
+using Quality.Tests.App;
 using Xunit;
 
 namespace Quality.Tests.Drawings
@@ -21,37 +16,13 @@ namespace Quality.Tests.Drawings
     /// the backend stand-in on a port of its own, from a fresh data folder.
     /// </summary>
     [Collection("Environment")]
-    public class DrawingJobTests : IAsyncLifetime
+    public class DrawingJobTests : AppSession
     {
-        private WebApplication _server;
-        private Phone _phone;
-
-        public async Task InitializeAsync()
+        public override async Task InitializeAsync()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            _server = await global::Quality.StandInServer.StandInServer.StartAsync(url, Path.Combine(AppContext.BaseDirectory, "data"));
-            Environment.SetEnvironmentVariable("QUALITY_INSTANCE_SERVER_URL", url + "/");
-            Environment.SetEnvironmentVariable("QUALITY_CONFIGURATION_URL", url + "/configurations/documents");
-            Environment.SetEnvironmentVariable(DeviceService.DataDirVariable, Directory.CreateTempSubdirectory("quality").FullName);
-            _phone = new Phone();
-            _phone.Start(() => Program.CreateApp(_ => { }));
-            Do("tap PickServerInstanceCommand", "tap Stand-in 956", "type UserName anna.berger", "type Password quality956", "tap LoginCommand",
-                "tap North bridge", "tap Quality", "tap DownloadDocumentTypePageTest", "wait Check");
+            await base.InitializeAsync();
+            SignInAndDownload();
         }
-
-        public async Task DisposeAsync()
-        {
-            _phone.Execute("");
-            _phone.Dispose();
-            ConfigurableSettings.SupportedBackend = SupportedBackends.Fieldapp;
-            BusinessLogic.AppVersion = "0.0.0";
-            await _server.StopAsync();
-        }
-
-        private string Do(params string[] commands) => commands.Aggregate("", (_, command) => _phone.Execute(command));
 
         [Fact]
         public void ADrawingNarrowedByItsFloorOpensAndAPinOnItsFirstPageMakesADocumentThatUploadsWithThePin()
@@ -70,7 +41,7 @@ namespace Quality.Tests.Drawings
 
             Do("type QTY_title Crack at the pin", "tap saveButtonTest", "tap BackButtonTest", "tap CreateButtonCommand", "tap UploadCommand", "answer yes");
             Assert.Contains("The documents were uploaded", Do(""));
-            var values = _server.Services.GetRequiredService<Store>().Documents.Last()["values"];
+            var values = Server.Services.GetRequiredService<Store>().Documents.Last()["values"];
             Assert.Equal(new[] { "Crack at the pin", "[\"ground\"]", "1", "0.17814727", "0.33613443" },
                 new[] { "QTY_title", "QTY_floor", "QTY_pin_page", "QTY_pin_x", "QTY_pin_y" }.Select(field => values[field].ToJsonString().Trim('"')));
             Assert.EndsWith("/documents/4", values["QTY_pin_drawing"].ToString());
@@ -81,7 +52,7 @@ namespace Quality.Tests.Drawings
         public void ADrawingForADocumentOpensAloneWhereItsFloorHasOneAndAFloorWithoutDrawingsShowsTheAlert()
         {
             (PinScreenshots Pins, Dictionary<string, string> Location, uint Pop) handed = default;
-            _phone.Commands["drawing"] = floor =>
+            Phone.Commands["drawing"] = floor =>
             {
                 _ = AddDrawingAsync(floor, (pins, location, pages) => Task.FromResult(handed = (pins, location, pages)));
                 return null;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using CoreServices;
@@ -55,10 +53,7 @@ namespace Quality.Tests.Server
                 File.Copy(file, Path.Combine(data, Path.GetFileName(file)));
             }
             EditData(data);
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            Url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            Url = "http://127.0.0.1:" + LocalServer.FreePort();
             _app = await global::Quality.StandInServer.StandInServer.StartAsync(Url, data);
             Environment.SetEnvironmentVariable("QUALITY_INSTANCE_SERVER_URL", Url + "/instances/");
             Environment.SetEnvironmentVariable("QUALITY_CONFIGURATION_URL", Url + "/configurations/documents");
