@@ -90,8 +90,9 @@ namespace Quality.Host
                         page = menu;
                         break;
                     }
-                    Targets.Add(new Target { Id = "menu", Text = "menu", Tap = () => parent.SetValue(open, true) });
-                    Line(0, "menu (closed; tap menu to open)");
+                    var enabled = (bool)parent.GetValue(parent is FlyoutPage ? FlyoutPage.IsGestureEnabledProperty : MasterDetailPage.IsGestureEnabledProperty);
+                    Targets.Add(new Target { Id = "menu", Text = "menu", Tap = enabled ? () => parent.SetValue(open, true) : () => Phone.Current?.Note("(the app has turned the side menu off here)") });
+                    Line(0, enabled ? "menu (closed; tap menu to open)" : "menu (off here)");
                     page = detail;
                 }
                 else if (page is NavigationPage navigation)
