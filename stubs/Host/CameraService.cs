@@ -38,7 +38,7 @@ namespace Quality.Host
             string photo = null;
             if (path.Length > 0)
             {
-                photo = FileStorageService.AbsolutePath("IMG_" + DateTime.Now.ToString("yyyyMMdd_HHmmss_fff") + Path.GetExtension(path).ToLowerInvariant());
+                photo = FileStorageService.AbsolutePath("IMG_" + DateTime.Now.ToString("yyyyMMdd_HHmmss_fff") + "_" + Guid.NewGuid().ToString("N").Substring(0, 8) + Path.GetExtension(path).ToLowerInvariant());
                 FileStorageService.CopyFile(path, photo);
             }
             var open = _open;
