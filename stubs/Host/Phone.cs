@@ -196,6 +196,8 @@ namespace Quality.Host
             var parts = argument.Split(' ', 2);
             if (_alerts.Count > 0 || Screen.Draw(App).Find(parts[0])?.Element is not InputView input)
                 return "no entry is called " + parts[0];
+            if (input.IsReadOnly)
+                return parts[0] + " is read-only";
             input.Text = parts.Length > 1 ? parts[1] : "";
             return null;
         }

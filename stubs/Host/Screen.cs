@@ -132,7 +132,7 @@ namespace Quality.Host
                     return;
                 case InputView input:
                     var value = input is Entry entry && entry.IsPassword ? new string('*', input.Text?.Length ?? 0) : input.Text;
-                    Add(depth, input.GetType().Name.ToLowerInvariant(), input.Placeholder, input, parent, null, "\"" + value + "\"" + (string.IsNullOrEmpty(input.Placeholder) ? "" : " (" + input.Placeholder + ")"));
+                    Add(depth, input.GetType().Name.ToLowerInvariant() + (input.IsReadOnly ? " (read-only)" : ""), input.Placeholder, input, parent, null, "\"" + value + "\"" + (string.IsNullOrEmpty(input.Placeholder) ? "" : " (" + input.Placeholder + ")"));
                     return;
                 case Button button:
                     Add(depth, "button" + (button.IsEnabled ? "" : " (disabled)"), button.Text, button, parent,

@@ -27,7 +27,8 @@ namespace Quality.Tests.Documents
 
             Assert.Contains("The documents were uploaded", Do(""));
             Assert.Contains("- Crack | sent", Do("answer OK"));
-            Assert.Contains("label #CreateCount: 1", Do("tap BackButtonTest"));
+            Assert.Contains("entry (read-only) #QTY_title: \"Crack\"", Do("tap Crack", "type QTY_title Changed"));
+            Assert.Contains("label #CreateCount: 1", Do("tap BackButtonTest", "tap BackButtonTest"));
 
             var document = Server.Services.GetRequiredService<Store>().Documents.Last();
             Assert.Equal(new[] { "Crack", "[\"open\"]", "[\"civil\"]", "[\"crack\"]", "2026-12-20" },
