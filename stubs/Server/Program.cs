@@ -8,7 +8,7 @@ using System.Text.Json.Nodes;
 
 namespace Quality.StandInServer
 {
-    public static class StandInServer
+    public static partial class StandInServer
     {
         public const string Api = "/services/api";
         private const int DefaultPageSize = 10;
@@ -53,6 +53,7 @@ namespace Quality.StandInServer
             MapProjects(api, store);
             MapForms(api, store);
             MapDocuments(api, store);
+            MapScripts(api);
             return app;
         }
 
