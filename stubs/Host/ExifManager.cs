@@ -71,7 +71,18 @@ namespace Quality.Host
                 orientation, mime);
         }
 
-        private static IReadOnlyList<MetadataExtractor.Directory> Read(string photoPath) => ImageMetadataReader.ReadMetadata(InStorage(photoPath));
+        /// <summary>None for a file that is no picture (a PDF), as the phone's reader finds none there.</summary>
+        private static IReadOnlyList<MetadataExtractor.Directory> Read(string photoPath)
+        {
+            try
+            {
+                return ImageMetadataReader.ReadMetadata(InStorage(photoPath));
+            }
+            catch (ImageProcessingException)
+            {
+                return new List<MetadataExtractor.Directory>();
+            }
+        }
 
         /// <summary>A bare file name is in the app's storage folder, as in the phone's.</summary>
         private static string InStorage(string filename) => Path.Combine(IoC.Device?.DeviceStoragePath ?? "", filename);
