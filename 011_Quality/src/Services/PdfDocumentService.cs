@@ -19,14 +19,20 @@ namespace Quality.Services
             return AddDrawingToDocument(parentDocumentFormId, null, null, createDocumentDelegate);
         }
 
-        /// <summary>The filter starts at the document's location; its drawing opens with its pin.</summary>
+        /// <summary>
+        /// The filter starts at the document's location (the chosen codes of each location field, by its identification),
+        /// put on the drawing form's location field of the same identification; its drawing opens with its pin.
+        /// </summary>
         public async Task AddDrawingToDocument(string parentDocumentFormId, Pin currentPdfPin, IDictionary<string, List<string>> initialFilter,
             Func<PinScreenshots, Dictionary<string, string>, uint, Task> AddDrawingScreenshotDelegate)
         {
             var project = await IoC.BusinessLogic.GetCurrentProjectWithChildrenAsync();
             var drawingForm = project.DocumentFormEntityList.First(form => form.IsDrawingForm());
+            var filter = initialFilter == null ? null : drawingForm.FieldTypeEntityList
+                .Where(field => drawingForm.LocationProperties.Contains(field.Identification) && initialFilter.ContainsKey(field.Identification))
+                .ToDictionary(field => field.GlobalID, field => initialFilter[field.Identification]);
             var strategy = new ProcessPdfSelectionStrategy(new PdfDocumentHelper(currentPdfPin), parentDocumentFormId, AddDrawingScreenshotDelegate);
-            await IoC.NavigationService.GoToDrawingFilterPage(drawingForm.GlobalID, strategy, new GoBackDrawingStrategy(), initialFilter);
+            await IoC.NavigationService.GoToDrawingFilterPage(drawingForm.GlobalID, strategy, new GoBackDrawingStrategy(), filter);
         }
     }
 }

@@ -23,6 +23,7 @@ namespace LocalServices.VMs.Pages
         public virtual ICommand SaveCommand   { get => GetValue<ICommand>("SaveCommand"); set => SetValue(value, "SaveCommand"); }
         public ICommand ShowDialogCommand     { get; set; }
         public ICommand TapThumbtackCommand   { get; set; }
+        public QualityDocumentEditorVM DocumentEditor => _documentEditorVM;
         public IEnumerable<IComponentVM> Components => _documentEditorVM.FieldAndComponent.Select(fieldAndComponent => fieldAndComponent.Item2);
 
         public AddDocumentPageVM(IServicePack servicePack, QualityDocumentEditorVM documentVM) : base(servicePack)
