@@ -34,5 +34,22 @@ namespace Quality.Tests.Documents
                 new[] { "QTY_title", "QTY_status", "QTY_trade", "QTY_defect", "QTY_due" }.Select(field => document["values"][field].ToJsonString().Trim('"')));
             Assert.Single(document["values"]["QTY_photos"].AsArray());
         }
+
+        [Fact]
+        public void AScanFromTheEditorsDialogIsAddedAsOnePdfOfItsPagesAndUploaded()
+        {
+            var pages = new[] { "page-1.jpg", "page-2.png" }.Select(name => Path.Combine(DataFolder, name)).ToList();
+            pages.ForEach(page => File.WriteAllBytes(page, SKImage.FromBitmap(new SKBitmap(8, 8)).Encode(page.EndsWith("png") ? SKEncodedImageFormat.Png : SKEncodedImageFormat.Jpeg, 90).ToArray()));
+            SignInAndDownload();
+            Assert.DoesNotContain("label: scanned_document_", Do("tap CreateButtonCommand", "tap NewDocumentCommand", "tap showBottomDialogTest", "tap Scan", "scan"));
+
+            Assert.Matches(@"label: scanned_document_[0-9a-f-]{36}\.pdf", Do("tap showBottomDialogTest", "tap Scan", "scan " + string.Join(" ", pages)));
+            Do("type QTY_title Scanned", "tap saveButtonTest", "tap UploadCommand", "answer yes");
+            Assert.Contains("The documents were uploaded", Do(""));
+
+            var store = Server.Services.GetRequiredService<Store>();
+            var pdf = store.Files[(string)Assert.Single(store.Documents.Last()["values"]["QTY_photos"].AsArray())].Bytes;
+            Assert.Equal(2, PDFtoImage.Conversion.GetPageCount(pdf));
+        }
     }
 }

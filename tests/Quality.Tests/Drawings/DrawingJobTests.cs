@@ -1,10 +1,6 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using CoreServices;
 using Microsoft.Extensions.DependencyInjection;
-using Quality.Services;
 using Quality.StandInServer;
 using Quality.Tests.App;
 using Xunit;
@@ -49,32 +45,23 @@ namespace Quality.Tests.Drawings
         }
 
         [Fact]
-        public void ADrawingForADocumentOpensAloneWhereItsFloorHasOneAndAFloorWithoutDrawingsShowsTheAlert()
+        public void TheEditorsDrawingShowsTheAlertForAFloorWithoutDrawingsAndAddsThePinsScreenshotOfTheFloorsOnlyDrawing()
         {
-            (PinScreenshots Pins, Dictionary<string, string> Location, uint Pop) handed = default;
-            Phone.Commands["drawing"] = floor =>
-            {
-                _ = AddDrawingAsync(floor, (pins, location, pages) => Task.FromResult(handed = (pins, location, pages)));
-                return null;
-            };
+            Do("tap CreateButtonCommand", "tap NewDocumentCommand", "tap QTY_floor Roof", "tap showBottomDialogTest");
+            Assert.Contains("alert: Notice: There are no drawings for this location.", Do("tap Drawing", "wait alert"));
 
-            Assert.Contains("stack: Quality · StartPage > ground-floor.pdf · PdfViewerPage", Do("drawing ground", "wait PdfViewerPage"));
-            Do("pin 1 421 297.5", "tap PinOkButton");
-            var pin = handed.Pins.Items.Single().SelectedPin;
-            Assert.Equal((0, 0.5f, 0.5f, 1u), (pin.PageNumber, pin.normalisedX, pin.normalisedY, handed.Pop));
-            Assert.EndsWith("/documents/4", pin.PdfGlobalIdentificator);
-            Assert.Equal("ground", (string)Newtonsoft.Json.Linq.JArray.Parse(handed.Location["QTY_floor"]).Single(code => (bool)code["Choose"])["Id"]);
+            Do("answer ok", "tap QTY_floor Ground floor", "tap showBottomDialogTest");
+            Assert.Contains("stack: Quality · StartPage > Documents · HomePage > AddDocumentPage > ground-floor.pdf · PdfViewerPage", Do("tap Drawing", "wait PdfViewerPage"));
+            var editor = Do("pin 1 421 297.5", "tap PinOkButton").Replace("\r", "");
+            Assert.Contains("stack: Quality · StartPage > Documents · HomePage > AddDocumentPage\n", editor);
+            Assert.Matches(@"label: [0-9a-f-]{36}\.png", editor);
 
-            Assert.Contains("alert: Notice: There are no drawings for this location.", Do("back", "drawing roof", "wait alert"));
-            Assert.Contains("stack: Quality · StartPage\n", Do("answer ok").Replace("\r", ""));
-        }
-
-        private static async Task AddDrawingAsync(string floor, Func<PinScreenshots, Dictionary<string, string>, uint, Task> documentDelegate)
-        {
-            var project = await IoC.BusinessLogic.GetCurrentProjectWithChildrenAsync();
-            var field = project.DocumentFormEntityList.First(form => form.IsDrawingForm()).FieldTypeEntityList.First(f => f.Identification == "QTY_floor");
-            var form = await IoC.BusinessLogic.GetCurrentDocumentFormWithChildrenAsync();
-            await new PdfDocumentService().AddDrawingToDocument(form.GlobalID, null, new Dictionary<string, List<string>> { [field.GlobalID] = new List<string> { floor } }, documentDelegate);
+            Do("type QTY_title Crack at the pin", "tap saveButtonTest", "tap UploadCommand", "answer yes");
+            Assert.Contains("The documents were uploaded", Do(""));
+            var values = Server.Services.GetRequiredService<Store>().Documents.Last()["values"];
+            Assert.Equal(new[] { "[\"ground\"]", "1", "0.5", "0.5" }, new[] { "QTY_floor", "QTY_pin_page", "QTY_pin_x", "QTY_pin_y" }.Select(field => values[field].ToJsonString().Trim('"')));
+            Assert.EndsWith("/documents/4", values["QTY_pin_drawing"].ToString());
+            Assert.Single(values["QTY_photos"].AsArray());
         }
     }
 }
