@@ -1,6 +1,7 @@
-// Stand-in for the quality backend: the seed documents' photos (PNG) and drawings (PDF), made at start
-// when data/ holds no file of that name.
+// Stand-in for the quality backend: the seed documents' photos (PNG), drawings (PDF) and reports (Word),
+// made at start when data/ holds no file of that name.
 using System.IO.Compression;
+using System.Security;
 using System.Text;
 
 namespace Quality.StandInServer
@@ -13,11 +14,18 @@ namespace Quality.StandInServer
             ".jpg" or ".jpeg" => "image/jpeg",
             ".pdf" => "application/pdf",
             ".json" => "application/json",
+            ".docx" => "application/vnd.openxmlformats-officedocument.wordprocessingml.document",
+            ".xlsx" => "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet",
+            ".pptx" => "application/vnd.openxmlformats-officedocument.presentationml.presentation",
             _ => "application/octet-stream"
         };
 
-        public static byte[] Generate(string name, string title) =>
-            ContentType(name) == "application/pdf" ? Pdf(title) : Png(name, 64, 48);
+        public static byte[] Generate(string name, string title) => Path.GetExtension(name).ToLowerInvariant() switch
+        {
+            ".pdf" => Pdf(title),
+            ".docx" => Docx(title),
+            _ => Png(name, 64, 48)
+        };
 
         /// <summary>An RGB picture with a diagonal stripe, its colour taken from the name.</summary>
         public static byte[] Png(string name, int width, int height)
@@ -79,6 +87,31 @@ namespace Quality.StandInServer
             offsets.ForEach(o => pdf.Append($"{o:D10} 00000 n \n"));
             pdf.Append($"trailer\n<< /Size {objects.Length + 1} /Root 1 0 R >>\nstartxref\n{xref}\n%%EOF\n");
             return Encoding.Latin1.GetBytes(pdf.ToString());
+        }
+
+        /// <summary>A Word document of one paragraph, the title.</summary>
+        public static byte[] Docx(string title)
+        {
+            var parts = new Dictionary<string, string>
+            {
+                ["[Content_Types].xml"] = "<Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\"><Default Extension=\"rels\" ContentType=\"application/vnd.openxmlformats-package.relationships+xml\"/>"
+                    + "<Override PartName=\"/word/document.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.wordprocessingml.document.main+xml\"/></Types>",
+                ["_rels/.rels"] = "<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\">"
+                    + "<Relationship Id=\"rId1\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/officeDocument\" Target=\"word/document.xml\"/></Relationships>",
+                ["word/document.xml"] = "<w:document xmlns:w=\"http://schemas.openxmlformats.org/wordprocessingml/2006/main\"><w:body>"
+                    + $"<w:p><w:r><w:t>{SecurityElement.Escape(title)}</w:t></w:r></w:p></w:body></w:document>"
+            };
+            var docx = new MemoryStream();
+            using (var zip = new ZipArchive(docx, ZipArchiveMode.Create, true))
+            {
+                foreach (var part in parts)
+                {
+                    using var writer = new StreamWriter(zip.CreateEntry(part.Key).Open());
+                    writer.Write(part.Value);
+                }
+            }
+
+            return docx.ToArray();
         }
 
         private static void Chunk(Stream png, string type, byte[] data)

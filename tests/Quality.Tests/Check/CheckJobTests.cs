@@ -40,6 +40,7 @@ namespace Quality.Tests.Check
             var list = Do("tap Status/Open", "tap downloadIconTest");
             Assert.Contains("Q-0002", list);
             Assert.DoesNotContain("Q-0001", list);
+            Assert.True(File.Exists(Directory.GetFiles(DataFolder, "*_cable-report.docx").Single() + ".pdf"));
 
             var photo = Path.Combine(Directory.CreateTempSubdirectory("photo").FullName, "loose.png");
             File.WriteAllBytes(photo, Store.Files["cable-1.png"].Bytes);
