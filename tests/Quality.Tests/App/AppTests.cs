@@ -53,14 +53,15 @@ namespace Quality.Tests.App
             SignInAndDownload();
             Do("tap menu", "tap Manage projects", "tap addButtonManageProjectsPageTest");
             Download("West hall");
-            Assert.Contains("- Quality\n", Do("tap menu", "tap Manage projects", "tap West hall/Quality").Replace("\r", ""));
-            Assert.Contains("alert: Notice: Remove this document type", Do("tap West hall/LongPressingCommand Quality"));
-            Assert.Contains("West hall", Do("answer no"));
-            Do("tap West hall/LongPressingCommand Quality", "answer yes");
+            Assert.Contains("- Quality\n", Do("tap menu", "tap Manage projects", "tap North bridge/Quality").Replace("\r", ""));
+            Assert.Contains("alert: Notice: Remove this document type", Do("tap North bridge/LongPressingCommand Quality"));
+            Assert.Contains("North bridge", Do("answer no"));
+            Do("tap North bridge/LongPressingCommand Quality", "answer yes");
 
             var start = Do("tap doneButtonManageProjectsPageTest", "wait Check");
-            Assert.Contains("#ProjectName: North bridge", start);
-            Assert.DoesNotContain("West hall", Do("tap menu"));
+            Assert.Contains("stack: Quality · StartPage", start);
+            Assert.Contains("#ProjectName: West hall", start);
+            Assert.DoesNotContain("North bridge", Do("tap menu"));
         }
 
         [Fact]

@@ -280,12 +280,12 @@ namespace LocalServices.VMs.Pages
             {
                 DocumentFormEntity newDocumentForm = null;
                 List<ProjectEntity> projects = await BusinessLogic.GetAllProjectsAsync();
-                // The lambda returns true while no fully downloaded form has been found. It stops
-                // at the first project that has one, and newDocumentForm keeps that form.
+                // The lambda returns true while no fully downloaded document type has been found.
+                // It stops at the first project that has one, and newDocumentForm keeps that form.
                 await projects.ForEachAsync(async proj =>
                 {
                     List<DocumentFormEntity> docForms = proj.DocumentFormEntityList;
-                    newDocumentForm = docForms.FirstOrDefault(docForm => docForm.FullyDownloaded);
+                    newDocumentForm = docForms.FirstOrDefault(docForm => docForm.FullyDownloaded && !docForm.IsDrawingForm());
                     return newDocumentForm is null;
                 });
                 await Settings.SetCurrentDocumentFormAndProject(newDocumentForm.GlobalID, BusinessLogic, TranslationService);
