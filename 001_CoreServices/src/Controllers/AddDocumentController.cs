@@ -153,6 +153,7 @@ namespace CoreServices.Controllers
 					else
 					{
 						doc = await GetDocument(editedDocumentId);
+						doc.Name = newDocument.Name;
 					}
 					// An edit copies the fresh values onto the stored entity, so the tracked row
 					// is the one that gets saved.

@@ -23,14 +23,15 @@ namespace Quality.Tests.Documents
             SignIn();
             Do("tap North bridge", "wait QTY_quality", "tap Quality", "tap DownloadDocumentTypePageTest", "wait CreateButtonCommand", "tap CreateButtonCommand",
                 "tap NewFromPhotosCommand", "photo " + photo, "photo", "type QTY_title Crack", "tap QTY_trade Civil works", "tap QTY_defect Crack", "type QTY_due 2026-12-20",
-                "tap saveButtonTest", "tap UploadCommand", "answer yes");
+                "tap saveButtonTest", "tap Crack", "type QTY_title Crack at J4");
+            Assert.Contains("- Crack at J4 | not sent", Do("tap saveButtonTest"));
 
-            Assert.Contains("The documents were uploaded", Do(""));
-            Assert.Contains("- Crack | sent", Do("answer OK"));
+            Assert.Contains("The documents were uploaded", Do("tap UploadCommand", "answer yes", ""));
+            Assert.Contains("- Crack at J4 | sent", Do("answer OK"));
             Assert.Contains("label #CreateCount: 1", Do("tap BackButtonTest"));
 
             var document = Server.Services.GetRequiredService<Store>().Documents.Last();
-            Assert.Equal(new[] { "Crack", "[\"open\"]", "[\"civil\"]", "[\"crack\"]", "2026-12-20" },
+            Assert.Equal(new[] { "Crack at J4", "[\"open\"]", "[\"civil\"]", "[\"crack\"]", "2026-12-20" },
                 new[] { "QTY_title", "QTY_status", "QTY_trade", "QTY_defect", "QTY_due" }.Select(field => document["values"][field].ToJsonString().Trim('"')));
             Assert.Single(document["values"]["QTY_photos"].AsArray());
         }
