@@ -57,6 +57,7 @@ namespace Quality.Tests.Check
         {
             Do("tap downloadIconTest");
             var page = Do("tap Q-0001 Crack in pillar P3");
+            Assert.Contains("label: Description", page);
             Assert.Contains("Number: Q-0002", Do(page.Contains("1/2") ? "tap Next" : "tap Previous"));
             var filtered = Do("back", "tap FilterButtonTest", "tap Trade/Electrical", "tap LocalFilterTest");
             Assert.DoesNotContain("Q-0001", filtered);

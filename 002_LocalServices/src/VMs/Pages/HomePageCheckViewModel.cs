@@ -190,7 +190,7 @@ namespace LocalServices.VMs.Pages
                 .GroupBy(f => f.ParentSectionIdentifier)
                 .Select(section =>
                 {
-                    var group = new GroupedViewModel<FieldVM> { Id = section.Key, Header = section.Key == null ? "" : _addController.GetSectionNameTranslated(section.Key) };
+                    var group = new GroupedViewModel<FieldVM> { Id = section.Key, Header = section.Key == null ? "" : TranslationService.Localize(_addController.GetSectionNameTranslated(section.Key)) };
                     foreach (var field in section)
                     {
                         TranslationService.FillNonPersistentProperties(field);
