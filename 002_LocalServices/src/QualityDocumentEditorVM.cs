@@ -758,7 +758,7 @@ namespace LocalServices
                 }
                 var filesToSave =
                     PrepareDocumentAttachmentsToSave(originalAttachments);
-                var remove = filesToSave.Except(originalAttachments).ToList();
+                var remove = filesToSave.Except(originalAttachments).Where(a => doc.AllCheckAttachmentStructs().All(c => c.Path != a.Item2)).ToList();
 
                 var mime = remove.Select(cda => AttachementStruct.MimeFromPath(cda.Item2).Item2)
                     .ToList();
