@@ -8,6 +8,7 @@ using CoreServices;
 using CoreServices.Base;
 using CoreServices.Controllers;
 using CoreServices.Interfaces;
+using CoreServices.Interfaces.Exception;
 using CoreServices.QueryManager.Models;
 using CoreServices.StorageService.Models;
 using CoreServices.VMs.DocumentContent;
@@ -137,7 +138,7 @@ namespace LocalServices.VMs.Pages
 
         /// <summary>
         /// Sends the accepted and rejected documents as new versions; those sent are removed here, and
-        /// those the server refused are shown on the exception page.
+        /// those the server refused or holds a newer version of are shown on the exception page.
         /// </summary>
         private async Task Upload()
         {
@@ -153,14 +154,20 @@ namespace LocalServices.VMs.Pages
             {
                 result = await _controller.SendDocuments(checkedDocuments, ProgressBar, new DownloadParams());
             }
-            finally
+            catch (Exception exception)
             {
                 ProgressBar.Hide();
+                await HandleException(exception);
+                return;
             }
+            ProgressBar.Hide();
 
             await _controller.DeleteDocumentsFromList(checkedDocuments.Where(d => result.UploadedDocumentsIDs.Contains(d.ID)).ToList());
             Reload();
-            if (result.UploadDetailsStructure?.NotUploadedDocuments.Any() == true)
+            result.UploadDetailsStructure = result.UploadDetailsStructure ?? new UploadDetailsStructure();
+            result.UploadDetailsStructure.NotUploadedDocuments.AddRange(checkedDocuments.Where(d => result.DownloadedDocumentsWithNewVersion?.Contains(d.ID) == true)
+                .Select(d => new DetailsStructure { NotUploadedDocument = d, NumberingProperty = d.FieldValues.ElementAtOrDefault(_form.DocumentNumberPropertyIndex), Message = TranslationService.Localize("newerVersionOnServer") }));
+            if (result.UploadDetailsStructure.NotUploadedDocuments.Any())
             {
                 await NavigationService.GoToExceptionDetailPageAsync(result);
             }
