@@ -1,5 +1,7 @@
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using CoreServices;
 using Microsoft.Extensions.DependencyInjection;
@@ -57,6 +59,7 @@ namespace Quality.Tests.Check
         {
             Do("tap downloadIconTest");
             var page = Do("tap Q-0001 Crack in pillar P3");
+            Assert.Single(Regex.Matches(Do("tap Accept", "tap QTY_status Done", "tap BottomButton"), "crack-p3-check.png"));
             Assert.Contains("Number: Q-0002", Do(page.Contains("1/2") ? "tap Next" : "tap Previous"));
             var filtered = Do("back", "tap FilterButtonTest", "tap Trade/Electrical", "tap LocalFilterTest");
             Assert.DoesNotContain("Q-0001", filtered);
@@ -68,6 +71,22 @@ namespace Quality.Tests.Check
             Assert.Contains("ExceptionDetailPage", refused);
             Assert.Contains("QTY_defect", refused);
             Assert.Equal(1, (int)Store.LatestDocuments("BRN", "QTY_quality").Single(d => (string)d["number"] == "Q-0002")["version"]);
+        }
+
+        [Fact]
+        public async Task AnUploadOfADocumentWithANewerVersion_NamesIt_AndAnUnreachableServer_IsAnAlert_BothKeepTheDocument()
+        {
+            Do("tap downloadIconTest", "tap Q-0002 Loose cable in shaft", "tap Accept", "tap QTY_status Done", "tap BottomButton", "back");
+            Store.AddDocument(new JsonObject { ["project"] = "BRN", ["form"] = "QTY_quality", ["base"] = "2", ["values"] = Store.Document("2")["values"].DeepClone() });
+
+            var named = Do("tap UploadButtonTest");
+            Assert.Contains("Q-0002", named);
+            Assert.Contains("newer version", named);
+            Assert.Contains("Q-0002 Loose cable in shaft | accepted", Do("back"));
+
+            await Server.StopAsync();
+            Assert.Contains("alert: Error", Do("tap UploadButtonTest"));
+            Assert.Contains("Q-0002 Loose cable in shaft | accepted", Do("answer ok"));
         }
     }
 }
