@@ -14,11 +14,9 @@ namespace CoreServices.RestServices
 
     public class LoginProvider
     {
-        private string _token;
-
         /// <summary>
-        /// The token comes from the "token" property of the response, is kept for Logout, and is
-        /// attached to the service's user.
+        /// The token comes from the "token" property of the response and is attached to the
+        /// service's user, whose token Logout deletes.
         /// </summary>
         public async Task<RestService> Login(RestService service, string username, string password, bool loginWithToken)
         {
@@ -26,12 +24,10 @@ namespace CoreServices.RestServices
             LoginRequest request = new LoginRequest() { username = username, password = password, rsa = loginWithToken ? "1" : "0" };
             var token = await service.CallApiAsync<LoginRequest, Newtonsoft.Json.Linq.JToken>("api/auth", request, HttpMethod.Post);
 
-            _token = token["token"].ToString();
-
             service.user = new RestUser()
             {
                 UserId = username,
-                Token = _token
+                Token = token["token"].ToString()
             };
 
             return service;
@@ -43,7 +39,7 @@ namespace CoreServices.RestServices
             {
                 // Only 204 No Content counts as a successful logout; any other status or any
                 // exception returns false.
-                var response = await service.CallApiForHttpResponseAsync($"api/auth/{_token}", null, HttpMethod.Delete);
+                var response = await service.CallApiForHttpResponseAsync($"api/auth/{service.user.Token ?? await service.RefreshUsersToken()}", null, HttpMethod.Delete);
                 if (response.StatusCode == HttpStatusCode.NoContent)
                 {
                     AppCenterUtils.TrackEvent("Logout");

@@ -93,6 +93,16 @@ namespace Quality.Tests.App
         }
 
         [Fact]
+        public void LogOutAfterARestartDeletesTheTokenTheServiceHolds()
+        {
+            SignInAndDownload();
+            Do("tap menu", "tap Settings", "tap Agree");
+            Start();
+            Do("wait Check", "tap menu", "tap Log out");
+            Assert.True(Tracked("Logout"));
+        }
+
+        [Fact]
         public void AboutLeadsThroughTheAcknowledgementsToALicencesFacts()
         {
             SignInAndDownload();
