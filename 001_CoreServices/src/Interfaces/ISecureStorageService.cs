@@ -9,7 +9,8 @@ namespace CoreServices.Interfaces
 	{
         userPassword,
         Account = userPassword,
-        refreshToken
+        refreshToken,
+        identityToken
 	}
     public interface ISecureStorageService
     {

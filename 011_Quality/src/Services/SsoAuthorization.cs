@@ -32,12 +32,10 @@ namespace Quality.Services
         /// </summary>
         public static string RedirectUri = "com.example.quality://id.vendor.example/android/com.example.quality/callback";
 
-        private string _identityToken;
-
         public async Task<LoginResult> AuthorizeAsync()
         {
             var result = await CreateClient().LoginAsync(new LoginRequest());
-            _identityToken = result.IdentityToken ?? _identityToken;
+            await KeepIdentityTokenAsync(result.IdentityToken);
             return result;
         }
 
@@ -52,23 +50,33 @@ namespace Quality.Services
             {
                 throw new SSOAuthorizationException(result.Error);
             }
-            _identityToken = result.IdentityToken ?? _identityToken;
+            await KeepIdentityTokenAsync(result.IdentityToken);
             if (!string.IsNullOrEmpty(result.RefreshToken) && result.RefreshToken != refreshToken)
             {
-                await IoC.Get<ISecureStorageService>().SetAsync(SecureStorageKeys.refreshToken, result.RefreshToken);
+                await Storage.SetAsync(SecureStorageKeys.refreshToken, result.RefreshToken);
             }
             return result.AccessToken;
         }
 
         public async Task<BrowserResultType> LogoutAsync()
         {
-            var result = await CreateClient().LogoutAsync(new LogoutRequest { IdTokenHint = _identityToken });
+            var result = await CreateClient().LogoutAsync(new LogoutRequest { IdTokenHint = await Storage.GetAsync(SecureStorageKeys.identityToken) });
             if (result.IsError)
             {
                 return Enum.TryParse(result.Error, out BrowserResultType type) ? type : BrowserResultType.UnknownError;
             }
-            _identityToken = null;
+            await Storage.RemoveAsync(SecureStorageKeys.identityToken);
             return BrowserResultType.Success;
+        }
+
+        private static ISecureStorageService Storage => IoC.Get<ISecureStorageService>();
+
+        private static async Task KeepIdentityTokenAsync(string identityToken)
+        {
+            if (identityToken != null)
+            {
+                await Storage.SetAsync(SecureStorageKeys.identityToken, identityToken);
+            }
         }
 
         private static OidcClient CreateClient()

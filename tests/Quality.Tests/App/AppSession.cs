@@ -32,6 +32,7 @@ namespace Quality.Tests.App
             Server = await global::Quality.StandInServer.StandInServer.StartAsync(Url, Path.Combine(AppContext.BaseDirectory, "data"));
             Environment.SetEnvironmentVariable("QUALITY_INSTANCE_SERVER_URL", Url + "/");
             Environment.SetEnvironmentVariable("QUALITY_CONFIGURATION_URL", Url + "/configurations/documents");
+            Environment.SetEnvironmentVariable(SsoAuthorization.AuthorityVariable, Url + "/sso");
             DataFolder = Directory.CreateTempSubdirectory("quality").FullName;
             Environment.SetEnvironmentVariable(DeviceService.DataDirVariable, DataFolder);
         }

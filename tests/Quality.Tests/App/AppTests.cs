@@ -1,3 +1,8 @@
+using System.Threading.Tasks;
+using CoreServices;
+using CoreServices.Interfaces;
+using CoreServices.Interfaces.Exception;
+using Quality.Services;
 using Xunit;
 
 namespace Quality.Tests.App
@@ -71,6 +76,19 @@ namespace Quality.Tests.App
             Assert.Contains("stack: LoginPage", Start());
             SignIn("quality956");
             Assert.Contains("#CheckButtonCommand: Check", Do("wait Check"));
+        }
+
+        [Fact]
+        public async Task SingleSignOnLogOutAfterARestartEndsTheProvidersSession()
+        {
+            Start();
+            Do("tap PickServerInstanceCommand", "tap Stand-in 957 (single sign-on)", "tap LoginCommand", "signin tom.keller sso956", "wait North bridge");
+            Download("North bridge");
+            Start();
+            var refreshToken = await IoC.Get<ISecureStorageService>().GetAsync(SecureStorageKeys.refreshToken);
+
+            Assert.Contains("stack: LoginPage", Do("wait Check", "tap menu", "tap Log out", "wait LoginPage"));
+            await Assert.ThrowsAsync<SSOAuthorizationException>(() => new SsoAuthorization().TryReauthorize(refreshToken));
         }
     }
 }
