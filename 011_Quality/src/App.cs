@@ -122,6 +122,7 @@ namespace Quality
                 new StatisticCenter().Enable();
             }
             await navigation.StartUIFlowAsync();
+            await IoC.Get<IBiometricAuthenticationService>().HandleAuthenticationAsync();
         }
 
         /// <summary>

@@ -93,6 +93,16 @@ namespace Quality.Tests.App
         }
 
         [Fact]
+        public void WithUnlockOnTheLockPageShowsAtTheNextStart()
+        {
+            SignInAndDownload();
+            Do("tap menu", "tap Settings", "tap Immediately");
+            Start();
+            Assert.Contains("== BioAuthPage", Do("wait Tap to unlock"));
+            Assert.Contains("#CreateButtonCommand", Do("finger ok", "tap Tap to unlock", "wait CreateButtonCommand"));
+        }
+
+        [Fact]
         public void LogOutAfterARestartDeletesTheTokenTheServiceHolds()
         {
             SignInAndDownload();
