@@ -27,7 +27,7 @@ namespace Quality.Services
             Func<PinScreenshots, Dictionary<string, string>, uint, Task> AddDrawingScreenshotDelegate)
         {
             var project = await IoC.BusinessLogic.GetCurrentProjectWithChildrenAsync();
-            var drawingForm = project.DocumentFormEntityList.First(form => form.IsDrawingForm());
+            var drawingForm = await IoC.BusinessLogic.GetDocumentFormWithChildren(project.DocumentFormEntityList.First(form => form.IsDrawingForm()).GlobalID);
             var filter = initialFilter == null ? null : drawingForm.FieldTypeEntityList
                 .Where(field => drawingForm.LocationProperties.Contains(field.Identification) && initialFilter.ContainsKey(field.Identification))
                 .ToDictionary(field => field.GlobalID, field => initialFilter[field.Identification]);

@@ -47,6 +47,7 @@ namespace Quality.Tests.Drawings
         [Fact]
         public void TheEditorsDrawingShowsTheAlertForAFloorWithoutDrawingsAndAddsThePinsScreenshotOfTheFloorsOnlyDrawing()
         {
+            Start();
             Do("tap CreateButtonCommand", "tap NewDocumentCommand", "tap QTY_floor Roof", "tap showBottomDialogTest");
             Assert.Contains("alert: Notice: There are no drawings for this location.", Do("tap Drawing", "wait alert"));
 
