@@ -54,12 +54,13 @@ namespace Quality.Tests.App
         private bool Tracked(string name) => _log.Any(line => line.Contains("Analytics event \"" + name + "\""));
 
         [Fact]
-        public void AgreeingTurnsTheStatisticsOnAtEveryStartAndDisagreeingLeavesThemOff()
+        public void AgreeingTurnsTheStatisticsOnAtEveryStartAndDisagreeingLeavesThemOff_ALogOutAfterARestartDeletesTheTokenTheServiceHolds()
         {
             SignInAndDownload();
             Do("tap menu", "tap Settings", "tap Agree");
             Start();
             Do("wait Check", "tap menu", "tap Log out");
+            Assert.True(Tracked("Logout"));
             SignIn();
             Assert.True(Tracked("Login"));
 
@@ -100,16 +101,6 @@ namespace Quality.Tests.App
             Start();
             Assert.Contains("== BioAuthPage", Do("wait Tap to unlock"));
             Assert.Contains("#CreateButtonCommand", Do("finger ok", "tap Tap to unlock", "wait CreateButtonCommand"));
-        }
-
-        [Fact]
-        public void LogOutAfterARestartDeletesTheTokenTheServiceHolds()
-        {
-            SignInAndDownload();
-            Do("tap menu", "tap Settings", "tap Agree");
-            Start();
-            Do("wait Check", "tap menu", "tap Log out");
-            Assert.True(Tracked("Logout"));
         }
 
         [Fact]
