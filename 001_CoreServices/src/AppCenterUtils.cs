@@ -131,7 +131,11 @@ namespace CoreServices
 
                 if (File.Exists(lastCreatedFileNameWithMovementsFullPath))
                 {
-                    serilogTextContent = File.ReadAllText(lastCreatedFileNameWithMovementsFullPath);
+                    using (var stream = new FileStream(lastCreatedFileNameWithMovementsFullPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                    using (var reader = new StreamReader(stream))
+                    {
+                        serilogTextContent = reader.ReadToEnd();
+                    }
                 }
 
                 // Only the newest log file is attached, as text named steps.txt. If no file
