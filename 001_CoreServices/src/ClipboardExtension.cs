@@ -224,19 +224,22 @@ namespace CoreServices
 
             if (MovementsHistory.Any())
             {
+                var history = new JObject();
                 foreach (var s in MovementsHistory)
                 {
-                    // These keys are overwritten on each pass, so the JSON keeps only the last
-                    // step.
-                    json["Movements history"] = s.Key;
+                    // Each step is kept under its own key.
+                    var step = new JObject();
 
                     if (s.Value?.MethodInfoClipboard != null)
                     {
-                        json["MethodInfo"] = CreateSpecialText(s.Value?.MethodInfoClipboard, s.Value?.Description);
+                        step["MethodInfo"] = CreateSpecialText(s.Value?.MethodInfoClipboard, s.Value?.Description);
                     }
 
-                    json["Target"] = JsonConvert.SerializeObject(s.Value?.TargetInfoClipboard?.ToString() ?? "{}");
+                    step["Target"] = JsonConvert.SerializeObject(s.Value?.TargetInfoClipboard?.ToString() ?? "{}");
+                    history[s.Key.ToString()] = step;
                 }
+
+                json["Movements history"] = history;
             }
 
             // Line breaks are flattened to spaces, so the JSON fits on one line.
