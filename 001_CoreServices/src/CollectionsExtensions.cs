@@ -131,7 +131,7 @@ namespace CoreServices
 			var sorted = collection.OrderBy(orderingFunc).ToList();
 			for (var i = 0; i < sorted.Count; i++)
 			{
-				collection.Move(collection.IndexOf(sorted[i]), i);
+				collection.Move(collection.Skip(i).ToList().IndexOf(sorted[i]) + i, i);
 			}
 		}
 
@@ -192,7 +192,7 @@ namespace CoreServices
 		{
 			// A new semaphore with concurencyLevel slots is created on every call. A negative
 			// level throws ArgumentOutOfRangeException.
-			_forEachParallelLimitedThrottlerListTu = new SemaphoreSlim(concurencyLevel);
+			var throttler = new SemaphoreSlim(concurencyLevel);
 
 			//make sure to only push things as far ahead as needed
 			using (var enumerator = source.GetEnumerator())
@@ -204,7 +204,7 @@ namespace CoreServices
 					// A slot must be free before the next element is read, so at most
 					// concurencyLevel bodies run and the source is read only as far as needed.
 					// Cancelling here throws OperationCanceledException.
-					await _forEachParallelLimitedThrottlerListTu.WaitAsync(token);
+					await throttler.WaitAsync(token);
 					tasks.Add(Task.Run(async () =>
 					{
 						try
@@ -215,7 +215,7 @@ namespace CoreServices
 						{
 
 							// Released in finally so a body that throws still frees its slot.
-							_forEachParallelLimitedThrottlerListTu.Release();
+							throttler.Release();
 						}
 					}, token));
 				}
@@ -227,8 +227,6 @@ namespace CoreServices
 			}
 
 		}
-
-		static SemaphoreSlim _forEachParallelLimitedThrottlerListTu;
 
 		static Dictionary<string, SemaphoreSlim> _forEachParDictionary = new Dictionary<string, SemaphoreSlim>();
 
@@ -251,6 +249,7 @@ namespace CoreServices
 				// reuse it with its first limit, and their concurencyLevel has no effect.
 				_forEachParDictionary.Add(loopKey, new SemaphoreSlim(concurencyLevel));
 			}
+			var throttler = _forEachParDictionary[loopKey];
 			_key.Release();
 
 			//make sure to only push things as far ahead as needed
@@ -262,7 +261,7 @@ namespace CoreServices
 					var element = enumerator.Current;
 					// Loops sharing a loopKey draw from the same slots, so together they run at
 					// most that key's limit.
-					await _forEachParDictionary[loopKey].WaitAsync(token);
+					await throttler.WaitAsync(token);
 					tasks.Add(Task.Run(async () =>
 					{
 						try
@@ -272,10 +271,10 @@ namespace CoreServices
 						finally
 						{
 							// Releasing in finally frees the slot even when the body throws.
-							_forEachParDictionary[loopKey].Release();
+							throttler.Release();
 
 						}
-					}, token));
+					}));
 				}
 
 				await Task.WhenAll(tasks);
