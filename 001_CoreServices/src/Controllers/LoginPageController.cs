@@ -61,9 +61,10 @@ namespace CoreServices.Controllers
                 catch (Exception e)
                 {
                     await HandleAfterLoginException(e);
+                    return;
                 }
-                // These run after both catch blocks as well, so the projects page is shown even
-                // after HandleAfterLoginException has logged out and restarted the UI.
+                // These run after the network catch block as well, so the projects page is shown
+                // even after a network failure alert.
                 await HideProgressBarPageAsync();
                 await ShowProjectsPageAsync(false);
             }
