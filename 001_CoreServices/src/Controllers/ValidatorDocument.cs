@@ -22,7 +22,7 @@ namespace CoreServices.Controllers
 
         public async Task<ValidationResult> ValidationListOfField(DocumentFormEntity documentForm, dynamic document, List<string> visibleFields = null)
         {
-            if (document.Equals(typeof(DownloadedDocumentEntity)))
+            if (document is DownloadedDocumentEntity)
             {
                 document = (DownloadedDocumentEntity)document;
             }
@@ -82,8 +82,8 @@ namespace CoreServices.Controllers
 
         public static ValidationResult ValidateNumericFields(FieldTypeEntity field, string fieldValue)
         {
-            // An empty string passes, so emptiness is decided by the required check alone.
-            if (fieldValue == "") return ValidationResult.Ok;
+            // An empty string or the text null passes, so emptiness is decided by the required check alone.
+            if (fieldValue == "" || fieldValue == "null") return ValidationResult.Ok;
             // A float allows a sign, either "." or "," as separator, and no trailing separator:
             // "-1,5" and ".5" pass, "5." fails.
             var pattern = field.ValueType == "float" ? @"^[+-]?[0-9]*[.,]?[0-9]+$" : @"^[+-]?[0-9]+$";
