@@ -81,12 +81,13 @@ namespace CoreServices.ListViewModels
                     Value.Remove(codeValue);
                 }
 
+                // Removing in place bypasses the Value setter, so StringValue is announced by
+                // hand here.
+                OnPropertyChanged(nameof(StringValue));
+
                 if (Value.IsEmpty())
                 {
                     ValueSetted = false;
-                    // Removing in place bypasses the Value setter, so StringValue is announced by
-                    // hand here.
-                    OnPropertyChanged(nameof(StringValue));
                     FieldValueChanged?.Invoke(FieldChanged.Cleared);
                 }
             }
@@ -127,6 +128,8 @@ namespace CoreServices.ListViewModels
             {
                 Value.Add(codeValue);
             }
+
+            OnPropertyChanged(nameof(StringValue));
 
             if (selectedValues.IsNotNullOrEmpty())
             {
