@@ -40,9 +40,9 @@ namespace CoreServices.ListViewModels
             DefaultValue = 0;
             if (Value.IsNot(DefaultValue))
             {
-                // Invariant culture is used here, while the setter parses with the current
-                // culture, so a decimal separator may not read back the same.
-                StringValue = value.ToString(CultureInfo.InvariantCulture);
+                // Current culture is used here, matching the setter's parse, so the text reads
+                // back as the same number.
+                StringValue = value.ToString(CultureInfo.CurrentCulture);
             }
 
             // Reset button shows only for a non-zero start value; a stored 0 counts as unset.
