@@ -27,6 +27,11 @@ namespace CoreServices.ListViewModels
                     SetValue(value);
                     Value = longValue;
                 }
+                else if (string.IsNullOrEmpty(value))
+                {
+                    SetValue(value);
+                    Value = DefaultValue;
+                }
             }
         }
 
