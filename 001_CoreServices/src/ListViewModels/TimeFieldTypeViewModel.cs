@@ -67,6 +67,7 @@ namespace CoreServices.ListViewModels
                     ValueSetted = true;
                 }
             };
+            ValueChangedValue?.Invoke(Value);
             RightSideButtonCommand = new SequentialCommand(ClearValue, "Clear TimeSpan value");
             ShowPickerCommand = new SequentialCommand(ShowTimePicker, "Show time picker");
         }
