@@ -46,9 +46,19 @@ namespace CoreServices.OfficeConverterComponent
             }
 
             PdfDocument doc = null;
-            // Open throws if the source is missing; this sits outside the try, so that exception
-            // reaches the caller.
-            using (var fileStream = _fileSystem.File.Open(filePath, FileMode.Open))
+            // Open throws if the source is missing; that is logged and the result keeps OpenFailed.
+            Stream fileStream;
+            try
+            {
+                fileStream = _fileSystem.File.Open(filePath, FileMode.Open);
+            }
+            catch (Exception e)
+            {
+                Logger.Error("Word source could not be opened", e);
+                return conversionResult;
+            }
+
+            using (fileStream)
             {
                 // Set once the source is open, so any failure after this point reports
                 // ConversionFailed.
@@ -79,10 +89,17 @@ namespace CoreServices.OfficeConverterComponent
                 conversionResult.Status = ConversionStatus.SaveFailed;
                 conversionResult.NewFileName = GetNewFilename(filePath);
                 // Create overwrites any file at the target path.
-                using (var stream = _fileSystem.File.Open(conversionResult.NewFileName, FileMode.Create))
+                try
                 {
-                    doc.Save(stream);
-                    conversionResult.Status = ConversionStatus.Successful;
+                    using (var stream = _fileSystem.File.Open(conversionResult.NewFileName, FileMode.Create))
+                    {
+                        doc.Save(stream);
+                        conversionResult.Status = ConversionStatus.Successful;
+                    }
+                }
+                catch (Exception e)
+                {
+                    Logger.Error("Word save failed", e);
                 }
 
                 doc.Close();
@@ -137,10 +154,17 @@ namespace CoreServices.OfficeConverterComponent
             if (doc != null && doc.PageCount > 0)
             {
                 conversionResult.Status = ConversionStatus.SaveFailed;
-                using (var stream = _fileSystem.File.Open(conversionResult.NewFileName, FileMode.Create))
+                try
                 {
-                    doc.Save(stream);
-                    conversionResult.Status = ConversionStatus.Successful;
+                    using (var stream = _fileSystem.File.Open(conversionResult.NewFileName, FileMode.Create))
+                    {
+                        doc.Save(stream);
+                        conversionResult.Status = ConversionStatus.Successful;
+                    }
+                }
+                catch (Exception e)
+                {
+                    Logger.Error("Excel save failed", e);
                 }
             }
 
@@ -165,8 +189,19 @@ namespace CoreServices.OfficeConverterComponent
                 return conversionResult;
             }
 
-            // A missing source throws here, outside the try.
-            using (var fileStream = _fileSystem.File.Open(filePath, FileMode.Open))
+            // A missing source is logged and the result keeps OpenFailed.
+            Stream fileStream;
+            try
+            {
+                fileStream = _fileSystem.File.Open(filePath, FileMode.Open);
+            }
+            catch (Exception e)
+            {
+                Logger.Error("Powerpoint source could not be opened", e);
+                return conversionResult;
+            }
+
+            using (fileStream)
             {
                 conversionResult.Status = ConversionStatus.ConversionFailed;
 
