@@ -243,9 +243,8 @@ namespace CoreServices.QueryManager
             foreach (var role in statusConfigurationStructuesParsed)
             {
                 MissingStatusFieldInConfigurationHelper(startscreenButtonVisibility, role, "create");
-                // Each role is checked, in order, for status_field and new_created only when
-                // create is the sole start button, and for status_field only when check is the
-                // sole start button.
+                // Each role is checked, in order, for status_field whenever create or check is
+                // a start button, and for new_created only when create is the sole start button.
                 if (startscreenButtonVisibility.Count == 1 && startscreenButtonVisibility.Contains("create"))
                 {
                     if (!role.StatusStructs.All(x => x.NewCreated != null && x.NewCreated.Count > 0))
@@ -360,7 +359,7 @@ namespace CoreServices.QueryManager
 
         private void MissingStatusFieldInConfigurationHelper(List<string> startscreenButtonVisibility, StatusConfigurationRoleAndStatuses role, string section)
         {
-            if (startscreenButtonVisibility.Count == 1 && startscreenButtonVisibility.Contains(section))
+            if (startscreenButtonVisibility.Contains(section))
             {
                 if (!role.StatusStructs.All(x => x.StatusField != null && x.StatusField.Count > 0))
                 {
@@ -404,9 +403,13 @@ namespace CoreServices.QueryManager
             
             try
             {
-                // A missing key makes ParseScreenConfigurationEntry throw a
-                // NullReferenceException, which turns into a null result. That includes the null
-                // startScreenButtons in the checks below.
+                // A missing key gives a null result. A NullReferenceException also turns into a
+                // null result. That includes the null startScreenButtons in the checks below.
+                if (auxiliaryTemplate[key] == null)
+                {
+                    return null;
+                }
+
                 screenConfigurationParsed = ParseScreenConfigurationEntry(auxiliaryTemplate[key], sc);
                 // An empty configuration is an error only for the screen whose button is enabled.
                 if (screenConfigurationParsed.Keys.Count == 0 || screenConfigurationParsed.Values.Count == 0)
