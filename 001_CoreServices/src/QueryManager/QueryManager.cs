@@ -224,6 +224,7 @@ namespace CoreServices.QueryManager
             var documentsWithCriteria = new List<string>();
             var combinedcriteria = string.Empty;
             var queryItems = new List<string>();
+            var seeded = false;
 
 
             // With no criteria, every document reachable through the filter's documents link is
@@ -274,10 +275,9 @@ namespace CoreServices.QueryManager
                         downloadedItems = downloadedItems.Distinct().ToList();
                     }
 
-                    // An empty result set is treated as "not yet seeded". If an earlier criterion
-                    // matched nothing, the next criterion's matches are added instead of
-                    // intersected, so later criteria can widen the set again.
-                    if (output.DocumentHrefs.Count > 0)
+                    // The first OneByOne criterion seeds the result set, even when it matched
+                    // nothing. Every later criterion's matches are intersected with it.
+                    if (seeded)
                     {
                         output.DocumentHrefs = output.DocumentHrefs.Where(d => downloadedItems.Any(s => s.Is(d)))
                             .ToList();
@@ -285,6 +285,7 @@ namespace CoreServices.QueryManager
                     else
                     {
                         output.DocumentHrefs.AddRange(downloadedItems);
+                        seeded = true;
                     }
                 }
                 else
@@ -519,8 +520,7 @@ namespace CoreServices.QueryManager
                 output.AddRange(allItems[arrayName].Select(d => d["href"].Value<string>()));
 
                 // This follows the server's "next" links until a page reports last_page as 1. Any
-                // failure on any page is logged and turns the whole result into an empty list, so
-                // callers cannot tell "no matches" from "download failed".
+                // failure on any page is logged and passed on to the caller.
                 while (allItems["meta"]["last_page"].Value<int>() != 1)
                 {
                     var nextHref = allItems["links"].Where(l => l["rel"].ToString().Is("next"))
@@ -533,7 +533,7 @@ namespace CoreServices.QueryManager
             catch (Exception e)
             {
                 Logger.Error("Something went bad while downloading hrefs[" + startingHref + "," + arrayName + "]", e);
-                return new List<string>();
+                throw;
             }
 
             return output;
@@ -571,10 +571,10 @@ namespace CoreServices.QueryManager
             var auxiliaryJson = JToken.Parse(project.AuxiliaryTemplateDescription);
 
             var minAppVersion = auxiliaryJson["min_app_version"]?.ToString();
-            // The versions are compared ordinally as strings, not numerically, so "10.0" sorts
-            // before "9.0". When min_app_version is missing, the null sorts first and no upgrade
-            // is required.
-            if (String.CompareOrdinal(BusinnessLogic.BusinessLogic.AppVersion, minAppVersion) < 0)
+            // The versions are compared numerically when both parse as versions, otherwise
+            // ordinally as strings. When min_app_version is missing, the null sorts first and no
+            // upgrade is required.
+            if (CompareAppVersions(BusinnessLogic.BusinessLogic.AppVersion, minAppVersion) < 0)
             {
                 throw new UpgradeRequiredException();
             }
@@ -655,6 +655,16 @@ namespace CoreServices.QueryManager
             return documentFormEntities;
         }
         
+        private static int CompareAppVersions(string current, string minimum)
+        {
+            if (Version.TryParse(current, out var currentVersion) && Version.TryParse(minimum, out var minimumVersion))
+            {
+                return currentVersion.CompareTo(minimumVersion);
+            }
+
+            return String.CompareOrdinal(current, minimum);
+        }
+
         private void HandleDrawingsDocumentForm(
             List<DocumentFormEntity> documentFormEntities,
             List<ProjDocFieldTypeJsonEmbedded> documentFormDefinitions,
@@ -850,15 +860,15 @@ namespace CoreServices.QueryManager
             while (!lastPage)
             {
                 JToken res = null;
-                // Each page's result starts as null, so if the call throws, the exception is only
-                // written to the console and the next line then fails on a null result instead of
-                // carrying on.
+                // Each page's result starts as null. If the call throws, the exception is
+                // written to the console and passed on to the caller.
                 try
                 {
                     res = await _restService.CallApiAsync<JToken, JToken>(href, parameters: parameters);
                 }
                 catch (Exception e) {
                     Console.WriteLine(e.StackTrace);
+                    throw;
                 }
                 if (response == null)
                 {
@@ -925,12 +935,12 @@ namespace CoreServices.QueryManager
             var currentUserName = await Settings.Get(SettingsDefinitions.current_username);
             if (currentUserName != null)
             {
-                // The stored username is lowercased before matching, so server usernames must be
-                // lowercase to be found. If the current user is not a member,
+                // The stored username is lowercased before matching, and server usernames are
+                // matched ignoring case. If the current user is not a member,
                 // UserNotFoundException is thrown.
                 currentUserName = currentUserName.ToLower();
                 var currentMemberJson = membersJson["members"].FirstOrDefault(member =>
-                        member.Value<string>("username")?.Equals(currentUserName) ??
+                        member.Value<string>("username")?.Equals(currentUserName, StringComparison.OrdinalIgnoreCase) ??
                                 false);
                 if(currentMemberJson == null) 
                 {
@@ -947,7 +957,7 @@ namespace CoreServices.QueryManager
 
                 var assignedRolesIDs = string.Join(",", currentRolesIDs.Concat(extRoles));
 
-                memberList.First(m => m.Username.Equals(currentUserName)).RolesId = assignedRolesIDs;
+                memberList.First(m => m.Username.Equals(currentUserName, StringComparison.OrdinalIgnoreCase)).RolesId = assignedRolesIDs;
 
                 // The member list is stored only when a current username is set. Otherwise the
                 // project's member list stays unchanged.
