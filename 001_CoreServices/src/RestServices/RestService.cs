@@ -241,9 +241,9 @@ namespace CoreServices.RestServices
 
         private static string GetQueryString(IDictionary<string, string> parameters)
         {
-            // Keys and values are escaped but '&', '=' and '+' are left as they are by
-            // EscapeUriString, so values containing them change the meaning of the query.
-            var items = parameters?.Select(x => Uri.EscapeUriString(x.Key) + "=" + Uri.EscapeUriString(x.Value));
+            // Keys and values are escaped with EscapeDataString, so '&', '=' and '+' in them are
+            // encoded and stay part of their key or value.
+            var items = parameters?.Select(x => Uri.EscapeDataString(x.Key) + "=" + Uri.EscapeDataString(x.Value));
             if (items != null)
             {
                 return string.Join("&", items);
