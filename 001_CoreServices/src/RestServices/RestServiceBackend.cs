@@ -21,7 +21,7 @@ namespace CoreServices.RestServices
 {
     /// <summary>
     /// Owns the HttpClient and adds the auth, single sign-on and application code headers. It turns
-    /// error replies into exceptions and, on 401, logs in again and resends the last request once
+    /// error replies into exceptions and, on 401, logs in again and resends the failed request once
     /// per failure.
     /// </summary>
     public class RestServiceBackend
@@ -40,12 +40,11 @@ namespace CoreServices.RestServices
         private Func<string, Task<string>> _refreshUsersToken;
 
         /// <summary>
-        /// The last non-auth request, kept so it can be resent after a token refresh. It is per
-        /// backend, not per call, so concurrent calls can overwrite each other's entry.
+        /// The last non-auth request, which a token refresh gives the new Authorization header that
+        /// the resend copies. It is per backend, not per call, so concurrent calls can overwrite
+        /// each other's entry.
         /// </summary>
         private HttpRequestMessage _lastRequest;
-        private CancellationToken _lastCancellationToken;
-        private bool _lastEnsureResponseContent;
         /// <summary>
         /// Static, so token refreshes are serialized across all backends in the process, not just
         /// this one.
@@ -204,13 +203,11 @@ namespace CoreServices.RestServices
 
         protected virtual async Task<HttpResponseMessage> SendRequestAsync(HttpClient client, HttpRequestMessage request, bool ensureResponseContent, CancellationToken cancellationToken)
         {
-            // Login calls are not recorded, so a retry after re-login resends the original
-            // request, not the login call itself.
+            // Login calls are not recorded, so a re-login does not replace the request whose
+            // header the refreshed token goes on.
             if (!request.RequestUri.AbsolutePath.Contains(AuthPath))
             {
                 _lastRequest = request;
-                _lastEnsureResponseContent = ensureResponseContent;
-                _lastCancellationToken = cancellationToken;
             }
 
             Logger.OneLine($"{request.Method} {request.RequestUri}");
@@ -238,9 +235,9 @@ namespace CoreServices.RestServices
                         throw;
                     }
                     // The request is cloned because an HttpRequestMessage cannot be sent twice.
-                    // The resend goes back through this method, so a second 401 starts another
-                    // reauthorization attempt.
-                    response = await ResendLastRequest();
+                    // The resend does not go back through this method, so a second 401 is thrown
+                    // without another reauthorization attempt.
+                    response = await ResendWithRefreshedToken(request, cancellationToken);
                 }
             }
 
@@ -458,11 +455,21 @@ namespace CoreServices.RestServices
             }
         }
 
-        private async Task<HttpResponseMessage> ResendLastRequest()
+        private async Task<HttpResponseMessage> ResendWithRefreshedToken(HttpRequestMessage request, CancellationToken cancellationToken)
         {
-            var clonedRequest = await _lastRequest.CloneAsync();
-            var newResponse = await SendRequestAsync(httpClient, clonedRequest, _lastEnsureResponseContent, _lastCancellationToken);
-            return newResponse;
+            var clonedRequest = await request.CloneAsync();
+            clonedRequest.Headers.Authorization = _lastRequest.Headers.Authorization;
+            if (_lastRequest.Headers.Contains(SSOHeader) && !clonedRequest.Headers.Contains(SSOHeader))
+            {
+                clonedRequest.Headers.Add(SSOHeader, "1");
+            }
+            Logger.OneLine($"{clonedRequest.Method} {clonedRequest.RequestUri}");
+            var response = await Task.Run(() => httpClient.SendAsync(clonedRequest, cancellationToken));
+            if (!response.IsSuccessStatusCode)
+            {
+                await ThrowInvalidResponse(clonedRequest, response);
+            }
+            return response;
         }
 
         private static string ReadReasonPhrase(HttpResponseMessage response)
