@@ -78,6 +78,7 @@ namespace CoreServices.Services
 
             _newFieldValues = new List<string>();
             _refreshedProperties = new Dictionary<string, string>();
+            document.IsAffectedByRefresh = false;
 
             foreach (var field in _refreshedFieldsDefinitions)
             {
@@ -132,9 +133,9 @@ namespace CoreServices.Services
             {
                 document.RefreshedProperties = _refreshedProperties;
             }
-            // This may be set again to true later by MarkNewRequiredFields for fields it does not
+            // This may already have been set to true by MarkNewRequiredFields for fields it does not
             // record.
-            document.IsAffectedByRefresh = document.RefreshedProperties.Any();
+            document.IsAffectedByRefresh = document.IsAffectedByRefresh || document.RefreshedProperties.Any();
         }
 
         /// <summary>
@@ -175,7 +176,7 @@ namespace CoreServices.Services
             var isChoseAny = true;
             if (ConstSettings.ListTypeConst.Contains(field.Type))
             {
-                isChoseAny = JsonConvert.DeserializeObject<List<PropertyViewModel>>(oldValue).Any(prop => prop.Choose);
+                isChoseAny = JsonConvert.DeserializeObject<List<PropertyViewModel>>(oldValue)?.Any(prop => prop.Choose) ?? false;
             }
 
             if (oldValue.IsNot(string.Empty) && oldValue.IsNot("[]") && isChoseAny)
@@ -237,7 +238,7 @@ namespace CoreServices.Services
                 // Only chosen entries are carried over, matched by code Id. Codes that were
                 // dropped reduce the count, so for example 3 chosen before and 2 still present
                 // marks the field as refreshed.
-                var oldCodeListValues = JsonConvert.DeserializeObject<List<PropertyViewModel>>(_oldFieldValues[field.GlobalID]).Where(prop => prop.Choose).ToDictionary(prop => prop.Id, prop => prop);
+                var oldCodeListValues = (JsonConvert.DeserializeObject<List<PropertyViewModel>>(_oldFieldValues[field.GlobalID]) ?? new List<PropertyViewModel>()).Where(prop => prop.Choose).ToDictionary(prop => prop.Id, prop => prop);
                 var oldCount = oldCodeListValues.Count;
                 var newCount = 0;
                 foreach (var newCodeListPropertyValue in refreshedCodeListPropertyValue)
