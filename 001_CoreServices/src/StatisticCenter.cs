@@ -10,11 +10,13 @@ namespace CoreServices
         public void Enable()
         {
             AppCenterUtils.Enable();
+            _isEnabled = true;
         }
 
         public void Disable()
         {
             AppCenterUtils.Disable();
+            _isEnabled = false;
         }
 
         /// <summary>
@@ -35,10 +37,11 @@ namespace CoreServices
         }
 
         /// <summary>
-        /// Has no setter and is never assigned, so it is always false whatever Enable was called
-        /// with.
+        /// Reports the state last set by Enable or Disable, shared by all instances.
         /// </summary>
-        public bool IsEnabled { get; }
+        public bool IsEnabled => _isEnabled;
+
+        private static bool _isEnabled;
 
     }
 }
