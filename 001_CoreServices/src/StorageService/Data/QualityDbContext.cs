@@ -697,7 +697,7 @@ namespace CoreServices.StorageService.Data
                 {
                     await Lock.WaitAsync();
                     Set<T>().Where(f => entities.Select(en => en.ID).Contains(f.ID)).ToList()
-                        .ForEach(item => Set<T>().Update(item));
+                        .ForEach(item => Entry(item).CurrentValues.SetValues(entities.First(en => en.ID == item.ID)));
 
                     await base.SaveChangesAsync();
 
@@ -719,14 +719,14 @@ namespace CoreServices.StorageService.Data
         /// External callers go through the lock. Internal paths call base.SaveChangesAsync directly
         /// because they already hold the lock.
         /// </summary>
-        public override Task<int> SaveChangesAsync(CancellationToken cancellationToken = default(CancellationToken))
+        public override async Task<int> SaveChangesAsync(CancellationToken cancellationToken = default(CancellationToken))
         {
             try
             {
-                // Blocks the calling thread until the lock is free. It is released as soon as the
-                // save task is returned, not when the save finishes.
+                // Blocks the calling thread until the lock is free. It is released when the save
+                // finishes.
                 Lock.Wait(cancellationToken);
-                return base.SaveChangesAsync(cancellationToken);
+                return await base.SaveChangesAsync(cancellationToken);
             }
             finally
             {
