@@ -123,7 +123,7 @@ namespace CoreServices.StorageService.Models
             allVisibleProperties.AddRange(CostsProperties);
             if (!IsDrawingForm())
             {
-                allVisibleProperties.AddRange(StatusFieldIds); // drawing forms exclude Status fields
+                allVisibleProperties.AddRange(StatusFieldIds ?? new List<string>()); // drawing forms exclude Status fields
             }
             allVisibleProperties.AddRange(LocationProperties);
             allVisibleProperties.AddRange(HistoryProperties);
@@ -640,7 +640,7 @@ namespace CoreServices.StorageService.Models
         public string FindStatusField()
         {
             var statusField = string.Empty;
-            foreach (var id in StatusFieldIds)
+            foreach (var id in StatusFieldIds ?? new List<string>())
             {
                 if (!StatusesCheckOk[id].IsNotNullOrEmpty() || !StatusesCheckNotOk[id].IsNotNullOrEmpty())
                     continue;
