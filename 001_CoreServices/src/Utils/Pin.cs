@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using VelvoNia.Common;
 
 namespace CoreServices.Utils
@@ -27,14 +28,14 @@ namespace CoreServices.Utils
 
         /// <summary>
         /// Only the normalised position is filled in; the other fields stay at defaults. Parsing
-        /// uses the current culture, and bad or null input is logged and returns null.
+        /// uses the invariant culture, and bad or null input is logged and returns null.
         /// </summary>
         public static Pin FromFieldValues(string pinX, string pinY)
         {
             try
             {
-                float x = float.Parse(pinX);
-                float y = float.Parse(pinY);
+                float x = float.Parse(pinX, CultureInfo.InvariantCulture);
+                float y = float.Parse(pinY, CultureInfo.InvariantCulture);
                 return new Pin { normalisedX = x, normalisedY = y };
             }
             catch (Exception e)
@@ -83,9 +84,9 @@ namespace CoreServices.Utils
             }
 
             var lastPin =  pins[pins.Count - 1];
-            // The coordinates are formatted with the current culture, which FromFieldValues
+            // The coordinates are formatted with the invariant culture, which FromFieldValues
             // expects when it reads them back.
-            return (lastPin.PdfGlobalIdentificator, lastPin.normalisedX.ToString(), lastPin.normalisedY.ToString());
+            return (lastPin.PdfGlobalIdentificator, lastPin.normalisedX.ToString(CultureInfo.InvariantCulture), lastPin.normalisedY.ToString(CultureInfo.InvariantCulture));
         }
 
         /// <summary>
