@@ -462,8 +462,9 @@ namespace LocalServices
 
         public bool AreFieldsChanged()
         {
-            // Each call appends to _fieldsOnEnd without clearing it, so the comparison holds only
-            // on the first call after the start values are taken.
+            // Each call rebuilds _fieldsOnEnd from the current values before comparing them with
+            // the start values.
+            _fieldsOnEnd.Clear();
             foreach (var fieldAndComponent in FieldAndComponent)
             {
                 _fieldsOnEnd.Add(fieldAndComponent.Item2.GetValueAsString());
