@@ -25,6 +25,8 @@ namespace LocalServices
         private bool   _isCheckAllowed;
         private bool   _savePermission;
         private bool   _editPermission;
+        private static int _subscriptionGeneration;
+        private int    _ownSubscriptionGeneration;
 
         /// <summary>
         /// Setting the count also drives the badge, so a count of zero hides the badge and any
@@ -105,11 +107,12 @@ namespace LocalServices
         }
 
         /// <summary>
-        /// Subscriptions are removed only when the finalizer runs, so the handlers stay registered
-        /// for as long as the instance is still reachable.
+        /// Subscriptions of an earlier instance are removed when a newer instance subscribes; the
+        /// finalizer removes them only if no newer instance has subscribed since.
         /// </summary>
         ~StartPageViewModel()
         {
+            if (_ownSubscriptionGeneration != _subscriptionGeneration) return;
             MessageService.Unsubscribe<int>(IoCMessageCodes.UpdateCreateDocumentCount);
             MessageService.Unsubscribe<int>(IoCMessageCodes.UpdateCheckDocumentCount);
             MessageService.Unsubscribe(IoCMessageCodes.Reload);
@@ -126,6 +129,11 @@ namespace LocalServices
 
         private void InitializeMessages()
         {
+            MessageService.Unsubscribe<int>(IoCMessageCodes.UpdateCreateDocumentCount);
+            MessageService.Unsubscribe<int>(IoCMessageCodes.UpdateCheckDocumentCount);
+            MessageService.Unsubscribe(IoCMessageCodes.Reload);
+            _ownSubscriptionGeneration = ++_subscriptionGeneration;
+
             MessageService.Subscribe<int>(IoCMessageCodes.UpdateCreateDocumentCount, val =>
                                                                                       {
                                                                                           CreateCount = val;
