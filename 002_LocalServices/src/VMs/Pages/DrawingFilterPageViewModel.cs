@@ -23,7 +23,7 @@ namespace LocalServices.VMs.Pages
         readonly string _drawingFromId;
 
         List<(FieldTypeEntity, IEnumerable<string>)> _posibleValues;
-        Stack<PickListViewModel<FilterCriteriaViewModel>> _filterListStack;
+        Stack<PickListViewModel<FilterCriteriaViewModel>> _filterListStack = new Stack<PickListViewModel<FilterCriteriaViewModel>>();
         DocumentFormEntity _drawingForm;
         IDictionary<string, List<string>> _filterCriteria;
         IDictionary<string, FieldTypeEntity> _fieldTypeGlobalID_FieldTypeEntities;
@@ -194,6 +194,7 @@ namespace LocalServices.VMs.Pages
                 if (_drawingActionStrategy != null)
                 {
                     DrawingAlreadySelected = true;
+                    drawingDoc.DocumentFormEntity = _drawingForm;
                     await _drawingActionStrategy.ExecuteAsync(drawingDoc, drawingPdf, NavigationService, 1);
                 }
             }
