@@ -95,6 +95,7 @@ namespace LocalServices.VMs.Pages
                                   ?? form.IsDrawingForm();
                             await BusinessLogic.SaveEntity(form);
                         }
+                        await BusinessLogic.SaveEntity(projToSave);
                     }
                 }
             }
@@ -224,6 +225,7 @@ namespace LocalServices.VMs.Pages
             catch (Exception e)
             {
                 Logger.Error("DeleteDocumentType exception: ", e);
+                ActivityIndicator.HideIfVisible();
                 throw;
             }
         }
@@ -237,7 +239,9 @@ namespace LocalServices.VMs.Pages
             // These per-form settings are keyed by the form's GlobalID followed by a fixed suffix.
             await Settings.DeleteSetting($"{globalId}{SettingsDefinitions.downloadFilter_criteria}");
             await Settings.DeleteSetting($"{globalId}{SettingsDefinitions.filter_criteria}");
-            ProjectEntity project = await BusinessLogic.GetCurrentProjectWithChildrenAsync();
+            ProjectEntity project = (await BusinessLogic.GetAllProjectsAsync())
+                .FirstOrDefault(p => p.DocumentFormEntityList.Any(form => form.GlobalID.Is(globalId)))
+                ?? await BusinessLogic.GetCurrentProjectWithChildrenAsync();
             IEnumerable<string> docFormIds = project.DocumentFormEntityList.Select(docForm => docForm.GlobalID);
             ICachingService cachingService = CoreServices.IoC.Get<ICachingService>();
             // Clears every cache entry, not only those of the deleted document type. The IoC
