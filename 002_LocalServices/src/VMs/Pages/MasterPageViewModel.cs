@@ -505,9 +505,6 @@ namespace LocalServices.VMs.Pages
                 NavigationService.OpenMasterDetailPage();
                 await NavigationService.PopPageToRootAsync();
 
-                //message service has to be unsubscribed for preventing issue "Push or Modal bug" of naviagating
-                MessageService.UnsubscribeAll();
-
                 var cachingService = IoC.Get<ICachingService>();
                 cachingService?.ClearAll();
                 
@@ -518,6 +515,8 @@ namespace LocalServices.VMs.Pages
                 switch (authType)
                 {
                     case AuthorizationType.Enterprise:
+                        //message service has to be unsubscribed for preventing issue "Push or Modal bug" of naviagating
+                        MessageService.UnsubscribeAll();
                         // open Welcome Page and remove all pages from Navigation Stack
                         await SetupLogoutSettings(); 
                         await BusinessLogic.Logout();
@@ -554,6 +553,7 @@ namespace LocalServices.VMs.Pages
                             switch (result)
                             {
                                 case BrowserResultType.Success:
+                                    MessageService.UnsubscribeAll();
                                     await SetupLogoutSettings();
                                     await _secureStorageService.RemoveAsync(SecureStorageKeys.refreshToken);
                                     await _secureStorageService.RemoveAsync(SecureStorageKeys.userPassword);
@@ -576,6 +576,7 @@ namespace LocalServices.VMs.Pages
                         }
                         else
                         {
+                            MessageService.UnsubscribeAll();
                             await SetupLogoutSettings();
                             await BusinessLogic.Logout();
                             await _secureStorageService.RemoveAsync(SecureStorageKeys.userPassword);
