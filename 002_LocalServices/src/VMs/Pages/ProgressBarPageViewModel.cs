@@ -1,4 +1,5 @@
 using System.Threading;
+using System.Threading.Tasks;
 using CoreServices;
 using CoreServices.Base;
 
@@ -13,8 +14,14 @@ namespace LocalServices.VMs.Pages
         public ProgressBarPageViewModel(IDownloadStrategy downloadStrategy, IServicePack servicePack) :
             base(servicePack)
         {
-            downloadStrategy.OnDownloadDone -= () => NavigationService.PopPageAsync(true);
-            downloadStrategy.OnDownloadDone += () => NavigationService.PopPageAsync(true);
+            Task PopOnDownloadDone()
+            {
+                downloadStrategy.OnDownloadDone -= PopOnDownloadDone;
+                return NavigationService.PopPageAsync(true);
+            }
+
+            downloadStrategy.OnDownloadDone -= PopOnDownloadDone;
+            downloadStrategy.OnDownloadDone += PopOnDownloadDone;
 
             // The progress bar is shown with a maximum of 100 before the download starts, so the
             // strategy's first report lands on a visible bar.
