@@ -44,7 +44,7 @@ namespace LocalServices.VMs.Pages
 
         private ICommand GreenButtonCommand;
 
-        public Task Initialization { get; }
+        public Task Initialization { get; } = Task.CompletedTask;
 
         public bool InitializationError => false;
 
