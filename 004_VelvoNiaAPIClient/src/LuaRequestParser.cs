@@ -33,9 +33,9 @@ namespace VelvoNia.API.Client
             }
 
             writer.WritePropertyName("lua_code");
-            // Newlines become spaces, so a "--" line comment in the script would swallow
-            // everything after it.
-            writer.WriteValue(request.LuaCode.Replace("\n", " ").Replace("\r", string.Empty));
+            // Newlines are kept, so a "--" line comment in the script ends at the end
+            // of its own line.
+            writer.WriteValue(request.LuaCode.Replace("\r", string.Empty));
             writer.WriteEndObject();
 
             return writer.Token.ToString();

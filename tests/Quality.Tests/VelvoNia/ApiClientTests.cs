@@ -88,8 +88,8 @@ namespace Quality.Tests.VelvoNia
         }
 
         [Theory]
-        [InlineData("30", "{\"that\":{\"project\":\"BR\",\"form\":\"F1\"},\"timeout\":\"30\",\"lua_code\":\"local a = 1 return a\"}")]
-        [InlineData("180", "{\"lua_code\":\"local a = 1 return a\"}")]
+        [InlineData("30", "{\"that\":{\"project\":\"BR\",\"form\":\"F1\"},\"timeout\":\"30\",\"lua_code\":\"local a = 1\\nreturn a\"}")]
+        [InlineData("180", "{\"lua_code\":\"local a = 1\\nreturn a\"}")]
         public async Task LuaScript_PostsTheParsedRequest(string timeout, string expectedBody)
         {
             using var server = new LocalServer(r => (200, "{\"result\":\"done\"}"));
