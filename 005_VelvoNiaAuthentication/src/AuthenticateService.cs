@@ -40,8 +40,8 @@ namespace VelvoNia.Authentication
 		private readonly ISecureStorage _secureStorage;
 		private readonly IReadOnlyDictionary<ServerConfigurationFlag, IAuthenticatonProvider> _authenticateProviders;
 		/// <summary>
-		/// Cache returned by GetSessionInfoAsync; set on every successful save and cleared only on
-		/// successful logout.
+		/// Cache returned by GetSessionInfoAsync; set on every successful save and cleared on
+		/// successful logout or when logout throws.
 		/// </summary>
 		private SessionInfoResult _lastSessionInfoResult;
 		#endregion
@@ -219,9 +219,10 @@ namespace VelvoNia.Authentication
 			}
 			catch (Exception ex)
 			{
-				// Unlike a failed provider result, an exception removes the stored session while
-				// the cache stays set.
+				// Unlike a failed provider result, an exception removes the stored session and
+				// clears the cache.
 				await _secureStorage.RemoveAsync(CredentialSettingKey);
+				_lastSessionInfoResult = null;
 				Logger.Error("Error occurred during logout", ex);
 			}
 
