@@ -53,14 +53,15 @@ namespace VelvoNia.ProjectFetcher
                     // Null when a project has no names_translated. Project keeps that null.
                     var names = project["names_translated"]?
                         .Values<JToken>()
-                        .ToDictionary(value =>
+                        .GroupBy(value =>
                         {
                             // The TryParse result is ignored, so an unknown or differently cased
                             // language becomes default(LangCode). Two such entries, or a repeated
-                            // language, make ToDictionary throw and fail the whole fetch.
+                            // language, keep only the first text.
                             Enum.TryParse(value["language"].Value<string>(), out LangCode langCode);
                             return langCode;
-                        }, value => value["text"].Value<string>());
+                        }, value => value["text"].Value<string>())
+                        .ToDictionary(group => group.Key, group => group.First());
 
                     var acronym = project["acronym"].Value<string>();
                     projectsToReturn.Add(new Project(names, acronym, projectsLink + "/" + acronym,
