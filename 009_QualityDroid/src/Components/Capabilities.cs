@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading;
 using Android.Content;
 using Android.Opengl;
 using Android.OS;
@@ -43,8 +44,9 @@ namespace Quality.Droid.Components
         {
 
             int[] maxTextureSize = new int[1];
-            // RunOnUiThread may queue the work when called off the UI thread, so the result can
-            // still be 0 when it is returned.
+            var done = new ManualResetEventSlim(false);
+            // RunOnUiThread may queue the work when called off the UI thread, so the caller waits
+            // until it has finished before reading the result.
             CrossCurrentActivity.Current.Activity.RunOnUiThread(() =>
             {
                 EGLDisplay eglDisplay = null;
@@ -116,9 +118,11 @@ namespace Quality.Droid.Components
 
                         EGL14.EglTerminate(eglDisplay);
                     }
+                    done.Set();
                 }
             });
 
+            done.Wait();
             return maxTextureSize[0];
         }
 
