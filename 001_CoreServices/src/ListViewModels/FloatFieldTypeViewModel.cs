@@ -21,12 +21,17 @@ namespace CoreServices.ListViewModels
             get => GetValue<string>();
             set
             {
-                // Text that does not parse is dropped: neither the text nor Value changes, so the
-                // last valid number stays.
+                // Other text that does not parse is dropped: neither the text nor Value changes, so
+                // the last valid number stays. Empty text clears the value.
                 if (double.TryParse(value, out var doubleValue))
                 {
                     SetValue(value);
                     Value = doubleValue;
+                }
+                else if (string.IsNullOrEmpty(value))
+                {
+                    SetValue(value);
+                    Value = DefaultValue;
                 }
             }
         }
