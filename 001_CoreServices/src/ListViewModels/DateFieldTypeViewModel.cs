@@ -55,6 +55,7 @@ namespace CoreServices.ListViewModels
                     ValueSetted = true;
                 }
             };
+            ValueChangedValue?.Invoke(Value);
             RightSideButtonCommand = new SequentialCommand(ClearValue, "Clear date value");
             ShowPickerCommand = new SequentialCommand(ShowPicker, "Show date picker");
         }
