@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
@@ -68,6 +69,26 @@ namespace Quality.Tests.Drawings
             Assert.Same(pins, handed.Pins);
             Assert.Equal("drawing-A", pins.Items.Single().SelectedPin.PdfGlobalIdentificator);
             Assert.Equal((location, 2u), (handed.Location, handed.Pop));
+        }
+
+        [Fact]
+        public void OnAPhoneWithADecimalCommaThePinsFieldValuesAreWrittenAndReadWithAPoint()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var pins = new PinList();
+                pins.AddPinFromFieldValues("0.75", "0.125");
+                Assert.Equal((0.75f, 0.125f), (pins.pins[0].normalisedX, pins.pins[0].normalisedY));
+
+                pins.AddPin(new Pin { PdfGlobalIdentificator = "drawing-A", normalisedX = 0.25f, normalisedY = 0.5f });
+                Assert.Equal(("drawing-A", "0.25", "0.5"), pins.ToFieldValues());
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }
