@@ -2,17 +2,21 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
 using System.Threading.Tasks;
 using CoreServices;
 using CoreServices.BusinnessLogic;
 using CoreServices.Controllers;
 using CoreServices.Interfaces;
+using CoreServices.Interfaces.Exception;
 using CoreServices.PersistentSettings;
 using CoreServices.QueryManager.Models;
+using CoreServices.RestServices;
 using CoreServices.StorageService.Models;
 using CoreServices.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Quality.Tests.VelvoNia;
 using Xunit;
 
 namespace Quality.Tests.Server
@@ -193,6 +197,17 @@ namespace Quality.Tests.Server
 
             Assert.Equal("Berger, Anna", (await _s.Logic.GetSessionInfo()).session.member.title);
             Assert.Single(_s.Store.Tokens);
+        }
+
+        [Fact]
+        public async Task ATokenStillRefusedAfterSigningInAgain_IsRefusedAfterOneResend()
+        {
+            var calls = 0;
+            using var server = new LocalServer(r => (++calls < 4 ? 401 : 200, "{}"));
+            var backend = new RestServiceBackend(server.Url + "/", null, null, IoC.Get<ISecureStorageService>(), _ => Task.FromResult("token-2"));
+
+            await Assert.ThrowsAsync<UnauthorizedException>(() => backend.RequestAsync(server.Url + "/api/items", HttpMethod.Get, new RestUser { Token = "token-1" }));
+            Assert.Equal(new[] { "Bearer token-1", "Bearer token-2" }, server.Requests.Select(r => r.Headers["Authorization"]));
         }
     }
 }
