@@ -32,6 +32,19 @@ namespace Quality.Tests.VelvoNia
             Assert.Equal("Brücke", project.Name);
         }
 
+        [Fact]
+        public async Task Fetch_KeepsAProjectNamedInTwoLanguagesTheAppDoesNotKnow()
+        {
+            using var server = new LocalServer(r => r.Path == "/api/"
+                ? (200, "{\"links\":[{\"rel\":\"project\",\"href\":\"http://" + r.Headers["Host"] + "/api/projects\"}]}")
+                : (200, "{\"projects\":[{\"names_translated\":[{\"language\":\"ja_JP\",\"text\":\"Hashi\"},{\"language\":\"ko_KR\",\"text\":\"Dari\"}],\"acronym\":\"BR\",\"urn\":\"urn:p:1\"}],\"meta\":{\"last_page\":1,\"page_size\":1000}}"));
+
+            var result = await FetchAsync(server.Url);
+
+            Assert.Equal(ProjectFetchStatus.Successful, result.Status);
+            Assert.Equal("BR", result.Projects.Single().Acronym.Acronym);
+        }
+
         [Theory]
         [InlineData(403, ProjectFetchStatus.Forbidden)]
         [InlineData(504, ProjectFetchStatus.ServerUnavailable)]
