@@ -21,12 +21,17 @@ namespace CoreServices.ListViewModels
             get => GetValue<string>();
             set
             {
-                // Text that does not parse is dropped: neither the text nor Value changes, so the
-                // last valid number stays.
+                // Other text that does not parse is dropped: neither the text nor Value changes, so
+                // the last valid number stays. Empty text clears the value.
                 if (double.TryParse(value, out var doubleValue))
                 {
                     SetValue(value);
                     Value = doubleValue;
+                }
+                else if (string.IsNullOrEmpty(value))
+                {
+                    SetValue(value);
+                    Value = DefaultValue;
                 }
             }
         }
@@ -40,9 +45,9 @@ namespace CoreServices.ListViewModels
             DefaultValue = 0;
             if (Value.IsNot(DefaultValue))
             {
-                // Invariant culture is used here, while the setter parses with the current
-                // culture, so a decimal separator may not read back the same.
-                StringValue = value.ToString(CultureInfo.InvariantCulture);
+                // Current culture is used here, matching the setter's parse, so the text reads
+                // back as the same number.
+                StringValue = value.ToString(CultureInfo.CurrentCulture);
             }
 
             // Reset button shows only for a non-zero start value; a stored 0 counts as unset.
