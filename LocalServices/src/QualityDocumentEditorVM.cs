@@ -190,8 +190,8 @@ namespace LocalServices
                             Controller.ProjectMembersList.FirstOrDefault(mem =>
                                 string.Compare(mem.Username, actualUserName, StringComparison.OrdinalIgnoreCase) == 0)
                             ?.GlobalId;
-                        var vm1 = (ListComponentVM) viewModel;
-                        await vm1.SetValueWithIdList(new List<string> {actualUserHref});
+                        var listViewModel = (ListComponentVM) viewModel;
+                        await listViewModel.SetValueWithIdList(new List<string> {actualUserHref});
                         continue;
 
                 }

@@ -89,7 +89,7 @@ namespace CoreServices.BusinnessLogic
                 documentForm.StatusesCheckNotOk.TryGetValue(properStatus, out rejected);
             }
 
-            var actionProfi=new Action<DownloadedDocumentEntity>(document => {
+            var indexDocument=new Action<DownloadedDocumentEntity>(document => {
                 var fieldValuesList = document.FieldValues;
 
                 IEnumerable<Tuple<FieldTypeEntity, string>> zipped=fieldTypeEntitities.Zip(fieldValuesList, Tuple.Create);
@@ -140,7 +140,7 @@ namespace CoreServices.BusinnessLogic
                 return;
             });
 
-            Parallel.ForEach(documents, actionProfi);
+            Parallel.ForEach(documents, indexDocument);
         }
 
         private void multipleDocumentHashesForProfiling(int multiplicationFactor)

@@ -304,9 +304,9 @@ namespace CoreServices.QueryManager
             {
                 try
                 {
-                    var qq = documentHref + "?" + string.Join("&", queryItems);
+                    var combinedQueryHref = documentHref + "?" + string.Join("&", queryItems);
 
-                    documentsWithCriteria.AddRange(await DownloadAllHrefs(qq, "documents"));
+                    documentsWithCriteria.AddRange(await DownloadAllHrefs(combinedQueryHref, "documents"));
 
                     // When OneByOne criteria have already produced results, the combined request
                     // only narrows them. Otherwise its results become the whole output.
