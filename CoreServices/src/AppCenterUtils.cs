@@ -28,6 +28,11 @@ namespace CoreServices
             return isAppRunningTests;
         }
 
+        public static bool GetEnabledStatus()
+        {
+            return isEnabled;
+        }
+
         /// <summary>
         /// Should be used for general events.
         /// Event name cannot be longer than 256 chars.

@@ -10,13 +10,11 @@ namespace CoreServices
         public void Enable()
         {
             AppCenterUtils.Enable();
-            _isEnabled = true;
         }
 
         public void Disable()
         {
             AppCenterUtils.Disable();
-            _isEnabled = false;
         }
 
         /// <summary>
@@ -39,9 +37,7 @@ namespace CoreServices
         /// <summary>
         /// Reports the state last set by Enable or Disable, shared by all instances.
         /// </summary>
-        public bool IsEnabled => _isEnabled;
-
-        private static bool _isEnabled;
+        public bool IsEnabled => AppCenterUtils.GetEnabledStatus();
 
     }
 }
