@@ -113,6 +113,11 @@ namespace LocalServices
         ~StartPageViewModel()
         {
             if (_ownSubscriptionGeneration != _subscriptionGeneration) return;
+            UnsubscribeMessages();
+        }
+
+        private void UnsubscribeMessages()
+        {
             MessageService.Unsubscribe<int>(IoCMessageCodes.UpdateCreateDocumentCount);
             MessageService.Unsubscribe<int>(IoCMessageCodes.UpdateCheckDocumentCount);
             MessageService.Unsubscribe(IoCMessageCodes.Reload);
@@ -129,9 +134,7 @@ namespace LocalServices
 
         private void InitializeMessages()
         {
-            MessageService.Unsubscribe<int>(IoCMessageCodes.UpdateCreateDocumentCount);
-            MessageService.Unsubscribe<int>(IoCMessageCodes.UpdateCheckDocumentCount);
-            MessageService.Unsubscribe(IoCMessageCodes.Reload);
+            UnsubscribeMessages();
             _ownSubscriptionGeneration = ++_subscriptionGeneration;
 
             MessageService.Subscribe<int>(IoCMessageCodes.UpdateCreateDocumentCount, val =>
