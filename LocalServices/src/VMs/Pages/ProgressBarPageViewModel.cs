@@ -20,7 +20,6 @@ namespace LocalServices.VMs.Pages
                 return NavigationService.PopPageAsync(true);
             }
 
-            downloadStrategy.OnDownloadDone -= PopOnDownloadDone;
             downloadStrategy.OnDownloadDone += PopOnDownloadDone;
 
             // The progress bar is shown with a maximum of 100 before the download starts, so the
