@@ -47,14 +47,9 @@ namespace CoreServices.OfficeConverterComponent
 
             PdfDocument doc = null;
             // Open throws if the source is missing; that is logged and the result keeps OpenFailed.
-            Stream fileStream;
-            try
+            var fileStream = OpenSource(filePath, "Word");
+            if (fileStream == null)
             {
-                fileStream = _fileSystem.File.Open(filePath, FileMode.Open);
-            }
-            catch (Exception e)
-            {
-                Logger.Error("Word source could not be opened", e);
                 return conversionResult;
             }
 
@@ -89,18 +84,7 @@ namespace CoreServices.OfficeConverterComponent
                 conversionResult.Status = ConversionStatus.SaveFailed;
                 conversionResult.NewFileName = GetNewFilename(filePath);
                 // Create overwrites any file at the target path.
-                try
-                {
-                    using (var stream = _fileSystem.File.Open(conversionResult.NewFileName, FileMode.Create))
-                    {
-                        doc.Save(stream);
-                        conversionResult.Status = ConversionStatus.Successful;
-                    }
-                }
-                catch (Exception e)
-                {
-                    Logger.Error("Word save failed", e);
-                }
+                SavePdf(doc, conversionResult, "Word");
 
                 doc.Close();
                 doc.Dispose();
@@ -154,18 +138,7 @@ namespace CoreServices.OfficeConverterComponent
             if (doc != null && doc.PageCount > 0)
             {
                 conversionResult.Status = ConversionStatus.SaveFailed;
-                try
-                {
-                    using (var stream = _fileSystem.File.Open(conversionResult.NewFileName, FileMode.Create))
-                    {
-                        doc.Save(stream);
-                        conversionResult.Status = ConversionStatus.Successful;
-                    }
-                }
-                catch (Exception e)
-                {
-                    Logger.Error("Excel save failed", e);
-                }
+                SavePdf(doc, conversionResult, "Excel");
             }
 
             // Runs for empty documents as well as saved ones, so an unsaved PDF is still released.
@@ -190,14 +163,9 @@ namespace CoreServices.OfficeConverterComponent
             }
 
             // A missing source is logged and the result keeps OpenFailed.
-            Stream fileStream;
-            try
+            var fileStream = OpenSource(filePath, "Powerpoint");
+            if (fileStream == null)
             {
-                fileStream = _fileSystem.File.Open(filePath, FileMode.Open);
-            }
-            catch (Exception e)
-            {
-                Logger.Error("Powerpoint source could not be opened", e);
                 return conversionResult;
             }
 
@@ -235,6 +203,42 @@ namespace CoreServices.OfficeConverterComponent
             }
 
             return conversionResult;
+        }
+
+        /// <summary>
+        /// Null when the source cannot be opened; the failure is logged.
+        /// </summary>
+        private Stream OpenSource(string filePath, string kind)
+        {
+            try
+            {
+                return _fileSystem.File.Open(filePath, FileMode.Open);
+            }
+            catch (Exception e)
+            {
+                Logger.Error(kind + " source could not be opened", e);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Sets Successful once the PDF is written; a failure is logged and leaves the status as
+        /// it was.
+        /// </summary>
+        private void SavePdf(PdfDocument doc, ConversionResult conversionResult, string kind)
+        {
+            try
+            {
+                using (var stream = _fileSystem.File.Open(conversionResult.NewFileName, FileMode.Create))
+                {
+                    doc.Save(stream);
+                    conversionResult.Status = ConversionStatus.Successful;
+                }
+            }
+            catch (Exception e)
+            {
+                Logger.Error(kind + " save failed", e);
+            }
         }
 
         /// <summary>
