@@ -540,7 +540,7 @@ namespace CoreServices.VMs
                     DocumentStatus.None))
                 {
                     // A failed save stops processing the remaining documents.
-                    break;
+                    return false;
                 }
             }
             return true;

@@ -156,6 +156,21 @@ namespace Quality.Tests.Documents
         }
 
         [Fact]
+        public async Task AMultiEditWhereADocumentCannotBeSavedIsNotReportedAsSaved()
+        {
+            var first = await _s.Save("First");
+            var second = await _s.Save("Second");
+            second.RefreshedProperties = new Dictionary<string, string> { ["http://x/fields/removed"] = "x" };
+            second.IsAffectedByRefresh = true;
+            await _s.Logic.SaveEntity(second);
+            var editor = await _s.Open(new QualityDocumentEditorVM(_s.FormId, new[] { first.ID, second.ID }, _ => { }));
+            await DocumentsSession.Field<IComponentVM>(editor, "QTY_cost").SetValue("7");
+
+            Assert.False(await editor.SaveMultipleDocuments());
+            Assert.StartsWith("Alert errorSaveFailed", Assert.Single(_s.Recorder.Calls));
+        }
+
+        [Fact]
         public async Task AnUploadMarksTheAcceptedDocumentsSentAndKeepsARejectedOneAsADraftWithItsInvalidField()
         {
             foreach (var old in await _s.Logic.GetTable<DocumentEntity>())
