@@ -650,8 +650,7 @@ namespace CoreServices.VMs
         }
 
         /// <summary>
-        /// True when the current values match the start snapshot as sets. Order and duplicates are
-        /// ignored, so swapping two equal values counts as no change.
+        /// True when each current value matches the start snapshot's value at its position.
         /// </summary>
         public bool NothingToSave()
         {
@@ -664,19 +663,13 @@ namespace CoreServices.VMs
             }
 
 
-            var notInFieldsOnEnd = _fieldsOnStart.Except((IEnumerable<string>)_fieldsOnEnd).ToList();
-            var notInFieldsOnStart = _fieldsOnEnd.Except((IEnumerable<string>)_fieldsOnStart).ToList();
             // A code list that started empty and now holds entries with none chosen counts as
-            // unchanged. The method returns at the first code list that started empty and has
-            // since changed.
-            if (DetectedAllFalseChoose(_fieldsOnStart, _fieldsOnEnd, componetsTypes))
-            {
-                return true;
-            }
-            return !notInFieldsOnEnd.Any() && !notInFieldsOnStart.Any();
+            // unchanged.
+            DetectedAllFalseChoose(_fieldsOnStart, _fieldsOnEnd, componetsTypes);
+            return _fieldsOnStart.SequenceEqual(_fieldsOnEnd);
         }
 
-        private bool DetectedAllFalseChoose(IReadOnlyList<string> entryList, IReadOnlyList<string> exitList, IReadOnlyList<string> typeList)
+        private void DetectedAllFalseChoose(IReadOnlyList<string> entryList, IList<string> exitList, IReadOnlyList<string> typeList)
         {
             for (var i = 0; i < entryList.Count; i++)
             {
@@ -687,17 +680,14 @@ namespace CoreServices.VMs
 
                 if(entryList[i] == "[]" )
                 {
-                    if (exitList[i] != "[]")
+                    if (exitList[i] != "[]" && JsonConvert.DeserializeObject<List<PropertyViewModel>>(exitList[i]).ToList()
+                            .All(element => element.Choose == false))
                     {
-                        return JsonConvert.DeserializeObject<List<PropertyViewModel>>(exitList[i]).ToList()
-                            .All(element => element.Choose == false);
-
+                        exitList[i] = "[]";
                     }
 
                 }
             }
-
-            return false;
         }
 
 

@@ -156,6 +156,18 @@ namespace Quality.Tests.Documents
         }
 
         [Fact]
+        public async Task AnEditedDocumentHasSomethingToSaveBesideAnEmptyCodeListThatNowHoldsOnlyUnchosenEntries()
+        {
+            var saved = await _s.Save("Crack");
+            var editor = await _s.Open(new QualityDocumentEditorVM(_s.FormId, DocumentEditorMode.EditExisting, saved.ID, false, _ => { }));
+            await DocumentsSession.Field<IComponentVM>(editor, "QTY_defect").SetValue(Codes(("crack", false)));
+            Assert.True(editor.NothingToSave());
+
+            await DocumentsSession.Field<IComponentVM>(editor, "QTY_comment").SetValue("Crack");
+            Assert.False(editor.NothingToSave());
+        }
+
+        [Fact]
         public async Task AMultiEditWhereADocumentCannotBeSavedIsNotReportedAsSaved()
         {
             var first = await _s.Save("First");
