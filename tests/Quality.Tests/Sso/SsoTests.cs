@@ -142,6 +142,30 @@ namespace Quality.Tests.Sso
         }
 
         [Fact]
+        public async Task ASignInWhoseUserCannotBeFetchedLeavesTheLoginButtonEnabledToRetry()
+        {
+            var server = await Settings.Get(SettingsDefinitions.current_server);
+            await Settings.Set(SettingsDefinitions.current_server, server.Replace(_s.Url, "http://127.0.0.1:" + VelvoNia.LocalServer.FreePort()));
+            await _s.SsoLogic.ServerInstanceChanged();
+            var shown = new List<bool>();
+            var page = new LoginPageViewModel(_s.Pack, _s.Sso, _s.Storage, new LoginPageController(_s.Recorder));
+            page.OnAppearing();
+            page.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(page.IsLoginButtonEnabled)) shown.Add(page.IsLoginButtonEnabled); };
+            try
+            {
+                await LocalSession.Run(page.LoginCommand);
+            }
+            finally
+            {
+                await Settings.Set(SettingsDefinitions.current_server, server);
+                await _s.SsoLogic.ServerInstanceChanged();
+            }
+
+            Assert.Equal(new TranslationService().Localize("serverFetchErrorCantProceed"), page.InfoMessage);
+            Assert.Equal(new[] { false, true }, shown);
+        }
+
+        [Fact]
         public async Task AnExpiredAccessTokenIsRenewedWithTheStoredRefreshToken()
         {
             Environment.SetEnvironmentVariable("QUALITY_SSO_TOKEN_SECONDS", "2");

@@ -492,6 +492,8 @@ namespace LocalServices.VMs.Pages
 					OperationResult result2 = OperationResult.FAILURE;
 					this.SetMessageText(base.TranslationService.Localize("loginFailed"), MessageType.Error, result2);
 					this.RefreshCancellationToken();
+					this._isLoginProcessing = false;
+					this.IsLoginButtonEnabled = true;
 					result = false;
 				}
 				catch (Exception e)
@@ -503,6 +505,8 @@ namespace LocalServices.VMs.Pages
 					OperationResult result2 = (e is HttpRequestException || e.InnerException is HttpRequestException) ? OperationResult.NETWORKFAILURE : OperationResult.FAILURE;
 					this.SetMessageText(base.TranslationService.Localize("loginFailed"), MessageType.Error, result2);
 					this.RefreshCancellationToken();
+					this._isLoginProcessing = false;
+					this.IsLoginButtonEnabled = true;
 					result = false;
 				}
 				break;
