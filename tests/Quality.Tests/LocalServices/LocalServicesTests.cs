@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using CoreServices;
 using CoreServices.Base;
@@ -10,6 +11,7 @@ using CoreServices.PersistentSettings;
 using CoreServices.QueryManager.Models;
 using CoreServices.StorageService.Models;
 using CoreServices.Utils;
+using CoreServices.VMs.DocumentContent;
 using LocalServices;
 using LocalServices.Controlers;
 using LocalServices.VMs.Pages;
@@ -199,5 +201,28 @@ namespace Quality.Tests.LocalServices
 
             Assert.Equal(new[] { "d1" }, filtered.Select(d => d.GlobalID));
         }
+
+        [Fact]
+        public async Task ADocumentPageLeftBeforeALogoutAndCollectedLater_LeavesTheShownPageUpdated()
+        {
+            var earlier = OpenedAndLeft();
+            IoC.MessageService.UnsubscribeAll();
+            var shown = OpenDocumentPage();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.False(earlier.TryGetTarget(out _));
+            await Settings.Set(SettingsDefinitions.current_carousel_document_id, "0", StorageType.Ram);
+
+            IoC.MessageService.Send(IoCMessageCodes.UpdateCarouselPage, new DownloadedDocumentVM { Status = DocumentStatus.CheckOk });
+
+            await Task.Delay(100);
+            Assert.Equal(DocumentStatus.CheckOk, shown.Items.Single().Status);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private WeakReference<ReadOnlyPageVM> OpenedAndLeft() => new WeakReference<ReadOnlyPageVM>(OpenDocumentPage());
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private ReadOnlyPageVM OpenDocumentPage() => new ReadOnlyPageVM(_s.Pack, new[] { new DownloadedDocumentVM() }, 0, null);
     }
 }

@@ -28,6 +28,8 @@ namespace LocalServices.VMs.Pages
         /// </summary>
         private static DocumentsController _documentsController;
 
+        private static readonly WeakReference<ReadOnlyPageVM> _subscribedPage = new WeakReference<ReadOnlyPageVM>(null);
+
         public ObservableCollection<DownloadedDocumentVM> Items
         {
             get { return GetValue<ObservableCollection<DownloadedDocumentVM>>(); }
@@ -72,13 +74,14 @@ namespace LocalServices.VMs.Pages
 
         public void Subscribe()
         {
+            _subscribedPage.SetTarget(this);
             MessageService.Subscribe<DownloadedDocumentVM>(IoCMessageCodes.UpdateCarouselPage, UpdateCarouselPage);
         }
 
         
         /// <summary>
-        /// Unsubscribing by message code removes every handler for UpdateCarouselPage, not only the
-        /// one this instance added.
+        /// Unsubscribing by message code removes every handler for UpdateCarouselPage, so an earlier
+        /// page leaves them in place once a newer page has subscribed.
         /// </summary>
         ~ReadOnlyPageVM()
         {
@@ -87,6 +90,10 @@ namespace LocalServices.VMs.Pages
 
         public void Unsubscribe()
         {
+            if (_subscribedPage.TryGetTarget(out var page) && page != this)
+            {
+                return;
+            }
             MessageService.Unsubscribe<DownloadedDocumentVM>(IoCMessageCodes.UpdateCarouselPage);
         }
 
