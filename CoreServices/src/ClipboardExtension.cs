@@ -265,7 +265,7 @@ namespace CoreServices
             return methodText;
         }
 
-        public static void ReadText(string allSavedClipboard)
+        public static Dictionary<int, ReadClipboardHelper> ReadText(string allSavedClipboard)
         {
             var dictReadClipboardHelper = new Dictionary<int, ReadClipboardHelper>();
             // This assumes the method marker comes before the target marker. If either is missing,
@@ -288,17 +288,17 @@ namespace CoreServices
             {
                 var dict = changed;
                 var dictMethods = dict;
-                var dictClipboardHelper = new ReadClipboardHelper();
 
                 for (int i = 0; i < dictMethods.Count; i++)
                 {
                     try
                     {
-                        // Key lookup depends on the static removal counter of the current process.
-                        // Lookups that miss are swallowed. The same helper instance is added under
-                        // every index, and the result is never returned.
-                        dictClipboardHelper.MethodInfoClipboard = dictMethods[i == 0 || _movementsCounterToRemove == 2 ? i + 1 : _movementsCounterToRemove - 1 + i];
-                        dictClipboardHelper.TargetInfoClipboard = dictConvertedTargets[i == 0 || _movementsCounterToRemove == 2 ? i + 1 : _movementsCounterToRemove - 1 + i];
+                        // The saved keys are looked up in their saved order. Lookups that miss are
+                        // swallowed.
+                        var key = dictMethods.Keys.ElementAt(i);
+                        var dictClipboardHelper = new ReadClipboardHelper();
+                        dictClipboardHelper.MethodInfoClipboard = dictMethods[key];
+                        dictClipboardHelper.TargetInfoClipboard = dictConvertedTargets[key];
                         dictReadClipboardHelper.Add(i + 1, dictClipboardHelper);
                     }
                     catch (Exception)
@@ -306,6 +306,7 @@ namespace CoreServices
                     }
                 }
             }
+            return dictReadClipboardHelper;
         }
 
         public static string MethodToString(Dictionary<int, string> obj)

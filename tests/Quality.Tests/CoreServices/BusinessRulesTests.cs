@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using CoreServices;
 using CoreServices.BusinnessLogic;
 using CoreServices.Controllers;
 using CoreServices.Dependencies;
@@ -92,6 +93,17 @@ namespace Quality.Tests.CoreServices
             Assert.False(manager.CheckDependenciesConsistency());
             await child.SetValueWithIdList(new List<string> { "F2" });
             Assert.True(manager.CheckDependenciesConsistency());
+        }
+
+        [Fact]
+        public void ASavedClipboardHistoryIsReadBackStepByStepUnderItsSavedKeys()
+        {
+            var saved = "Movements history Method:" + ClipboardExtension.MethodToString(new Dictionary<int, string> { [1] = "Name: Start", [5] = "Name: Save", [6] = "Name: Upload" })
+                + "\nMovements history Target:" + ClipboardExtension.TargetToString(new Dictionary<int, string> { [1] = "App", [5] = "Editor", [6] = "List" });
+
+            var read = ClipboardExtension.ReadText(saved);
+
+            Assert.Equal(new[] { "1 Name: Start App", "2 Name: Save Editor", "3 Name: Upload List" }, read.Select(r => $"{r.Key} {r.Value.MethodInfoClipboard} {r.Value.TargetInfoClipboard}"));
         }
     }
 }
