@@ -31,8 +31,8 @@ namespace LocalServices.Controlers
         private readonly IConnectionService _connectionService;
 
         /// <summary>
-        /// Blocks the calling thread until the stored ProjectGlobalId is read, so that later
-        /// settings keys built from it carry a value.
+        /// Blocks the calling thread until the stored current document form id is read, so that
+        /// later settings keys built from it carry a value.
         /// </summary>
         public DownloadFilterPageController(IConnectionService connectionService)
         {
